@@ -1,0 +1,203 @@
+namespace Dorrinex.EnterpriseManager.Plugins.AutoInstallation
+{
+    using System;
+    using System.ComponentModel;
+    using System.Windows.Forms;
+    
+    using DevExpress.XtraEditors;
+
+    public class ChooseOperationUserControl : XtraUserControl
+    {
+        private IContainer components;
+        private CheckEdit checkEditNew;
+        private CheckEdit checkEditReset;
+        private CheckEdit checkEditRepair;
+        private LabelControl labelControl1;
+        private LabelControl labelControl2;
+        private LabelControl labelControl3;
+        private PanelControl panelControl3;
+        private PanelControl panelControlMobile;
+        private PanelControl panelControlStation;
+        private TableLayoutPanel tableLayoutPanelTypes;
+
+        public ChooseOperationUserControl()
+        {
+            InitializeComponent();
+        }
+
+        /// <summary>
+        /// Set only by the mouse-leave handler below.
+        /// </summary>
+        public InstallationManager.Operation Type { get; set; }
+
+        /// <summary>
+        /// Runs only when the pointer leaves this control, so Type keeps its previous value until
+        /// then. The three boxes share radio group 1, so at most one is checked; if none is, Type
+        /// is left unchanged.
+        /// </summary>
+        private void ChooseTypeUserControl_MouseLeave(object sender, EventArgs e)
+        {
+            if (checkEditNew.Checked)
+            {
+                Type = InstallationManager.Operation.NewSetup;
+            }
+            if (checkEditRepair.Checked)
+            {
+                Type = InstallationManager.Operation.Repair;
+            }
+            if (checkEditReset.Checked)
+            {
+                Type = InstallationManager.Operation.Reset;
+            }
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        private void InitializeComponent()
+        {
+            tableLayoutPanelTypes = new TableLayoutPanel();
+            panelControl3 = new PanelControl();
+            checkEditReset = new CheckEdit();
+            labelControl1 = new LabelControl();
+            panelControlMobile = new PanelControl();
+            checkEditRepair = new CheckEdit();
+            labelControl2 = new LabelControl();
+            panelControlStation = new PanelControl();
+            checkEditNew = new CheckEdit();
+            labelControl3 = new LabelControl();
+            tableLayoutPanelTypes.SuspendLayout();
+            panelControl3.BeginInit();
+            panelControl3.SuspendLayout();
+            checkEditReset.Properties.BeginInit();
+            panelControlMobile.BeginInit();
+            panelControlMobile.SuspendLayout();
+            checkEditRepair.Properties.BeginInit();
+            panelControlStation.BeginInit();
+            panelControlStation.SuspendLayout();
+            checkEditNew.Properties.BeginInit();
+            SuspendLayout();
+            tableLayoutPanelTypes.AutoScroll = true;
+            tableLayoutPanelTypes.ColumnCount = 1;
+            tableLayoutPanelTypes.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 100F));
+            tableLayoutPanelTypes.Controls.Add(panelControl3, 0, 2);
+            tableLayoutPanelTypes.Controls.Add(panelControlMobile, 0, 1);
+            tableLayoutPanelTypes.Controls.Add(panelControlStation, 0, 0);
+            tableLayoutPanelTypes.Location = new System.Drawing.Point(3, 3);
+            tableLayoutPanelTypes.MinimumSize = new System.Drawing.Size(836, 297);
+            tableLayoutPanelTypes.Name = "tableLayoutPanelTypes";
+            tableLayoutPanelTypes.RowCount = 3;
+            tableLayoutPanelTypes.RowStyles.Add(new RowStyle(SizeType.Absolute, 89F));
+            tableLayoutPanelTypes.RowStyles.Add(new RowStyle(SizeType.Absolute, 105F));
+            tableLayoutPanelTypes.RowStyles.Add(new RowStyle(SizeType.Absolute, 12F));
+            tableLayoutPanelTypes.Size = new System.Drawing.Size(836, 297);
+            tableLayoutPanelTypes.TabIndex = 6;
+            panelControl3.BorderStyle = DevExpress.XtraEditors.Controls.BorderStyles.NoBorder;
+            panelControl3.Controls.Add(checkEditReset);
+            panelControl3.Controls.Add(labelControl1);
+            panelControl3.Dock = DockStyle.Fill;
+            panelControl3.Location = new System.Drawing.Point(3, 197);
+            panelControl3.Name = "panelControl3";
+            panelControl3.Size = new System.Drawing.Size(830, 97);
+            panelControl3.TabIndex = 2;
+            checkEditReset.Location = new System.Drawing.Point(3, 4);
+            checkEditReset.Margin = new Padding(3, 2, 3, 2);
+            checkEditReset.Name = "checkEditReset";
+            checkEditReset.Properties.Caption = "Zurücksetzen";
+            checkEditReset.Properties.CheckStyle = DevExpress.XtraEditors.Controls.CheckStyles.Radio;
+            checkEditReset.Properties.RadioGroupIndex = 1;
+            checkEditReset.Size = new System.Drawing.Size(573, 19);
+            checkEditReset.TabIndex = 13;
+            checkEditReset.TabStop = false;
+            labelControl1.Anchor = (AnchorStyles.Top | AnchorStyles.Left) | AnchorStyles.Right;
+            labelControl1.Appearance.Options.UseTextOptions = true;
+            labelControl1.Appearance.TextOptions.WordWrap = DevExpress.Utils.WordWrap.Wrap;
+            labelControl1.AutoSizeMode = DevExpress.XtraEditors.LabelAutoSizeMode.Vertical;
+            labelControl1.Location = new System.Drawing.Point(19, 27);
+            labelControl1.Margin = new Padding(3, 2, 3, 2);
+            labelControl1.Name = "labelControl1";
+            labelControl1.Size = new System.Drawing.Size(806, 52);
+            labelControl1.TabIndex = 12;
+            labelControl1.Text = "Text";
+            panelControlMobile.BorderStyle = DevExpress.XtraEditors.Controls.BorderStyles.NoBorder;
+            panelControlMobile.Controls.Add(checkEditRepair);
+            panelControlMobile.Controls.Add(labelControl2);
+            panelControlMobile.Dock = DockStyle.Fill;
+            panelControlMobile.Location = new System.Drawing.Point(3, 92);
+            panelControlMobile.Name = "panelControlMobile";
+            panelControlMobile.Size = new System.Drawing.Size(830, 99);
+            panelControlMobile.TabIndex = 1;
+            checkEditRepair.Location = new System.Drawing.Point(3, 2);
+            checkEditRepair.Margin = new Padding(3, 2, 3, 2);
+            checkEditRepair.Name = "checkEditRepair";
+            checkEditRepair.Properties.Caption = "Reparieren";
+            checkEditRepair.Properties.CheckStyle = DevExpress.XtraEditors.Controls.CheckStyles.Radio;
+            checkEditRepair.Properties.RadioGroupIndex = 1;
+            checkEditRepair.Size = new System.Drawing.Size(573, 19);
+            checkEditRepair.TabIndex = 11;
+            checkEditRepair.TabStop = false;
+            labelControl2.Anchor = (AnchorStyles.Top | AnchorStyles.Left) | AnchorStyles.Right;
+            labelControl2.Appearance.Options.UseTextOptions = true;
+            labelControl2.Appearance.TextOptions.WordWrap = DevExpress.Utils.WordWrap.Wrap;
+            labelControl2.AutoSizeMode = DevExpress.XtraEditors.LabelAutoSizeMode.Vertical;
+            labelControl2.Location = new System.Drawing.Point(19, 25);
+            labelControl2.Margin = new Padding(3, 2, 3, 2);
+            labelControl2.Name = "labelControl2";
+            labelControl2.Size = new System.Drawing.Size(808, 64);
+            labelControl2.TabIndex = 10;
+            labelControl2.Text = "Text";
+            panelControlStation.BorderStyle = DevExpress.XtraEditors.Controls.BorderStyles.NoBorder;
+            panelControlStation.Controls.Add(checkEditNew);
+            panelControlStation.Controls.Add(labelControl3);
+            panelControlStation.Dock = DockStyle.Fill;
+            panelControlStation.Location = new System.Drawing.Point(3, 3);
+            panelControlStation.Name = "panelControlStation";
+            panelControlStation.Size = new System.Drawing.Size(830, 83);
+            panelControlStation.TabIndex = 0;
+            checkEditNew.EditValue = true;
+            checkEditNew.Location = new System.Drawing.Point(3, 2);
+            checkEditNew.Margin = new Padding(3, 2, 3, 2);
+            checkEditNew.Name = "checkEditNew";
+            checkEditNew.Properties.Caption = "Neu einrichten";
+            checkEditNew.Properties.CheckStyle = DevExpress.XtraEditors.Controls.CheckStyles.Radio;
+            checkEditNew.Properties.RadioGroupIndex = 1;
+            checkEditNew.Size = new System.Drawing.Size(573, 19);
+            checkEditNew.TabIndex = 10;
+            labelControl3.Anchor = (AnchorStyles.Top | AnchorStyles.Left) | AnchorStyles.Right;
+            labelControl3.Appearance.Options.UseTextOptions = true;
+            labelControl3.Appearance.TextOptions.WordWrap = DevExpress.Utils.WordWrap.Wrap;
+            labelControl3.AutoSizeMode = DevExpress.XtraEditors.LabelAutoSizeMode.Vertical;
+            labelControl3.Location = new System.Drawing.Point(19, 25);
+            labelControl3.Margin = new Padding(3, 2, 3, 2);
+            labelControl3.Name = "labelControl3";
+            labelControl3.Size = new System.Drawing.Size(808, 51);
+            labelControl3.TabIndex = 9;
+            labelControl3.Text = "Text";
+            base.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
+            base.AutoScaleMode = AutoScaleMode.Font;
+            AutoScroll = true;
+            base.Controls.Add(tableLayoutPanelTypes);
+            base.Margin = new Padding(3, 2, 3, 2);
+            base.Name = "ChooseOperationUserControl";
+            base.Size = new System.Drawing.Size(847, 315);
+            MouseLeave += new EventHandler(ChooseTypeUserControl_MouseLeave);
+            tableLayoutPanelTypes.ResumeLayout(false);
+            panelControl3.EndInit();
+            panelControl3.ResumeLayout(false);
+            checkEditReset.Properties.EndInit();
+            panelControlMobile.EndInit();
+            panelControlMobile.ResumeLayout(false);
+            checkEditRepair.Properties.EndInit();
+            panelControlStation.EndInit();
+            panelControlStation.ResumeLayout(false);
+            checkEditNew.Properties.EndInit();
+            ResumeLayout(false);
+        }
+    }
+}

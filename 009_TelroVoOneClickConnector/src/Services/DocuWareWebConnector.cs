@@ -1,0 +1,71 @@
+using Newtonsoft.Json;
+using System;
+using System.Collections.Generic;
+using System.Net;
+using System.Security.Cryptography;
+using System.Text;
+using System.Threading.Tasks;
+
+namespace TelroVo.OneClick.Connector.Services
+{
+    internal class DocuWareWebConnector : IWebConnector
+    {
+        private Client _client;
+
+        internal DocuWareWebConnector(Client client)
+        {
+            _client = client;
+        }
+
+        /// <summary>
+        /// Builds an authorize URL for the implicit flow that returns straight to the DocuWare site
+        /// of this tenant.
+        /// </summary>
+        public async Task<string> BuildUrlAsync(string path = "")
+        {
+            if (_client.MemberToken == null || !_client.MemberToken.IsValid())
+            {
+                await _client.SignInAsync();
+            }
+
+            var nonceBytes = new byte[16];
+            using (var random = RandomNumberGenerator.Create())
+            {
+                random.GetBytes(nonceBytes);
+            }
+            var redirect_uri = $"https://{_client.Credentials.Url}.{_client.Environment.Domain}/{_client.Environment.DocuWare.Path}";
+            var urlBase = _client.Environment.SsoUrl();
+            // The requested path travels in state as Base64 and comes back after sign-in; ASCII
+            // encoding turns non-ASCII characters into '?'.
+            var state = Convert.ToBase64String(Encoding.ASCII.GetBytes(path));
+            // 16 random bytes become a 32-character hex nonce.
+            var nonce = BitConverter.ToString(nonceBytes).Replace("-", "");
+            var profileId = _client.MemberToken.IsIdentityLogin() ? Convert.ToBase64String(Encoding.ASCII.GetBytes(_client.MemberToken.ProfileId.Value.ToString())) : "";
+            // The login hint carries the user's client secret and the client name, plus the
+            // profile for identity logins, so the server can sign the user in without a prompt.
+            // Throws when the token has no ClientSecret.
+            var loginHint = WebUtility.UrlEncode(JsonConvert.SerializeObject(new Dictionary<string, string>()
+            {
+                {"un", $"Secret:{_client.MemberToken.ClientSecret.Value}" },
+                {"pw", _client.Environment.ClientName },
+                {"pr", profileId },
+            }));
+
+            return 
+                $"{urlBase}?client_id={_client.Environment.Portal.ClientId}&" +
+                $"redirect_uri={redirect_uri}&" +
+                $"response_type=id_token token&" +
+                $"scope={string.Join(" ", _client.Environment.Portal.Scopes)}&" +
+                $"state={state}&" +
+                $"nonce={nonce}&" +
+                $"login_hint={loginHint}"
+                ;
+        }
+
+        public async Task OpenAsync(string path = "")
+        {
+            var url = await BuildUrlAsync(path);
+            ProcessHelper.OpenBrowser(url);
+        }
+    }
+}

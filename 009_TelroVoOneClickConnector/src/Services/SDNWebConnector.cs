@@ -1,0 +1,71 @@
+using Newtonsoft.Json;
+using System;
+using System.Collections.Generic;
+using System.Net;
+using System.Security.Cryptography;
+using System.Text;
+using System.Threading.Tasks;
+using TelroVo.OneClick.Connector.Model;
+
+namespace TelroVo.OneClick.Connector.Services
+{
+    internal class SDNWebConnector : IWebConnector
+    {
+        private Client _client;
+
+        internal SDNWebConnector(Client client)
+        {
+            _client = client;
+        }
+
+        public async Task<string> BuildUrlAsync(string path = "")
+        {
+            if (_client.MemberToken == null || !_client.MemberToken.IsValid())
+            {
+                await _client.SignInAsync();
+            }
+
+            var server = _client.Environment.SsoUrl();
+            var clientId = _client.Environment.SDN.ClientId;
+            var url = _client.Credentials.Url;
+            var domain = _client.Environment.Domain;
+            var sdn = _client.Environment.SDN;
+            var stateObject = new Dictionary<string, string>
+            {
+                { "provider", "oneclick" },
+                { "redirectPath", path }
+            };
+
+            var state = Convert.ToBase64String(Encoding.ASCII.GetBytes(JsonConvert.SerializeObject(stateObject)));
+
+            var nonce = CreateNonce();
+            var email = _client.MemberToken.IsIdentityLogin() ? Convert.ToBase64String(Encoding.ASCII.GetBytes(_client.MemberToken.ProfileId.Value.ToString())) : "";
+
+            var req = new Dictionary<string, string>
+            {
+                { "un", "Secret:" + _client.MemberToken.ClientSecret.Value },
+                { "pw", _client.Environment.ClientName },
+                { "pr", email }
+            };
+
+            var hint = WebUtility.UrlEncode(JsonConvert.SerializeObject(req));
+
+            return $"{server}?client_id={clientId}&redirect_uri=https://{sdn.ServerUrl}/{sdn.Path}/&response_type=code&scope={string.Join(" ", sdn.Scopes)}&state={state}&nonce={nonce.ToString()}&login_hint={hint}";
+        }
+
+        public async Task OpenAsync(string path = "")
+        {
+            ProcessHelper.OpenBrowser(await BuildUrlAsync(path));
+        }
+
+        private static string CreateNonce()
+        {
+            var bytes = new byte[16];
+            using (var rng = RandomNumberGenerator.Create())
+            {
+                rng.GetBytes(bytes);
+            }
+            return BitConverter.ToString(bytes).Replace("-", "");
+        }
+    }
+}
