@@ -49,7 +49,7 @@ namespace Dorrinex.EnterpriseManager.Plugins.AutoInstallation
         private void ChooseTypeUserControl_MouseLeave(object sender, EventArgs e)
         {
             // Any state other than the station box being checked counts as MobileClient.
-            Mode = checkEditStation.Checked ? InstallationManager.InstallationMode.Stationary : InstallationManager.InstallationMode.MobileClient;
+            Mode = checkEditStation.Checked ? InstallationManager.InstallationMode.Stationary : InstallationManager.InstallationMode.Mobile;
         }
 
         /// <summary>
@@ -73,7 +73,7 @@ namespace Dorrinex.EnterpriseManager.Plugins.AutoInstallation
             }
 
             // Runs even when sender is not a CheckEdit.
-            Mode = checkEditStation.Checked ? InstallationManager.InstallationMode.Stationary : InstallationManager.InstallationMode.MobileClient;
+            Mode = checkEditStation.Checked ? InstallationManager.InstallationMode.Stationary : InstallationManager.InstallationMode.Mobile;
         }
 
         /// <summary>

@@ -1463,7 +1463,7 @@ namespace Dorrinex.EnterpriseManager.Plugins.AutoInstallation
         {
             SdnServer.ServerName = serverName;
             SdnServer.Port = port;
-            if (!string.IsNullOrEmpty(SchedulerServer.ServerName) && !string.IsNullOrEmpty(SchedulerServer.Port))
+            if (!string.IsNullOrEmpty(SdnServer.ServerName) && !string.IsNullOrEmpty(SdnServer.Port))
             {
                 SdnServer.IsValid = true;
             }
@@ -1748,13 +1748,20 @@ namespace Dorrinex.EnterpriseManager.Plugins.AutoInstallation
         public bool HasSchedulerServiceRunning()
         {
             // This scans every installed service and compares DisplayName case-insensitively. The
-            // service status is not looked at.
-            foreach (var sc in ServiceController.GetServices())
+            // service status is not looked at. Where the service list is not implemented (Mono),
+            // it counts as no services.
+            try
             {
-                if (sc.DisplayName.Equals("DORRINEX Scheduler Server", StringComparison.InvariantCultureIgnoreCase))
+                foreach (var sc in ServiceController.GetServices())
                 {
-                    return true;
+                    if (sc.DisplayName.Equals("DORRINEX Scheduler Server", StringComparison.InvariantCultureIgnoreCase))
+                    {
+                        return true;
+                    }
                 }
+            }
+            catch (NotImplementedException)
+            {
             }
             return false;
         }

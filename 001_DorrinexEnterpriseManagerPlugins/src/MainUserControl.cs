@@ -203,12 +203,12 @@ namespace Dorrinex.EnterpriseManager.Plugins.AutoInstallation
             // successful setup. A fresh singleton instance only starts getting a handler then.
             _manager.SetupStatusChanged += _manager_SetupStatusChanged;
 
-            if (_manager.Mode == InstallationManager.InstallationMode.NO_INITDATA)
+            if (_manager.Mode == InstallationManager.InstallationMode.None)
             {
                 _manager.Mode = _manager.OriginalMode;
 
                 var mode = _manager.Mode;
-                if (mode == InstallationManager.InstallationMode.NO_INITDATA || mode == InstallationManager.InstallationMode.UndefinedVariant)
+                if (mode == InstallationManager.InstallationMode.None || mode == InstallationManager.InstallationMode.UndefinedVariant)
                 {
                     StandardMessageBox.Show(this, "Es trat ein Fehler auf, die Installationsvariante kann nicht ermittelt werden. Die Software ist dadurch nicht lauffähig.", "EMT: Fehler", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }
@@ -624,7 +624,7 @@ namespace Dorrinex.EnterpriseManager.Plugins.AutoInstallation
             if (_canClose && this.IsModified)
             {
                 string message = "";
-                bool notStarted = _manager.OriginalMode == InstallationManager.InstallationMode.NO_INITDATA ||
+                bool notStarted = _manager.OriginalMode == InstallationManager.InstallationMode.None ||
                                   _manager.OriginalMode == InstallationManager.InstallationMode.UndefinedVariant;
                 if (notStarted)
                 {

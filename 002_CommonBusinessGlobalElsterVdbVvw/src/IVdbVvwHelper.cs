@@ -1,7 +1,7 @@
 namespace Common.Business.Global.Elster.VdbVvw
 {
-    using Common.Business.Global.Elster.VdbVvw.Models;
-    using Common.UI.Global.Elster;
+    using global::Common.Business.Global.Elster.VdbVvw.Models;
+    using global::Common.UI.Global.Elster;
     using RConnect.Definitions;
     using System;
     using System.Collections.Generic;

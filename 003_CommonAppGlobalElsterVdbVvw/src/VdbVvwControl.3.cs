@@ -675,7 +675,12 @@ namespace Common.App.Global.Elster.VdbVvw
 				this.Enabled = false;
 
 				DivaAbrufHelper myDivaAbrufHelper = new DivaAbrufHelper();
-				myDivaAbrufHelper.GetDivaDaten();
+				using (VdbVvwHelper helper = new VdbVvwHelper())
+				{
+					// the certificate of the focused right
+					helper.SelectCert((gridView1.GetFocusedRow() as IVdbVvwRecht)?.CertGuid);
+					myDivaAbrufHelper.GetDivaDaten(helper.Certificate, new List<DivaBescheid>(), new List<string>());
+				}
 
 				Static.Trace.TraceInformation("Divaabruf - Ende");
 			}

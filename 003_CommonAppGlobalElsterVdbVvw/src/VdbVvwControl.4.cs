@@ -22,6 +22,7 @@ using DevExpress.Utils.Menu;
 using DevExpress.XtraEditors;
 using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Columns;
+using DevExpress.XtraGrid.Views.Base;
 using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraGrid.Views.Grid.ViewInfo;
 using DevExpress.XtraWaitForm;
@@ -356,7 +357,7 @@ public partial class VdbVvwControl : XtraUserControl, ISupportControlNotificatio
 
 			// Clients that are not certificate-based can't become available and are stored as
 			// manual instead.
-			if (item.AuthorisationPersonType != Enums.MandantenType.mt_Zertifikat && status == AntragsStatus.asVerfuegbar)
+			if (item.AuthorisationPersonType != RConnect.Definitions.Enums.MandantenType.mt_Zertifikat && status == AntragsStatus.asVerfuegbar)
 			{
 				item.Status = AntragsStatus.asManuell;
 			}

@@ -125,26 +125,26 @@ namespace Dorrinex.Tools.InstallationVariantAutoSetup
                 // installation.
                 _manager.Mode = _manager.OriginalMode;
 
-                if (_manager.Mode == InstallationManager.InstallationMode.Invalid)
+                if (_manager.Mode == InstallationManager.InstallationMode.None)
                 {
                     if (args.Length > 0)
                     {
                         var argsList = args.ToList();
-                        // "-6" selects the Debug variant. Without it the variant is always
-                        // Production.
+                        // "-6" selects the mobile variant (6). Without it the variant is always
+                        // stationary (5).
                         if (argsList.Any(x => x.Equals("-6", StringComparison.OrdinalIgnoreCase)))
                         {
-                            _manager.Mode = InstallationManager.InstallationMode.Debug;
+                            _manager.Mode = InstallationManager.InstallationMode.Mobile;
                         }
                     }
 
-                    if (_manager.Mode != InstallationManager.InstallationMode.Debug)
+                    if (_manager.Mode != InstallationManager.InstallationMode.Mobile)
                     {
-                        _manager.Mode = InstallationManager.InstallationMode.Production;
+                        _manager.Mode = InstallationManager.InstallationMode.Stationary;
                     }
 
                     // Man darf nicht wollen und können. Von daher hier nachziehen!!
-                    if (_manager.Mode == InstallationManager.InstallationMode.Invalid || _manager.Mode == InstallationManager.InstallationMode.Undefined)
+                    if (_manager.Mode == InstallationManager.InstallationMode.None || _manager.Mode == InstallationManager.InstallationMode.UndefinedVariant)
                     {
                         LogError(LogErrorLevel.Error, "", "FEHLER - Die Installationsvariante kann nicht ermittelt werden. Die Software ist dadurch nicht lauffähig.");
                     }
@@ -155,7 +155,7 @@ namespace Dorrinex.Tools.InstallationVariantAutoSetup
                 }
                 else
                 {
-                    if (_manager.Mode == InstallationManager.InstallationMode.Undefined)
+                    if (_manager.Mode == InstallationManager.InstallationMode.UndefinedVariant)
                     {
                         LogError(LogErrorLevel.Error, "", "FEHLER - Die Installationsvariante kann nicht ermittelt werden. Die Software ist dadurch nicht lauffähig.");
                     }
@@ -211,7 +211,7 @@ namespace Dorrinex.Tools.InstallationVariantAutoSetup
                         
                         // The run counts as failed if the setup executable returns non-zero, or if
                         // the master error file exists, even when the exit code is zero.
-                        if (_manager.StartSetupExe(null, ref message) != 0 || System.IO.File.Exists(InstallationManager.GetMasterErrPath()))
+                        if (_manager.StartSetupExe(null, out message) != 0 || System.IO.File.Exists(InstallationManager.GetMasterErrPath()))
                         {
                             LogError(LogErrorLevel.Error, "", message);
                             LogError(LogErrorLevel.Error, "", "FEHLER bei der Installation");

@@ -153,7 +153,7 @@ namespace Common.Business.Global.Elster.ElsterVdb
             switch (error)
             {
               case eric_fehlercode.ERIC_OK:
-              case eric_fehlercode.ERIC_LNST_ERROR_VALIDATION_WARNING: // z.b.: Objekt ist bereits anderen Steuerberater zugeordnet                          
+              case eric_fehlercode.ERIC_GLOBAL_HINWEISE: // z.b.: Objekt ist bereits anderen Steuerberater zugeordnet                          
 
                 _nutzDaten = GetNutzdaten(serverantwortBuf);
                 var dontUsePublicKey = IniAccess.GetKonfigurationsWert("Elster", "DontUsePublicKey", 0, "dorrinexconfig.ini");
@@ -293,7 +293,7 @@ namespace Common.Business.Global.Elster.ElsterVdb
           switch (error)
           {
             case eric_fehlercode.ERIC_OK:
-            case eric_fehlercode.ERIC_LNST_ERROR_VALIDATION_WARNING:
+            case eric_fehlercode.ERIC_GLOBAL_HINWEISE:
               return true;
             default:
               StringBuilder fehlertext = new StringBuilder();
@@ -402,7 +402,7 @@ namespace Common.Business.Global.Elster.ElsterVdb
             case eric_fehlercode.ERIC_OK:
             // A validation warning counts as success, so the authorisation is still updated and
             // the loop continues.
-            case eric_fehlercode.ERIC_LNST_ERROR_VALIDATION_WARNING: // z.b.: Objekt ist bereits anderen Steuerberater zugeordnet
+            case eric_fehlercode.ERIC_GLOBAL_HINWEISE: // z.b.: Objekt ist bereits anderen Steuerberater zugeordnet
               break;
             default:
               StringBuilder fehlertext = new StringBuilder();
@@ -445,7 +445,7 @@ namespace Common.Business.Global.Elster.ElsterVdb
       }
       // Only a successfully created transfer header reaches the send step; otherwise both outputs
       // are null and the creation error code is returned unchanged.
-      return eric.BearbeiteVorgang(eingabeHandle, _thd.DatenartVersion, Eric_Bearbeitung_Flag.ERIC_SEND, null, evp, out rueckgabeXml, out serverantwortBuf);
+      return eric.BearbeiteVorgang(eingabeHandle, _thd.DatenartVersion, Eric_Bearbeitung_Flag.ERIC_SENDE, null, evp, out rueckgabeXml, out serverantwortBuf);
 
     }
 

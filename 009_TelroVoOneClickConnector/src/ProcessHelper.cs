@@ -24,13 +24,14 @@ namespace TelroVo.OneClick.Connector
                     url = url.Replace("&", "^&");
                     return Process.Start(new ProcessStartInfo("cmd", $"/c start {url}") { CreateNoWindow = true });
                 }
+                // The URL is quoted: its spaces would split it into several arguments.
                 if (RuntimeInformation.IsOSPlatform(OSPlatform.Linux))
                 {
-                    return Process.Start("xdg-open", url);
+                    return Process.Start("xdg-open", "\"" + url + "\"");
                 }
                 if (RuntimeInformation.IsOSPlatform(OSPlatform.OSX))
                 {
-                    return Process.Start("open", url);
+                    return Process.Start("open", "\"" + url + "\"");
                 }
                 else
                 {

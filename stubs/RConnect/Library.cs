@@ -14,7 +14,7 @@ namespace RConnect.Definitions
 
     public static class ResourceConnection
     {
-        public enum ConnectionType { Dorrinex, DorrinexSOA, Akte }
+        public enum ConnectionType { Dorrinex, DorrinexSOA, Akte, None, Client, LOCAL, REDDOG, OnlineCached, DATEV, STEUERTERMINAL }
 
         public static ConnectionType? CurrentConnectionType { get; set; }
 
@@ -45,7 +45,7 @@ namespace RConnect.Definitions
         }
     }
 
-    public interface IContext : IDisposable { }
+    public partial interface IContext : IDisposable { }
 
     public partial interface IBOLibrary : IDisposable
     {
@@ -85,7 +85,7 @@ namespace RConnect.Definitions
         internal BOLibrary Library;
     }
 
-    internal sealed class LibraryContext : IContext
+    internal sealed partial class LibraryContext : IContext
     {
         private readonly BOLibrary _library;
         internal LibraryContext(BOLibrary library) { _library = library; }

@@ -8,7 +8,7 @@ using System.Net.Http;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
-using static Static;
+using static Common.Business.Global.Elster.VdbVvw.Static;
 
 namespace Common.Business.Global.Elster.VdbVvw.API
 {

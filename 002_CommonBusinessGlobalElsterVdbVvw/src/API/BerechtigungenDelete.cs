@@ -10,7 +10,7 @@ using System.Net.Http;
 using System.Reflection;
 using System.Threading.Tasks;
 using System.Windows.Forms;
-using static Static;
+using static Common.Business.Global.Elster.VdbVvw.Static;
 
 namespace Common.Business.Global.Elster.VdbVvw.API
 {

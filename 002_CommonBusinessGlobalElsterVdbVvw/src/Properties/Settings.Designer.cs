@@ -21,5 +21,53 @@ namespace Common.Business.Global.Elster.VdbVvw.Properties {
                 return ((string)(this["ReturnXmlName"]));
             }
         }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("http://127.0.0.1:8080/vdb/api/")]
+        public string VdbBaseAddress {
+            get {
+                return ((string)(this["VdbBaseAddress"]));
+            }
+            set {
+                this["VdbBaseAddress"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        public string VdbBenutzer {
+            get {
+                return ((string)(this["VdbBenutzer"]));
+            }
+            set {
+                this["VdbBenutzer"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        public string VdbPasswort {
+            get {
+                return ((string)(this["VdbPasswort"]));
+            }
+            set {
+                this["VdbPasswort"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("30")]
+        public int VdbTimeoutSekunden {
+            get {
+                return ((int)(this["VdbTimeoutSekunden"]));
+            }
+            set {
+                this["VdbTimeoutSekunden"] = value;
+            }
+        }
     }
 }

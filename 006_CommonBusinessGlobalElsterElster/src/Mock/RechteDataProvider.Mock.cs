@@ -64,12 +64,12 @@ namespace Common.Business.Global.Elster.ElsterVdb.Mock
 
         #region Methods (34) 
 
-        public IList<IVollmacht> AddNewRechte(IEnumerable<Common.Business.Global.Elster.Common.PersonDataViewModel> personenListe, IEnumerable<IVollmacht> ignoreList, bool isKanzlei)
+        public IList<IVollmacht> AddNewRechte(IEnumerable<RConnect.Definitions.PersonDataViewModel> personenListe, IEnumerable<IVollmacht> ignoreList, bool isKanzlei)
         {
             throw new NotImplementedException();
         }
 
-        public IList<IVollmacht> AddNewVastRechte(IEnumerable<Common.Business.Global.Elster.Common.PersonDataViewModel> mandantNrListe, IEnumerable<IVollmacht> ignoreList)
+        public IList<IVollmacht> AddNewVastRechte(IEnumerable<RConnect.Definitions.PersonDataViewModel> mandantNrListe, IEnumerable<IVollmacht> ignoreList)
         {
             throw new NotImplementedException();
         }

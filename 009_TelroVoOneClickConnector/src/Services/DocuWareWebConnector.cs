@@ -52,10 +52,10 @@ namespace TelroVo.OneClick.Connector.Services
             }));
 
             return 
-                $"{urlBase}?client_id={_client.Environment.Portal.ClientId}&" +
+                $"{urlBase}?client_id={_client.Environment.DocuWare.ClientId}&" +
                 $"redirect_uri={redirect_uri}&" +
                 $"response_type=id_token token&" +
-                $"scope={string.Join(" ", _client.Environment.Portal.Scopes)}&" +
+                $"scope={string.Join(" ", _client.Environment.DocuWare.Scopes)}&" +
                 $"state={state}&" +
                 $"nonce={nonce}&" +
                 $"login_hint={loginHint}"

@@ -103,7 +103,7 @@ namespace Common.Business.Global.CPM2.Messages
             // An DorrinexUser property with an empty value is treated as absent.
             if (dorrinexUser != null && dorrinexUser.Value.Length > 0)
             {
-                mitarbeiter = library.GetUser(dorrinexUser.Value).GetMitarbeiter();
+                mitarbeiter = library.GetUser(dorrinexUser.Value)?.GetMitarbeiter();
                 if (mitarbeiter == null)
                     throw new ApplicationException($"Keine Daten zu DorrinexUser {dorrinexUser.Value} geladen");
             }

@@ -325,7 +325,7 @@ namespace Common.Business.Global.CPM2.Messages
             };
 
             IMandanten rcMandanten = library.GetMandanten(false);
-            uint nrOfMandanten = rcMandanten.Count;
+            int nrOfMandanten = rcMandanten.Count;
             IMandanten rcMandantenVcard = null;
             int nrOfMandantenVcard = 0;
             if (library.SourceType == RConnect.Definitions.Implementierung.VCARD)

@@ -400,7 +400,7 @@ namespace Common.Business.Global.CPM2.Messages
             fullSyncCommand.CompanionConfiguration = new CompanionConfiguration
             {
                 ClientManager = clientManager,
-                CompanionApp = (library.SourceType == Implementierung.DORRINEX ? CompanionApp.Pmo : CompanionApp.Ksk),
+                CompanionApp = (library.SourceType == Implementierung.DORRINEX ? CompanionApp.Dorrinex : CompanionApp.Akte),
                 CompanionName = library.SourceName,
                 HelpUrls = helpUrls
             };

@@ -1,0 +1,14 @@
+using System.Collections.Generic;
+
+namespace TelroVo.OneClick.Connector.Configuration
+{
+    /// <summary>Single sign-on settings of the Salesforce web application.</summary>
+    public class SalesforceConfiguration
+    {
+        public string Path { get; set; }
+
+        public string ClientId { get; set; }
+
+        public List<string> Scopes { get; set; }
+    }
+}

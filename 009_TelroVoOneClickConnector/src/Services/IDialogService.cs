@@ -1,0 +1,8 @@
+namespace TelroVo.OneClick.Connector.Services
+{
+    /// <summary>Creates the host's login view for an interactive sign-in.</summary>
+    public interface IDialogService
+    {
+        ILoginView CreateLoginView();
+    }
+}
