@@ -4,6 +4,8 @@
 #   WORKDIR/deploy    deployment folder with the stand-in setup.exe (stubs/Setup) and its program files
 #   WORKDIR/programm  the program with config/installationSettings.ini and shared/logs
 #   WORKDIR/registry  Mono's registry for the run, with the HKLM\Software key Mono lacks
+#   WORKDIR/emt       the Enterprise Manager's config folder (for the plug-in host example): its
+#                     EnterpriseManager.ini names the main installation
 # Then prints the commands to start it. Usage: prepare-test.sh [WORKDIR]
 set -euo pipefail
 here="$(cd "$(dirname "$0")" && pwd)"
@@ -13,7 +15,7 @@ work="$(mkdir -p "${1:-/tmp/variante}" && cd "${1:-/tmp/variante}" && pwd)"
 dotnet build "$root/005_DorrinexToolsInstallationVariant" -v q -nologo >/dev/null
 dotnet build "$root/stubs/Setup" -v q -nologo >/dev/null
 
-rm -rf "$work/main" "$work/deploy" "$work/programm" "$work/lokal" "$work/registry"
+rm -rf "$work/main" "$work/deploy" "$work/programm" "$work/lokal" "$work/registry" "$work/emt"
 cp -r "$here/testdata/main" "$work/main"
 cp -r "$here/testdata/deploy" "$work/deploy"
 cp "$root/stubs/Setup/bin/Debug/net48/setup.exe" "$work/deploy/setup.exe"
@@ -38,10 +40,16 @@ SchedulerHost=kanzlei-server
 SchedulerPort=8100
 INI
 
+mkdir -p "$work/emt"
+printf '[Konfiguration]\nInstallationPfad=/%s/main\n' "$work" > "$work/emt/EnterpriseManager.ini"
+
 cat <<MSG
 Vorbereitet in $work. Start:
   export MONO_REGISTRY_PATH=$work/registry MONO_IOMAP=all
   cd $work/programm && mono Dorrinex.Tools.InstallationVariantAutoSetup.exe -q      # stationär
   cd $work/programm && mono Dorrinex.Tools.InstallationVariantAutoSetup.exe -q -6   # mobil
 Protokoll: $work/programm/shared/logs/EMTInstallationVariants.log
+Plug-in im Host-Beispiel (001):
+  export MONO_REGISTRY_PATH=$work/registry MONO_IOMAP=all EMT_CONFIG_PATH=$work/emt PATH=$root/stubs/Shell:\$PATH
+  xvfb-run -a mono $root/examples/Examples/bin/Debug/net48/Examples.exe autoinstallation
 MSG

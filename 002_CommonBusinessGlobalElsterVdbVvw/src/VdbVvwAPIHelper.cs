@@ -13,6 +13,7 @@ using System.Net.Http;
 using System.Net.Http.Headers;
 using System.Reflection;
 using System.Text;
+using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using static Common.Business.Global.Elster.VdbVvw.Static;
@@ -163,7 +164,10 @@ namespace Common.Business.Global.Elster.VdbVvw
       Log.Information("ErrorHandling_VDB >> " + meldung.Replace("\n", " "));
       Trace.TraceInformation("VDB-Fehler: {0}", meldung);
 
+      // Mono's MessageBox leaves a WinForms SynchronizationContext on a thread without message loop: restore the caller's.
+      SynchronizationContext kontext = SynchronizationContext.Current;
       MessageBox.Show(meldung, "Meldung durch VDB", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+      SynchronizationContext.SetSynchronizationContext(kontext);
     }
 
     /// <summary>

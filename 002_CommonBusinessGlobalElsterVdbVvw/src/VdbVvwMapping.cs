@@ -40,7 +40,7 @@ namespace Common.Business.Global.Elster.VdbVvw
 
     private static BaseMandator Mandant(IVdbVvwRecht recht)
     {
-      if (recht.AuthorisationPersonType == RConnect.Definitions.Enums.MandantenType.Person)
+      if (IstPerson(recht))
       {
         return new NaturalMandator
         {
@@ -65,6 +65,15 @@ namespace Common.Business.Global.Elster.VdbVvw
         CompanyName = string.IsNullOrEmpty(recht.AuthorisationCompanyName) ? recht.Name : recht.AuthorisationCompanyName,
         VatId = recht.AuthorisationUStId
       };
+    }
+
+    /// <summary>
+    /// Natürliche Person, außer bei juristischen Personen (Unternehmen) und Verwaltungen.
+    /// </summary>
+    internal static bool IstPerson(IVdbVvwRecht recht)
+    {
+      return recht.AuthorisationPersonType != RConnect.Definitions.Enums.MandantenType.Juristische
+          && recht.AuthorisationPersonType != RConnect.Definitions.Enums.MandantenType.Vewaltung;
     }
 
     private static void Umfang(IVdbVvwRecht recht, BaseTaxPowerOfAttorney vollmacht)

@@ -7,6 +7,7 @@ using System.Threading;
 using System.Windows.Forms;
 using Common.Business.Global.Elster.VdbVvw;
 using RConnect.Definitions;
+using Newtonsoft.Json.Linq;
 using Servers;
 using VdbSettings = Common.Business.Global.Elster.VdbVvw.Properties.Settings;
 
@@ -29,9 +30,18 @@ namespace Examples
             var work = Path.Combine(Path.GetTempPath(), "vdb-" + Guid.NewGuid().ToString("N").Substring(0, 8));
             Directory.CreateDirectory(work);
             var daten = Path.Combine(work, "vdbvvw.json");
-            File.Copy(Path.Combine(RepoRoot(), "stubs", "RConnect", "data", "vdbvvw.json"), daten);
+            // The copy's certificate names its keystore in the work folder; ELSTER's mailbox is a folder there too.
+            var json = JObject.Parse(File.ReadAllText(Path.Combine(RepoRoot(), "stubs", "RConnect", "data", "vdbvvw.json")));
+            foreach (var zertifikat in json["Zertifikate"])
+            {
+                zertifikat["PathToKeystore"] = Path.Combine(work, (string)zertifikat["PathToKeystore"]);
+                File.WriteAllText((string)zertifikat["PathToKeystore"], "Stand-in-Keystore");
+            }
+            File.WriteAllText(daten, json.ToString());
+            var postfach = Directory.CreateDirectory(Path.Combine(work, "postfach")).FullName;
             Environment.SetEnvironmentVariable("RCONNECT_DATA", daten);
-            Console.WriteLine("RConnect-Daten: " + daten);
+            Environment.SetEnvironmentVariable("ELSTER_POSTFACH", postfach);
+            Console.WriteLine("RConnect-Daten: " + daten + ", ELSTER-Postfach: " + postfach);
 
             using (var server = new VdbServer("berater", "geheim"))
             using (new MeldungsWaechter())
@@ -96,7 +106,22 @@ namespace Examples
                     Console.WriteLine();
                     Console.WriteLine("Gespeichert in der RConnect-Bibliothek:");
                     viewModel.Refresh();
-                    Zeige(viewModel.VdbVvwRechteListe);
+                    rechte = viewModel.VdbVvwRechteListe.ToList();
+                    Zeige(rechte);
+
+                    Elster(rechte, postfach);
+
+                    Console.WriteLine();
+                    Console.WriteLine("ExportVdb (CSV für die VDB):");
+                    IList<IVdbVvwRecht> export = viewModel.VdbVvwRechteListe.ToList();
+                    var csv = Path.Combine(work, "VDB Export.csv");
+                    using (var helper = new VdbVvwHelper())
+                    {
+                        var meldung = helper.ExportVdb(ref export, csv);
+                        Console.WriteLine("  {0} Recht/e exportiert{1}", export.Count, string.IsNullOrEmpty(meldung) ? "" : ", Meldung: " + meldung.Replace("\n", " "));
+                    }
+                    foreach (var zeile in File.ReadAllLines(csv))
+                        Console.WriteLine("  | " + zeile);
 
                 }
 
@@ -121,6 +146,31 @@ namespace Examples
             Console.WriteLine();
             Console.WriteLine("Log: " + VdbVvwAPIHelper.LogDatei);
             return 0;
+        }
+
+        /// <summary>The ELSTER side: request both rights, revoke the tax-account right, fetch the rights list, tax account and receipts.</summary>
+        private static void Elster(List<IVdbVvwRecht> rechte, string postfach)
+        {
+            using (var helper = new VdbVvwHelper())
+            {
+                Console.WriteLine();
+                Console.WriteLine("ELSTER UebertragungVdbVvwBRM (beide): {0} eingereicht", helper.UebertragungVdbVvwBRM(rechte));
+                foreach (var datei in Directory.GetFiles(Path.Combine(postfach, "Eingang")).OrderBy(d => d))
+                    Console.WriteLine("  gesendet: " + Path.GetFileName(datei));
+                Zeige(rechte);
+
+                // The VollmachtID comes with ELSTER's letter; the user enters it (FreischaltDialog).
+                rechte[1].AntragsId = "VM-0815";
+                rechte[1].Store();
+                Console.WriteLine("ELSTER StornierungStKtoBRM (Steuerkonto-Recht VM-0815): {0} storniert", helper.StornierungStKtoBRM(new[] { rechte[1] }));
+                Zeige(new[] { rechte[1] });
+                Console.WriteLine("ELSTER AbrufRechteListe: {0} Recht/e in der Liste gefunden", helper.AbrufRechteListe(rechte));
+
+                helper.SelectCert(rechte[0].CertGuid);
+                Console.WriteLine("Zertifikat des ersten Rechts ({0}): {1}", rechte[0].CertGuid, helper.Certificate?.Owner);
+                Console.WriteLine("ELSTER AbholungPOZ (Steuerkonto genehmigt): {0} Bereitstellung/en", helper.AbholungPOZ(rechte));
+                Console.WriteLine("Beleganzeige: {0} Beleg/e", helper.Beleganzeige(new[] { rechte[0] }, new Dictionary<string, string>()));
+            }
         }
 
         /// <summary>Signs in and shows the messages the control shows for the errors of the sign-in.</summary>
@@ -149,9 +199,22 @@ namespace Examples
         {
             foreach (var r in rechte)
                 Console.WriteLine("  {0,-10} {1} {2}, {3}: Id {4}, Org {5}, Status {6}, StKto {7}, Änderungstyp {8}, VDB '{9}', StNr {10}",
-                    r.ItemId, r.MandantNr, r.Name, r.ArtdesRechts, r.AuthorisationId, r.OrganisationId, r.Status,
-                    r.AuthorisationOverviewPrefilled_tax_return_status, r.Aenderungstyp, r.AuthorisationOverviewTransfer_status_message,
+                    r.ItemId, r.MandantNr, r.Name, r.ArtdesRechts, r.AuthorisationId, r.OrganisationId, Status(r.Status),
+                    r.AuthorisationOverviewPrefilled_tax_return_status == TaxReturnStatus.Genehmigt ? "genehmigt" : r.AuthorisationOverviewPrefilled_tax_return_status.ToString(), r.Aenderungstyp, r.AuthorisationOverviewTransfer_status_message,
                     string.Join("; ", (r.SteuernummerFinanzamtListe ?? new List<SteuernummerFinanzamtDaten>()).Select(s => s.Steuernummer + " " + s.TaxNumberStatusMessage)));
+        }
+
+        /// <summary>The names the control shows for a status (several enum names share one value).</summary>
+        private static string Status(AntragsStatus status)
+        {
+            switch (status)
+            {
+                case AntragsStatus.NichtBeantragt: return "Nicht beantragt";
+                case AntragsStatus.Offen: return "Offen/Eingereicht";
+                case AntragsStatus.Genehmigt: return "Genehmigt";
+                case AntragsStatus.Storniert: return "Storniert";
+                default: return status.ToString();
+            }
         }
 
         private static string RepoRoot()

@@ -97,11 +97,6 @@ namespace DevExpress.XtraBars
             base.OnClick();
         }
 
-        internal override ToolStripItem MenueAnzeige()
-        {
-            return base.MenueAnzeige();
-        }
-
         protected override void UpdateToolStripItem(ToolStripItem item)
         {
             base.UpdateToolStripItem(item);
@@ -138,7 +133,7 @@ namespace DevExpress.XtraBars
 
         protected internal override ToolStripItem CreateToolStripItem()
         {
-            var panel = new FlowLayoutPanel { AutoSize = true, WrapContents = false, BackColor = Color.Transparent, Margin = Padding.Empty };
+            var panel = new FlowLayoutPanel { AutoSize = true, WrapContents = false, BackColor = SystemColors.Control, Margin = Padding.Empty };
             var label = new Label { Name = "caption", AutoSize = true, Margin = new Padding(3, 5, 3, 0) };
             var box = new TextBox { Name = "editor", Width = EditWidth };
             box.Enter += (s, e) =>

@@ -636,9 +636,20 @@ namespace DevExpress.XtraGrid.Views.Grid
                 FocusedRowChanged?.Invoke(this, new FocusedRowChangedEventArgs(old, FocusedRowHandle));
         }
 
+        /// <summary>Shows the current display text (lookups and handlers may have changed since the fill).</summary>
         private void Grid_CellFormatting(object sender, DataGridViewCellFormattingEventArgs e)
         {
-            if (e.RowIndex < 0 || e.ColumnIndex < 0) return;
+            if (e.RowIndex < 0 || e.ColumnIndex < 0 || e.RowIndex >= _rows.Count) return;
+            var gridColumn = Grid.Columns[e.ColumnIndex].Tag as GridColumn;
+            if (gridColumn != null && !Grid.Rows[e.RowIndex].Cells[e.ColumnIndex].IsInEditMode)
+            {
+                var text = DisplayText(_rows[e.RowIndex], gridColumn);
+                var cb = Grid.Columns[e.ColumnIndex] as DataGridViewComboBoxColumn;
+                if (cb != null && !cb.Items.Contains(text))
+                    cb.Items.Add(text);
+                e.Value = text;
+                e.FormattingApplied = true;
+            }
             if (e.ColumnIndex == 0 && RowStyle != null)
             {
                 var rs = new RowStyleEventArgs(e.RowIndex);

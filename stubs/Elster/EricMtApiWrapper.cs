@@ -35,9 +35,6 @@ namespace Dorrinex.Business.Global.EricMtApiWrapper
     /// <summary>Proxy settings for the connection to ELSTER (not used by the local server).</summary>
     public partial class ProxyInformation
     {
-        public string Url { get; set; }
-        public string User { get; set; }
-        public string Password { get; set; }
     }
 
     /// <summary>Values of an ELSTER transfer header.</summary>
@@ -137,8 +134,6 @@ namespace Dorrinex.Business.Global.EricMtApiWrapper
         /// <summary>Print parameters (not used: nothing is printed).</summary>
         public class Eric_Druck_Parameter
         {
-            public uint version;
-            public string pdfName;
         }
 
         internal const string ElsterNs = "http://www.elster.de/elsterxml/schema/v11";

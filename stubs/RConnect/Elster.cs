@@ -124,7 +124,6 @@ namespace RConnect.Definitions
     /// <summary>Holds Vollmachten (type only for the callers).</summary>
     public partial interface IVollmachtContainer
     {
-        IList<IVollmacht> Vollmachten { get; }
     }
 
     /// <summary>A Vollmacht record of the library's data file.</summary>
@@ -261,11 +260,6 @@ namespace RConnect.Definitions
                     Monitor.Wait(_sync);
                 return _queue.Dequeue();
             }
-        }
-
-        public int Count
-        {
-            get { lock (_sync) return _queue.Count; }
         }
     }
 

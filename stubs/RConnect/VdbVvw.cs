@@ -314,6 +314,15 @@ namespace RConnect.Definitions
 
         /// <summary>A new (unsaved) right filled from the client's master data; null when there is no such client.</summary>
         IVdbVvwRecht NewVdbVvwRecht(uint mandantNr, bool isKanzlei);
+
+        /// <summary>The DIVA notices the library holds.</summary>
+        IList<DivaBescheid> GetDivaBescheide();
+    }
+
+    public partial class CertInfo
+    {
+        /// <summary>Key of the certificate that a right (IVdbVvwRecht.CertGuid) names.</summary>
+        public string CertGuid { get; set; }
     }
 
     public partial class LibraryData
@@ -355,6 +364,8 @@ namespace RConnect.Definitions
             var kopie = JsonConvert.DeserializeObject<List<VdbVvwRecht>>(JsonConvert.SerializeObject(Data.VdbVvwRechte));
             return kopie.Cast<IVdbVvwRecht>().ToList();
         }
+
+        public IList<DivaBescheid> GetDivaBescheide() { return Data.DivaBescheide.ToList(); }
 
         public IVdbVvwRecht NewVdbVvwRecht(uint mandantNr, bool isKanzlei)
         {

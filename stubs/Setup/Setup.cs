@@ -12,6 +12,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Runtime.InteropServices;
 using Microsoft.Win32;
 
 namespace Setup
@@ -25,7 +26,7 @@ namespace Setup
             var appData = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
             var masterErr = Path.Combine(appData, "dorrinex", "master.err");
             _log = Path.Combine(appData, "DORRINEX", "dorrinex quiet.log");
-            Directory.CreateDirectory(Path.GetDirectoryName(_log));
+            ExaktAnlegen(_log, false);
             if (File.Exists(masterErr)) File.Delete(masterErr);
 
             Log("Setup gestartet: " + string.Join(" ", args));
@@ -80,11 +81,32 @@ namespace Setup
                 return 0;
             }
 
-            Directory.CreateDirectory(Path.GetDirectoryName(masterErr));
+            ExaktAnlegen(masterErr, true);
             File.WriteAllLines(masterErr, fehler);
             foreach (var f in fehler) Log("FEHLER: " + f);
             Log("Setup mit Fehlern beendet.");
             return 1;
+        }
+
+        [DllImport("libc", SetLastError = true)]
+        private static extern int creat(string path, int mode);
+
+        [DllImport("libc")]
+        private static extern int close(int fd);
+
+        /// <summary>
+        /// Legt Verzeichnis und Datei mit genau dieser Schreibweise an. Unter MONO_IOMAP würde Mono
+        /// eine noch fehlende Datei sonst in ein gleichnamiges Verzeichnis anderer Schreibweise
+        /// legen (dorrinex und DORRINEX liegen hier nebeneinander).
+        /// </summary>
+        private static void ExaktAnlegen(string datei, bool leeren)
+        {
+            Directory.CreateDirectory(Path.GetDirectoryName(datei));
+            if (Path.DirectorySeparatorChar == '/' && (leeren || !File.Exists(datei)))
+            {
+                int fd = creat(datei, 420 /*0644*/);
+                if (fd >= 0) close(fd);
+            }
         }
 
         private static string Lokal(string pfad)

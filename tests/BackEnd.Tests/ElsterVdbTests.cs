@@ -274,7 +274,7 @@ namespace BackEnd.Tests
             Assert.Equal(new[] { "a", "b" }, xml.Descendants().Where(e => e.Name.LocalName == "Bereitstellung").Select(e => (string)e.Attribute("id")));
             // Without processed notices no receipt is sent (the mailbox stays unconfirmed).
             Assert.True(_provider.ElsterBrmProvider.SendDivaEmpfangsbestaetigung(_cert, _fehler, bescheide.Skip(2)));
-            Assert.False(Directory.GetFiles(_postfach, "*.xml").Any(d => File.ReadAllText(d).Contains("bestaetigt")));
+            Assert.DoesNotContain(Directory.GetFiles(_postfach, "*.xml"), d => File.ReadAllText(d).Contains("bestaetigt"));
         }
 
         [Fact]
@@ -312,8 +312,28 @@ namespace BackEnd.Tests
             Assert.Equal(DivaBescheidReturnCode.Downloaded, bescheide[0].ReturnCode);
             Assert.Equal(DivaBescheidReturnCode.SecurityError, bescheide[1].ReturnCode);
             Assert.Contains("GewSt-Messbescheid 2023", _fehler.Single());
+            queue.ProduceItem(null);
             Assert.Same(bescheide[0], queue.ConsumeItem());
-            Assert.Equal(0, queue.Count);
+            Assert.Null(queue.ConsumeItem());
+        }
+
+        [Fact]
+        public void ElsterVdb_Postfachanfrage_OhneAbholzertifikatWennDontUsePublicKey()
+        {
+            var altIni = Environment.GetEnvironmentVariable("DORRINEX_INI_DIR");
+            File.WriteAllText(Path.Combine(_ordner, "dorrinexconfig.ini"), "[Allgemein]\r\nDontUsePublicKey=0\r\n\r\n[elster]\r\n dontusepublickey = 1 ; aus\r\n");
+            var kvdb = new CertInfo(Path.Combine(_ordner, "dvccsap11002.dll"), "123456", "x");
+            File.Copy(_cert.PathToKeystore, kvdb.PathToKeystore);
+            try
+            {
+                Environment.SetEnvironmentVariable("DORRINEX_INI_DIR", _ordner);
+                Assert.Equal(2, _provider.ElsterBrmProvider.PostfachAnfrage(new[] { "DivaBescheidESt", "DivaBescheidGewSt" }, kvdb, _fehler));
+                Assert.Null(kvdb.PublicKey);
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("DORRINEX_INI_DIR", altIni);
+            }
         }
 
         [Fact]

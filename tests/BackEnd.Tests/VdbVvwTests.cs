@@ -30,6 +30,8 @@ namespace BackEnd.Tests
         private const int Org = 4711;
         private readonly string _ordner = Path.Combine(Path.GetTempPath(), "vdbvvw-test-" + Guid.NewGuid().ToString("N").Substring(0, 8));
         private readonly string _altData = Environment.GetEnvironmentVariable("RCONNECT_DATA");
+        private readonly string _altPostfach = Environment.GetEnvironmentVariable("ELSTER_POSTFACH");
+        private readonly string _postfach;
         private readonly VdbServer _server = new VdbServer("berater", "geheim");
         private readonly Meldungen _meldungen = new Meldungen();
         private readonly VdbVvwAPIHelper _api = new VdbVvwAPIHelper();
@@ -38,8 +40,14 @@ namespace BackEnd.Tests
         {
             Directory.CreateDirectory(_ordner);
             var daten = Path.Combine(_ordner, "vdbvvw.json");
-            File.Copy(Path.Combine(RepoRoot(), "stubs", "RConnect", "data", "vdbvvw.json"), daten);
+            var json = JObject.Parse(File.ReadAllText(Path.Combine(RepoRoot(), "stubs", "RConnect", "data", "vdbvvw.json")));
+            var zertifikat = json["Zertifikate"][0];
+            zertifikat["PathToKeystore"] = Path.Combine(_ordner, "keystore.pfx");
+            File.WriteAllText((string)zertifikat["PathToKeystore"], "Stand-in-Keystore");
+            File.WriteAllText(daten, json.ToString());
             Environment.SetEnvironmentVariable("RCONNECT_DATA", daten);
+            _postfach = Directory.CreateDirectory(Path.Combine(_ordner, "postfach")).FullName;
+            Environment.SetEnvironmentVariable("ELSTER_POSTFACH", _postfach);
 
             _server.OrganisationAnlegen(Org, "Steuerkanzlei Test");
             _server.BekanntgabeadresseAnlegen(Org, 7, "Hauptstr. 1", "90402", "Nürnberg", "post@kanzlei.example");
@@ -55,7 +63,13 @@ namespace BackEnd.Tests
             _meldungen.Dispose();
             _server.Dispose();
             Environment.SetEnvironmentVariable("RCONNECT_DATA", _altData);
+            Environment.SetEnvironmentVariable("ELSTER_POSTFACH", _altPostfach);
             try { Directory.Delete(_ordner, true); } catch (IOException) { }
+        }
+
+        private IEnumerable<IVdbVvwRecht> Ausfuehren(IEnumerable<IVdbVvwRecht> liste, string aktion)
+        {
+            return _api.VDBLogInAsync(liste, aktion).GetAwaiter().GetResult();
         }
 
         private List<IVdbVvwRecht> Rechte1001()
@@ -67,7 +81,7 @@ namespace BackEnd.Tests
         private List<IVdbVvwRecht> Uebertragen()
         {
             var rechte = Rechte1001();
-            _api.VDBLogInAsync(rechte, "PostBerechtigungEinzeln").GetAwaiter().GetResult();
+            Ausfuehren(rechte, "PostBerechtigungEinzeln");
             return rechte;
         }
 
@@ -103,7 +117,7 @@ namespace BackEnd.Tests
             recht.SteuerId = "123";
             recht.SteuernummerFinanzamtListe[0].FinanzamtsNr = "91";
 
-            _api.VDBLogInAsync(new[] { recht }, "PostBerechtigungEinzeln").GetAwaiter().GetResult();
+            Ausfuehren(new[] { recht }, "PostBerechtigungEinzeln");
 
             var text = Assert.Single(_meldungen.Texte);
             Assert.StartsWith("Fehler 400 - Bad Request", text);
@@ -119,7 +133,7 @@ namespace BackEnd.Tests
             var rechte = Uebertragen();
             rechte[0].AuthorisationSignaturePlace = "Fürth";
 
-            _api.VDBLogInAsync(new[] { rechte[0] }, "PostBerechtigungEinzeln").GetAwaiter().GetResult();
+            Ausfuehren(new[] { rechte[0] }, "PostBerechtigungEinzeln");
 
             Assert.Equal(2, _server.Vollmachten(Org).Count);
             Assert.Equal("Fürth", (string)_server.Vollmachten(Org)[0]["signature"]["city"]);
@@ -131,11 +145,11 @@ namespace BackEnd.Tests
         {
             var rechte = Enumerable.Range(0, 11).Select(i => Rechte1001()[0]).ToList();
             rechte.ForEach(r => r.ItemId = null);
-            _api.VDBLogInAsync(rechte, "PostBerechtigungEinzeln").GetAwaiter().GetResult();
+            Ausfuehren(rechte, "PostBerechtigungEinzeln");
             var letztes = rechte.Last();
             _server.SetzeStatus(Org, letztes.AuthorisationId, "SUCCESSFULLY_TRANSMITTED");
 
-            _api.VDBLogInAsync(new[] { letztes }, "GetBerechtigungListe").GetAwaiter().GetResult();
+            Ausfuehren(new[] { letztes }, "GetBerechtigungListe");
 
             Assert.Equal(2, _server.Anfragen.Count(a => a == "POST organizations/4711/tax-powers-of-attorney/search"));
             Assert.Equal(AntragsStatus.Genehmigt, letztes.Status);
@@ -151,7 +165,7 @@ namespace BackEnd.Tests
             _server.SetzeStatus(Org, rechte[1].AuthorisationId, "PARTIALLY_VALID");
             rechte[0].AuthorisationId = 999;
 
-            _api.VDBLogInAsync(rechte, "GetBerechtigungListeEinzeln").GetAwaiter().GetResult();
+            Ausfuehren(rechte, "GetBerechtigungListeEinzeln");
 
             Assert.Equal(AntragsStatus.Begrenzt, rechte[1].Status);
             Assert.Equal("Teilweise gültig", Gespeichert("r1001b").AuthorisationOverviewTransfer_status_message);
@@ -167,7 +181,7 @@ namespace BackEnd.Tests
             var ohneId = Rechte1001()[0];
             ohneId.AuthorisationId = 0;
 
-            var ergebnis = _api.VDBLogInAsync(rechte.Concat(new[] { ohneId }).ToList(), "DeleteBerechtigungEinzeln").GetAwaiter().GetResult().ToList();
+            var ergebnis = Ausfuehren(rechte.Concat(new[] { ohneId }).ToList(), "DeleteBerechtigungEinzeln").ToList();
 
             Assert.Equal(2, ergebnis.Count);
             Assert.Equal(2, _server.Anfragen.Count(a => a.StartsWith("DELETE ")));
@@ -190,7 +204,7 @@ namespace BackEnd.Tests
             var rechte = Uebertragen();
             rechte[1].AuthorisationId = 999;
 
-            _api.VDBLogInAsync(new[] { rechte[1] }, "DeleteBerechtigungEinzeln").GetAwaiter().GetResult();
+            Ausfuehren(new[] { rechte[1] }, "DeleteBerechtigungEinzeln");
 
             Assert.Equal("Meldung durch VDB", Assert.Single(_meldungen.Titel));
             Assert.StartsWith("Fehler 404", _meldungen.Texte[0]);
@@ -202,7 +216,7 @@ namespace BackEnd.Tests
         {
             VdbVvwAPIHelper.result_getListeBekanntgabeadressen = null;
 
-            _api.VDBLogInAsync(null, string.Empty).GetAwaiter().GetResult();
+            Ausfuehren(null, string.Empty);
 
             var adresse = Assert.Single(VdbVvwAPIHelper.result_getListeBekanntgabeadressen);
             Assert.Equal(7, adresse.Id);
@@ -229,7 +243,7 @@ namespace BackEnd.Tests
         {
             var rechte = Uebertragen();
 
-            _api.VDBLogInAsync(new[] { rechte[0] }, "PostBerechtigungPDF").GetAwaiter().GetResult();
+            Ausfuehren(new[] { rechte[0] }, "PostBerechtigungPDF");
 
             var pfad = Gespeichert("r1001a").AuthorisationGeneratedDocumentLocation;
             var inhalt = File.ReadAllText(pfad, Encoding.ASCII);
@@ -242,17 +256,17 @@ namespace BackEnd.Tests
         public void Anmeldung_Fehler_WerdenZuDenAusnahmenDerOberflaeche()
         {
             VdbSettings.Default.VdbPasswort = "falsch";
-            var falsch = Assert.Throws<InvalidOperationException>(() => _api.VDBLogInAsync(null, "").GetAwaiter().GetResult());
+            var falsch = Assert.Throws<InvalidOperationException>(() => Ausfuehren(null, ""));
             Assert.Contains("Benutzername oder Passwort ist falsch", falsch.Message);
             Assert.DoesNotContain("Error connecting to", falsch.Message);
 
             VdbSettings.Default.VdbPasswort = "geheim";
             VdbSettings.Default.VdbTimeoutSekunden = 1;
             _server.Anmeldeverzoegerung = TimeSpan.FromSeconds(3);
-            Assert.Throws<TimeoutException>(() => _api.VDBLogInAsync(null, "").GetAwaiter().GetResult());
+            Assert.Throws<TimeoutException>(() => Ausfuehren(null, ""));
 
             _server.Stop();
-            var weg = Assert.Throws<InvalidOperationException>(() => _api.VDBLogInAsync(null, "").GetAwaiter().GetResult());
+            var weg = Assert.Throws<InvalidOperationException>(() => Ausfuehren(null, ""));
             Assert.Contains("Error connecting to", weg.Message);
             Assert.Equal(new[] { "POST auth/login", "POST auth/login" }, _server.Anfragen);
         }
@@ -262,13 +276,13 @@ namespace BackEnd.Tests
         [Fact]
         public void UriJeAktion_FuelltOrganisationUndVollmacht_UnbekannteAktionWirft()
         {
+            Assert.Throws<ArgumentException>(() => Ausfuehren(null, "Unbekannt"));
             VdbSettings.Default.VdbBaseAddress = "http://127.0.0.1:1/vdb/api";
 
             Assert.Equal("http://127.0.0.1:1/vdb/api/organizations/4711/tax-powers-of-attorney/12", VdbVvwAPIHelper.VDBGetUriForAction("DeleteBerechtigungEinzeln", "4711", "12"));
             Assert.Equal("http://127.0.0.1:1/vdb/api/organizations/4%2F7/announcement-addresses", VdbVvwAPIHelper.VDBGetUriForAction("GetBekanntgabeadressenListe", "4/7"));
             Assert.Equal("http://127.0.0.1:1/vdb/api/organizations/1/tax-powers-of-attorney/2/pdf", VdbVvwAPIHelper.VDBGetUriForAction("PostBerechtigungPDF", "1", "2"));
             Assert.Throws<ArgumentException>(() => VdbVvwAPIHelper.VDBGetUriForAction("GetListeBekanntgabeadressen", "1"));
-            Assert.Throws<ArgumentException>(() => _api.VDBLogInAsync(null, "Unbekannt").GetAwaiter().GetResult());
         }
 
         [Theory]
@@ -329,6 +343,82 @@ namespace BackEnd.Tests
             Assert.Equal(1, kanzlei.DeleteRecht(neu));
             kanzlei.Refresh();
             Assert.Equal(4, kanzlei.VdbVvwRechteListe.Count);
+        }
+
+        // ---- ELSTER side and export (VdbVvwHelper) ----
+
+        [Fact]
+        public void Elster_Beantragen_SendetJeArtDenAuftrag_UndSpeichertDenStatus()
+        {
+            var rechte = Rechte1001();
+            using (var helper = new VdbVvwHelper())
+                Assert.Equal(2, helper.UebertragungVdbVvwBRM(rechte));
+
+            var gesendet = Directory.GetFiles(Path.Combine(_postfach, "Eingang")).Select(Path.GetFileName).OrderBy(n => n);
+            Assert.Equal(new[] { "0001_VMoVMVStBAnlage.xml", "0002_AbrufvollmachtAnlage.xml" }, gesendet);
+            var gespeichert = Gespeichert("r1001b");
+            Assert.Equal(AntragsStatus.Eingereicht, gespeichert.Status);
+            Assert.NotNull(gespeichert.Antragsdatum);
+            Assert.Equal("a1b2c3d4", gespeichert.CertGuid);
+            Assert.Empty(_meldungen.Texte);
+        }
+
+        [Fact]
+        public void Elster_Stornieren_OhneVollmachtId_ZeigtDenFehler_MitIdStorniert()
+        {
+            var rechte = Rechte1001();
+            using (var helper = new VdbVvwHelper())
+            {
+                Assert.Equal(0, helper.StornierungStKtoBRM(new[] { rechte[1] }));
+                Assert.Contains("VollmachtID ist anzugeben.", Assert.Single(_meldungen.Texte));
+                Assert.Contains("VollmachtID ist anzugeben.", Gespeichert("r1001b").Fehler);
+
+                rechte[1].AntragsId = "VM-0815";
+                Assert.Equal(1, helper.StornierungStKtoBRM(new[] { rechte[1] }));
+                Assert.Equal(1, helper.AbrufRechteListe(rechte));
+            }
+            Assert.Equal(AntragsStatus.Storniert, Gespeichert("r1001b").Status);
+            Assert.Equal("VM-0815", Gespeichert("r1001b").AntragsId);
+            Assert.Equal(AntragsStatus.NichtBeantragt, Gespeichert("r1001a").Status);
+        }
+
+        [Fact]
+        public void Elster_OhneZertifikat_MeldetUndSendetNichts()
+        {
+            using (var helper = new VdbVvwHelper())
+            {
+                helper.SelectCert("unbekannt");
+                Assert.Null(helper.Certificate);
+                helper.SelectCert("a1b2c3d4");
+                Assert.Equal("Kanzlei Beispiel", helper.Certificate.Owner);
+                helper.Certificate.PathToKeystore = Path.Combine(_ordner, "fehlt.pfx");
+
+                Assert.Equal(0, helper.UebertragungVdbVvwBRM(Rechte1001().Take(1)));
+            }
+            Assert.False(Directory.Exists(Path.Combine(_postfach, "Eingang")));
+            Assert.Single(_meldungen.Texte);
+            Assert.Equal(AntragsStatus.NichtBeantragt, Gespeichert("r1001a").Status);
+        }
+
+        [Fact]
+        public void ExportVdb_SchreibtJeSteuernummerEineZeile_UndNenntWasFehlt()
+        {
+            var rechte = Rechte1001();
+            rechte[0].SteuernummerFinanzamtListe.Add(new SteuernummerFinanzamtDaten { FinanzamtsNr = "9143", Steuernummer = "143/1;2" });
+            rechte[1].SteuerId = null;
+            IList<IVdbVvwRecht> liste = rechte.Cast<IVdbVvwRecht>().ToList();
+            var datei = Path.Combine(_ordner, "export.csv");
+
+            string meldung;
+            using (var helper = new VdbVvwHelper())
+                meldung = helper.ExportVdb(ref liste, datei);
+
+            Assert.Equal(new[] { "r1001a" }, liste.Select(r => r.ItemId));
+            Assert.Equal("Nicht exportiert:\nMuster (1001): keine Steuer-ID", meldung);
+            var zeilen = File.ReadAllLines(datei, Encoding.UTF8);
+            Assert.Equal(3, zeilen.Length);
+            Assert.Equal("1001;Person;Muster;Erika;;12345678901;17.05.1970;9198;198/123/45678;keinAbruf;01.01.2025;;ja;ja;ja;TRADE_TAX;KEINE", zeilen[1]);
+            Assert.Contains(";9143;\"143/1;2\";", zeilen[2]);
         }
 
         private static string RepoRoot()

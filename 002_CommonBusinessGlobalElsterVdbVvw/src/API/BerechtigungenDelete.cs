@@ -8,6 +8,7 @@ using System.Linq;
 using System.Net;
 using System.Net.Http;
 using System.Reflection;
+using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using static Common.Business.Global.Elster.VdbVvw.Static;
@@ -90,6 +91,8 @@ namespace Common.Business.Global.Elster.VdbVvw.API
 
           // A conflict blocks on a modal dialog for each affected entry and leaves the local
           // record unchanged.
+          // Mono's MessageBox leaves a WinForms SynchronizationContext on a thread without message loop: restore the caller's.
+          SynchronizationContext kontext = SynchronizationContext.Current;
           MessageBox.Show("Fehler 409 - StatusCode Conflict\n\n" +
                                         "Die Vollmacht konnte nicht gelöscht werden,\n" +
                                           "da sie zwischenzeitlich geändert wurde,\n" +
@@ -98,6 +101,7 @@ namespace Common.Business.Global.Elster.VdbVvw.API
                                          "Meldung durch VDB - Vollmacht löschen",
                                          MessageBoxButtons.OK,
                                          MessageBoxIcon.Exclamation);
+          SynchronizationContext.SetSynchronizationContext(kontext);
         }
         else
         {
