@@ -224,7 +224,8 @@ namespace Dorrinex.Business.Global.EricMtApiWrapper
                     new XElement(ns + "Eingang", Path.GetFileNameWithoutExtension(datei)),
                     new XElement(ns + "Datenart", (string)doc.Root.Element(Ns + "TransferHeader").Element(Ns + "DatenArt")),
                     new XElement(ns + "Vollmachtgeber", name),
-                    Wert("VollmachtID") == null ? null : new XElement(ns + "VollmachtID", Wert("VollmachtID"))));
+                    // a new power of attorney gets its VollmachtID from the server: "VM" and its Eingang number
+                    new XElement(ns + "VollmachtID", Wert("VollmachtID") ?? "VM" + Path.GetFileName(datei).Substring(0, 4))));
             }
             return liste;
         }
