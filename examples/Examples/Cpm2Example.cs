@@ -46,6 +46,7 @@ namespace Examples
                 Ausfuehren(library, new SyncRolesCommandAction());
                 Ausfuehren(library, new UpdateTaxAdvisorFirmAction(), ("KanzleiId", "0", null));
                 Ausfuehren(library, new SyncClientTeamAction(), ("MandantId", "10001", null));
+                Ausfuehren(library, new CreateOrUpdateContactAction(), ("MandantId", "10002", null));
                 Ausfuehren(library, new DeactivateClientAction(), ("MandantId", "10002", null), ("OperationId", "0c7d2a55-1111-4c3e-9a1b-5d6e7f809a01", null));
                 Ausfuehren(library, new CreateServiceAgreementFromTemplateAction
                 {
@@ -141,7 +142,12 @@ namespace Examples
                 case UpdateTaxAdvisorFirmCommand ut:
                     Console.WriteLine("   TaxAdvisorFirm: {0} / {1}, {2} {3}, {4}", ut.TaxAdvisorFirm.Name, ut.TaxAdvisorFirm.ShortName, ut.TaxAdvisorFirm.Address?.PostalCode, ut.TaxAdvisorFirm.Address?.City, ut.TaxAdvisorFirm.Email);
                     break;
+                case CreateOrUpdateContactCommand co:
+                    Console.WriteLine("   Contact {0}: {1} ({2}), {3}", Id(co.Contact?.Id), co.Contact?.Name, co.Contact?.ContactType,
+                        string.Join("; ", co.Contact?.Addresses.Select(a => a.AddressLine1 + ", " + a.PostalCode + " " + a.City) ?? new string[0]));
+                    break;
                 case SyncClientTeamCommand st:
+                    Console.WriteLine("   ClientId {0}", Id(st.ClientId));
                     foreach (var m in st.ClientTeamMembers) Console.WriteLine("   Team: client {0} employee {1} role {2}", Id(m.ClientId), Id(m.EmployeeId), Id(m.RoleId));
                     break;
                 case DeactivateClientCommand dc:

@@ -27,12 +27,16 @@ namespace Examples
                 Kz10 = Ja1BaseSType.Item1,
                 Kz10Specified = true,
             };
-            // Kennzahlen with amounts: "81=1000" sets Kz81
+            // Kennzahlen: "81=1000" sets Kz81, "66=6543.21" the amount Kz66, "22=1" the flag Kz22
             for (int i = 3; i < args.Length; i++)
             {
                 var teile = args[i].Split('=');
                 var property = typeof(Umsatzsteuervoranmeldung_m472961002_CType).GetProperty("Kz" + teile[0]);
-                property.SetValue(voranmeldung, teile[1]);
+                // The text as the Kennzahl's type: an amount in invariant culture, a digit as the enum's member
+                var typ = property.PropertyType;
+                var wert = typ.IsEnum ? Enum.Parse(typ, "Item" + teile[1]) : Convert.ChangeType(teile[1], typ, CultureInfo.InvariantCulture);
+                property.SetValue(voranmeldung, wert);
+                typeof(Umsatzsteuervoranmeldung_m472961002_CType).GetProperty("Kz" + teile[0] + "Specified")?.SetValue(voranmeldung, true);
             }
             var anmeldung = new Anmeldungssteuern_CType
             {

@@ -229,7 +229,10 @@ namespace BackEnd.Tests
             Assert.False(deaktiviert.suppressMissingIdError);
             Assert.Equal("DeactivateClientCommand Bau GmbH", md.Description);
             Assert.Equal("6f1c2a10-0000-4000-8000-000000000001", Gesendet<DeleteContactCommand>().ContactId.Value);
-            Assert.Equal("CreateOrUpdateContactCommand", Gesendet<CreateOrUpdateContactCommand>().Header.Command);
+            var kontakt = Gesendet<CreateOrUpdateContactCommand>();
+            Assert.Equal("CreateOrUpdateContactCommand", kontakt.Header.Command);
+            Assert.Equal(new[] { Meier, "Hans Meier", "Gartenweg 5", "90403", "Nürnberg" }, new[] { kontakt.Contact.Id.Value, kontakt.Contact.Name,
+                kontakt.Contact.Addresses[0].AddressLine1, kontakt.Contact.Addresses[0].PostalCode, kontakt.Contact.Addresses[0].City });
 
             var fehlt = new DeleteContactAction();
             Assert.False(Ausfuehren(fehlt, library, "MandantId=5", "IsKanzlei=1"));
@@ -244,7 +247,9 @@ namespace BackEnd.Tests
             Assert.True(Ausfuehren(new SyncRolesCommandAction(), library));
             Assert.True(Ausfuehren(new UpdateTaxAdvisorFirmAction(), library, "KanzleiId=0"));
 
-            var team = Assert.Single(Gesendet<SyncClientTeamCommand>().ClientTeamMembers);
+            var teamCommand = Gesendet<SyncClientTeamCommand>();
+            Assert.Equal(Meier, teamCommand.ClientId.Value);
+            var team = Assert.Single(teamCommand.ClientTeamMembers);
             Assert.Equal(new[] { Meier, "6f1c2a10-0000-4000-8000-0000000a0001", "6f1c2a10-0000-4000-8000-0000000f0001" },
                 new[] { team.ClientId.Value, team.EmployeeId.Value, team.RoleId.Value });
             Assert.Equal("Hauptansprechpartner des Mandanten", Assert.Single(Gesendet<SyncRolesCommand>().Roles).Description);
@@ -255,6 +260,13 @@ namespace BackEnd.Tests
             var fehlt = new UpdateTaxAdvisorFirmAction();
             Assert.False(Ausfuehren(fehlt, library, "KanzleiId=9"));
             Assert.Equal("Kanzlei Nr. 9 existiert nicht", fehlt.Exception.Message);
+
+            // ohne Team nennt der Befehl trotzdem den Mandanten
+            Directory.Delete(_outbox, true);
+            Assert.True(Ausfuehren(new SyncClientTeamAction(), Bibliothek(json => ((JObject)Mandant(json, 10001)["Daten"]).Remove("Zustaendigkeiten")), "MandantId=10001"));
+            teamCommand = Gesendet<SyncClientTeamCommand>();
+            Assert.Empty(teamCommand.ClientTeamMembers);
+            Assert.Equal(Meier, teamCommand.ClientId.Value);
         }
 
         [Fact]

@@ -90,7 +90,7 @@ namespace Common.Business.Global.CPM2.Messages
         }
 
         /// <summary>
-        /// Throws when the client does not exist; otherwise the command carries only the header.
+        /// Throws when the client does not exist; otherwise the command carries the client's contact.
         /// </summary>
         public CreateOrUpdateContactCommand GetCreateOrUpdateContactCommand(IBOLibrary library, ActionProperty tenantId, ActionProperty operationId, ActionProperty operationTags, uint mandantNr, out string mandantName)
         {
@@ -106,8 +106,8 @@ namespace Common.Business.Global.CPM2.Messages
             }
             mandantName = mandant.GetKurzbezeichnung();
 
-            // The returned interface is not used.
-            mandant.GetMandantenInterface();
+            // The client's own contact, mapped from its master data as in the full sync.
+            result.Contact = FillCpmClientContacts.GetMandantContact(mandant, mandant.GetMandantenInterface());
 
             return result;
         }

@@ -110,6 +110,9 @@ namespace Common.Business.Global.CPM2.Messages
 
             IMandantenDaten mandantenDaten = mandant.GetMandantenInterface();
 
+            // The command names its client, also when the team is empty.
+            result.ClientId = FillCommandHelper.GetMandantUuid(mandant);
+
             // The client's uuid links the team members to the client on the receiving side.
             FillCommandHelper.GetClientTeamMembers(result.ClientTeamMembers, FillCommandHelper.GetMandantUuid(mandant), mandantenDaten);
 
