@@ -74,20 +74,20 @@ namespace Common.Business.Global.Elster.VdbVvw
         }
 
         /// <summary>
-        /// Vollmachten für Mandanten oder Kanzleien; bestehende werden übergangen.
+        /// Vollmachten für Mandanten oder Kanzleien; bestehende (alle gespeicherten, nicht nur die der Ansicht) werden übergangen.
         /// </summary>
         public void AddNewVdbVvwRechte(IEnumerable<MandantOrKanzlei> mandantNrListe)
         {
-            foreach (IVdbVvwRecht recht in _dataProvider.NeueRechte(mandantNrListe, VdbVvwRechteListe, false))
+            foreach (IVdbVvwRecht recht in _dataProvider.NeueRechte(mandantNrListe, _dataProvider.LoadVdbVvwRechte(null), false))
                 VdbVvwRechteListe.Add(recht);
         }
 
         /// <summary>
-        /// Steuerkonto-Rechte, je Paar aus Mandant und Steuernummer eines.
+        /// Steuerkonto-Rechte, je Paar aus Mandant und Steuernummer eines; bestehende (alle gespeicherten) werden übergangen.
         /// </summary>
         public void AddNewVdbVvwRechteStKto(IEnumerable<MandantOrKanzlei> mandantNrListe)
         {
-            foreach (IVdbVvwRecht recht in _dataProvider.NeueRechte(mandantNrListe, VdbVvwRechteListe, true))
+            foreach (IVdbVvwRecht recht in _dataProvider.NeueRechte(mandantNrListe, _dataProvider.LoadVdbVvwRechte(null), true))
                 VdbVvwRechteListe.Add(recht);
         }
 

@@ -88,7 +88,7 @@ namespace Common.Business.Global.Elster.VdbVvw
                 return -1;
             }
 
-            var vollmachten = liste.Where(r => r.ArtdesRechts == nameof(AntragsTyp.keinAbruf) || string.IsNullOrEmpty(r.ArtdesRechts)).ToList();
+            var vollmachten = liste.Where(IstVollmacht).ToList();
             var abrufvollmachten = liste.Except(vollmachten).ToList();
             if (vollmachten.Count > 0)
                 BrmProvider.VMoVmvStBAnlage(vollmachten.Select(r => new VdbVvwVollmacht(r)).ToList(), fehlerList, Certificate);
@@ -142,8 +142,9 @@ namespace Common.Business.Global.Elster.VdbVvw
         }
 
         /// <summary>
-        /// Steuerkontoabruf: fragt für Rechte mit genehmigtem oder begrenztem Abruf das Postfach nach
-        /// dem Steuerkonto und vermerkt den Abruf (LetzterBelegabruf). Gibt die Zahl der Bereitstellungen zurück.
+        /// Steuerkontoabruf: holt für Rechte mit genehmigtem oder begrenztem Abruf die Steuerkonto-Bereitstellungen
+        /// des Postfachs wie der DIVA-Abruf ab (herunterladen, in die Bibliothek übernehmen, quittieren) und
+        /// vermerkt den Abruf (LetzterBelegabruf). Gibt die Zahl der Bereitstellungen zurück.
         /// </summary>
         public int AbholungPOZ(IEnumerable<IVdbVvwRecht> antraege)
         {
@@ -160,9 +161,15 @@ namespace Common.Business.Global.Elster.VdbVvw
                 return -1;
             }
 
-            int anzahl = BrmProvider.PostfachAnfrage(new List<string> { "Steuerkonto" }, Certificate, fehlerList);
+            var bescheide = new List<DivaBescheid>();
+            int anzahl = _rechteDataProvider.SendPostfachAnfrage(new List<string> { "Steuerkonto" }, Certificate, bescheide, fehlerList, null);
             if (anzahl >= 0)
             {
+                BrmProvider.GetDivaDatenOtto(Certificate, null, bescheide, fehlerList, CancellationToken.None);
+                foreach (DivaBescheid bescheid in bescheide.Where(b => b.ReturnCode == DivaBescheidReturnCode.Downloaded))
+                    _rechteDataProvider.BescheidVerarbeiten(bescheid, fehlerList);
+                _rechteDataProvider.SendDivaEmpfangsbestaetigung(Certificate, bescheide, fehlerList, null);
+                fehlerList.AddRange(_rechteDataProvider.GetSystemMessages() ?? new List<string>());
                 foreach (IVdbVvwRecht recht in liste)
                 {
                     recht.LetzterBelegabruf = DateTime.Now;
@@ -175,8 +182,9 @@ namespace Common.Business.Global.Elster.VdbVvw
         }
 
         /// <summary>
-        /// Holt die Vollmachtenliste (VN-Sicht) von ELSTER und gleicht die Rechte über die
-        /// VollmachtID (AntragsId), sonst den Vollmachtgeber ab: die VollmachtID wird zur AntragsId, nicht beantragte gelten als offen.
+        /// Holt die Vollmachtenliste (VN-Sicht) von ELSTER und gleicht die Rechte über die VollmachtID (AntragsId) ab,
+        /// beantragte Rechte ohne Treffer über Vollmachtgeber und Art (Datenart des Antrags); jeder Eintrag geht an
+        /// höchstens ein Recht. Die VollmachtID wird zur AntragsId, nicht beantragte gelten als offen.
         /// Gibt die Zahl der gefundenen Rechte zurück, -1 bei einem Fehler.
         /// </summary>
         public int AbrufRechteListe(IEnumerable<IVdbVvwRecht> antraege)
@@ -200,20 +208,26 @@ namespace Common.Business.Global.Elster.VdbVvw
                 .Select(e => new
                 {
                     Vollmachtgeber = e.Elements().FirstOrDefault(x => x.Name.LocalName == "Vollmachtgeber")?.Value,
-                    VollmachtId = e.Elements().FirstOrDefault(x => x.Name.LocalName == "VollmachtID")?.Value
+                    VollmachtId = e.Elements().FirstOrDefault(x => x.Name.LocalName == "VollmachtID")?.Value,
+                    Datenart = e.Elements().FirstOrDefault(x => x.Name.LocalName == "Datenart")?.Value
                 })
                 .ToList();
 
+            // Einträge, die ein Recht schon über seine VollmachtID hält, gehen an kein anderes
+            var vergeben = new HashSet<string>(liste.Select(r => r.AntragsId).Where(id => !string.IsNullOrEmpty(id)));
             int gefunden = 0;
             foreach (IVdbVvwRecht recht in liste)
             {
                 string vollmachtgeber = string.IsNullOrEmpty(recht.AuthorisationCompanyName)
                     ? string.Join(", ", new[] { recht.Name, recht.Vorname }.Where(s => !string.IsNullOrEmpty(s)))
                     : recht.AuthorisationCompanyName;
+                string datenart = IstVollmacht(recht) ? "VMoVMVStBAnlage" : "AbrufvollmachtAnlage";
                 var eintrag = eintraege.LastOrDefault(e => !string.IsNullOrEmpty(recht.AntragsId) && e.VollmachtId == recht.AntragsId)
-                              ?? eintraege.LastOrDefault(e => string.Equals(e.Vollmachtgeber, vollmachtgeber, StringComparison.OrdinalIgnoreCase));
+                              ?? eintraege.LastOrDefault(e => recht.Status != AntragsStatus.NichtBeantragt && e.Datenart == datenart && !vergeben.Contains(e.VollmachtId)
+                                                              && string.Equals(e.Vollmachtgeber, vollmachtgeber, StringComparison.OrdinalIgnoreCase));
                 if (eintrag == null)
                     continue;
+                vergeben.Add(eintrag.VollmachtId);
 
                 gefunden++;
                 if (!string.IsNullOrEmpty(eintrag.VollmachtId))
@@ -265,6 +279,29 @@ namespace Common.Business.Global.Elster.VdbVvw
             recht.LetzterBelegabruf = DateTime.Now;
             recht.Store();
             return anzahl;
+        }
+
+        /// <summary>
+        /// DIVA-Belegabruf: fragt mit dem Zertifikat (dem gewählten, sonst dem ersten) das Postfach ab und füllt
+        /// bescheide; Fehler der Anfrage bleiben in fehlerList. false ohne Zertifikat (der Fehler wird gezeigt).
+        /// </summary>
+        public bool DivaPostfachAnfrage(IList<DivaBescheid> bescheide, IList<string> fehlerList)
+        {
+            if (!ZertifikatVorhanden(fehlerList))
+            {
+                ZeigeFehler("DIVA Belegabruf", fehlerList);
+                return false;
+            }
+            _rechteDataProvider.SendPostfachAnfrage(Certificate, bescheide, fehlerList, null);
+            return true;
+        }
+
+        /// <summary>
+        /// Rechte ohne Abruf (ArtdesRechts keinAbruf oder leer) werden als Vollmacht beantragt, die übrigen als Abrufvollmacht.
+        /// </summary>
+        private static bool IstVollmacht(IVdbVvwRecht recht)
+        {
+            return recht.ArtdesRechts == nameof(AntragsTyp.keinAbruf) || string.IsNullOrEmpty(recht.ArtdesRechts);
         }
 
         #endregion

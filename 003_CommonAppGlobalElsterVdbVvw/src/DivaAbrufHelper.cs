@@ -20,8 +20,8 @@ namespace Common.App.Global.Elster.VdbVvw
         /// </summary>
         public async void GetDivaDaten(CertInfo certInfo, List<DivaBescheid> bescheide, List<string> fehlerliste)
         {
-            // Counted before the download, so the limit check below uses the number of notices
-            // passed in, not the number retrieved.
+            // The notices passed in are those the mailbox query found (SendPostfachAnfrage), so the
+            // limit check below counts the query's hits.
             var anzahlBescheide = bescheide.Count;
             var maxAnzahlBescheide = 5000;
             DateTime? now = null;
@@ -47,13 +47,13 @@ namespace Common.App.Global.Elster.VdbVvw
                     SplashScreenManager.ShowForm(typeof(WaitForm1));
                     _RechteDataProvider.SendDivaEmpfangsbestaetigung(certInfo, bescheide, fehlerliste, Notify);
                     SplashScreenManager.CloseForm();
+                    MessageBox.Show("Die Quittierung wurde an die Finanzverwaltung geschickt.");
                 }
 
                 // System messages are appended after the receipt, so they are reported alongside
                 // the retrieval errors.
                 fehlerliste.AddRange(_RechteDataProvider.GetSystemMessages());
 
-                MessageBox.Show("Die Quittierung wurde an die Finanzverwaltung geschickt.");
                 if (fehlerliste.Any())
                 {
                     WerteFehlerlisteAus(fehlerliste);

@@ -677,9 +677,13 @@ namespace Common.App.Global.Elster.VdbVvw
 				DivaAbrufHelper myDivaAbrufHelper = new DivaAbrufHelper();
 				using (VdbVvwHelper helper = new VdbVvwHelper())
 				{
-					// the certificate of the focused right
+					// das Zertifikat des fokussierten Rechts, sonst das erste (wie bei den übrigen ELSTER-Aufträgen);
+					// abgeholt werden die Bescheide, die die Postfachanfrage findet
 					helper.SelectCert((gridView1.GetFocusedRow() as IVdbVvwRecht)?.CertGuid);
-					myDivaAbrufHelper.GetDivaDaten(helper.Certificate, new List<DivaBescheid>(), new List<string>());
+					var bescheide = new List<DivaBescheid>();
+					var fehlerliste = new List<string>();
+					if (helper.DivaPostfachAnfrage(bescheide, fehlerliste))
+						myDivaAbrufHelper.GetDivaDaten(helper.Certificate, bescheide, fehlerliste);
 				}
 
 				Static.Trace.TraceInformation("Divaabruf - Ende");

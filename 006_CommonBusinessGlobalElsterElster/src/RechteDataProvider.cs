@@ -207,16 +207,21 @@ namespace Common.Business.Global.Elster.ElsterVdb
 
         #region DIVA
 
-        /// <summary>
-        /// Fragt das Postfach ab und legt je Bereitstellung einen DivaBescheid an (Anhänge mit der
-        /// Referenz-Id als Inhalt). Gibt die Zahl der Bescheide zurück, oder das Ergebnis der
-        /// Anfrage, wenn es kleiner 1 ist.
-        /// </summary>
         public int SendPostfachAnfrage(CertInfo certInfo, IList<DivaBescheid> bescheide, IList<string> fehlerList, Action<string> notifyAction)
+        {
+            return SendPostfachAnfrage(DivaDatenarten, certInfo, bescheide, fehlerList, notifyAction);
+        }
+
+        /// <summary>
+        /// Fragt das Postfach nach den Datenarten ab (DIVA-Bescheide oder etwa "Steuerkonto") und legt je
+        /// Bereitstellung einen DivaBescheid an (Anhänge mit der Referenz-Id als Inhalt). Gibt die Zahl der
+        /// Bescheide zurück, oder das Ergebnis der Anfrage, wenn es kleiner 1 ist.
+        /// </summary>
+        public int SendPostfachAnfrage(IList<string> datenarten, CertInfo certInfo, IList<DivaBescheid> bescheide, IList<string> fehlerList, Action<string> notifyAction)
         {
             notifyAction?.Invoke("Sende Anfrage...");
 
-            int result = this.ElsterBrmProvider.PostfachAnfrage(DivaDatenarten, certInfo, fehlerList);
+            int result = this.ElsterBrmProvider.PostfachAnfrage(datenarten, certInfo, fehlerList);
             if (result < 1)
             {
                 if (result == 0)

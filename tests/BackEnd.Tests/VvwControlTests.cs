@@ -172,7 +172,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void Hinzufuegen_UeberDieMandantenauswahl()
+        public void Hinzufuegen_UeberDieMandantenauswahl_UebergehtBestehendeRechte()
         {
             Starte("Steuerkontoabfrage", "", "Kanzlei", async h =>
             {
@@ -180,8 +180,12 @@ namespace BackEnd.Tests
                 h.Klick("barButtonItemAddStkto");
                 await h.Ruhe();
                 Assert.Equal(1002u, h.Ausgewaehlt().Single().MandantNr);
+                h.Picker = alle => alle;
+                h.Klick("barButtonItemAdd");
+                await h.Ruhe();
             });
-            Assert.Single(Rechte(), r => r.MandantNr == 1002);
+            Assert.Equal(2, Rechte().Count(r => r.MandantNr == 1002));
+            Assert.Equal(2, Rechte().Count(r => r.MandantNr == 1001));
         }
 
         [Fact]
@@ -249,27 +253,32 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void AbrufStatus_GibtDieVollmachtId_DannStorniertElster()
+        public void AbrufStatus_GibtJedemBeantragtenRechtSeineVollmachtId_DannStorniertElster()
         {
             Starte("Vollmacht", "1001", "Mandant", async h =>
             {
-                h.Auswahl(0);
+                h.Klick("barButtonItemAddStkto");
+                await h.Ruhe();
+                h.Auswahl(0, 1);
                 h.Klick("barButtonItemRechtBeantragen");
                 await h.Ruhe();
                 h.Klick("barButtonItemAbrufRechteListe");
                 await h.Ruhe();
                 Assert.Equal(DateTime.Today, Recht("r1001a").LastSynchronisationAt.Value.Date);
-                Assert.Equal("VM0001", Recht("r1001a").AntragsId);
-                h.Auswahl(0);
+                h.Auswahl(1);
                 h.Klick("barButtonItemStorno");
                 await h.Ruhe();
             });
-            Assert.Equal(AntragsStatus.Storniert, Recht("r1001a").Status);
+            Assert.Equal(new[] { "VM0001", "VM0002", null }, Rechte().Where(r => r.MandantNr == 1001).Select(r => r.AntragsId));
+            Assert.Equal(AntragsStatus.NichtBeantragt, Rechte().Last().Status);
+            Assert.Equal(AntragsStatus.Storniert, Recht("r1001b").Status);
+            Assert.Contains(">VM0002<", File.ReadAllText(Path.Combine(_ordner, "postfach", "Eingang", "0003_VMWiderruf.xml")));
         }
 
         [Fact]
-        public void SteuerkontoAbruf_MitGenehmigtemRecht_VermerktDenAbruf()
+        public void SteuerkontoAbruf_MitGenehmigtemRecht_HoltDasSteuerkontoUndVermerktDenAbruf()
         {
+            var bereitstellung = Bereitstellung("Steuerkonto", "stk1", "9181081508155");
             Starte("Steuerkontoabfrage", "1001", "Mandant", async h =>
             {
                 h.Auswahl(0);
@@ -278,8 +287,13 @@ namespace BackEnd.Tests
                 h.Auswahl(0);
                 h.Klick("barButtonItemBelegabruf");
                 await h.Ruhe();
-            });
+                h.Auswahl(0);
+                h.Klick("barButtonItemBeleganzeige");
+                await h.Ruhe();
+            }, out var meldungen);
             Assert.Equal(DateTime.Today, Recht("r1001b").LetzterBelegabruf.Date);
+            Assert.Contains("Steuerkonto (stk1): Beleg.pdf", meldungen);
+            Assert.Contains("bestaetigt=\"true\"", File.ReadAllText(bereitstellung));
         }
 
         [Fact]
@@ -295,13 +309,11 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void DivaBelegabruf_LaeuftMitDemZertifikatDesRechts()
+        public void DivaBelegabruf_SpeichertUndQuittiertDieBescheideDesPostfachs()
         {
+            var bereitstellung = Bereitstellung("DivaBescheidESt", "be1", "9198012345678");
             Starte("Vollmacht", "1001", "Mandant", async h =>
             {
-                h.Auswahl(0);
-                h.Klick("barButtonItemRechtBeantragen");
-                await h.Ruhe();
                 var knopf = h.Feld<BarItem>("barButtonItemBelegabruf");
                 Assert.Equal("DIVA Belegabruf", knopf.Caption);
                 knopf.Visibility = BarItemVisibility.Always;
@@ -309,8 +321,10 @@ namespace BackEnd.Tests
                 knopf.PerformClick();
                 await h.Ruhe(() => h.Meldungen.Count > 0);
             }, out var meldungen);
-            Assert.Equal("Die Quittierung wurde an die Finanzverwaltung geschickt.", meldungen.Last());
-            Assert.DoesNotContain(meldungen, m => m.Contains("Keystore"));
+            Assert.Contains("Die Quittierung wurde an die Finanzverwaltung geschickt.", meldungen);
+            using (var library = ResourceConnection.ConnectToLibrary(OpenMode.MODE_READ))
+                Assert.Equal("be1", library.GetDivaBescheide().Single().IdAbholung);
+            Assert.Contains("bestaetigt=\"true\"", File.ReadAllText(bereitstellung));
         }
 
         [Fact]
@@ -491,6 +505,14 @@ namespace BackEnd.Tests
         }
 
         // ---- helpers ----
+
+        /// <summary>A provision with one attachment in the ELSTER stand-in's mailbox folder.</summary>
+        private string Bereitstellung(string datenart, string id, string steuernummer)
+        {
+            File.WriteAllText(Path.Combine(_ordner, "postfach", id + ".pdf"), "%PDF-1.4");
+            File.WriteAllText(Path.Combine(_ordner, "postfach", id + ".xml"), $"<Bereitstellung datenart=\"{datenart}\" id=\"{id}\" ticket=\"t{id}\"><Meta name=\"steuernummer\">{steuernummer}</Meta><Anhang bezeichnung=\"Beleg\" typ=\"pdf\" referenzId=\"{id}\" datei=\"{id}.pdf\"/></Bereitstellung>");
+            return Path.Combine(_ordner, "postfach", id + ".xml");
+        }
 
         private static IVdbVvwRecht Recht(string itemId) { return Rechte().FirstOrDefault(r => r.ItemId == itemId); }
 
