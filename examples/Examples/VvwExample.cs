@@ -98,6 +98,19 @@ namespace Examples
             Environment.SetEnvironmentVariable("DORRINEX_PROFILE_ROOT", Path.Combine(work, "profil"));
             Environment.SetEnvironmentVariable("ELSTER_POSTFACH", postfach);
             Directory.SetCurrentDirectory(work);
+            // three DIVA notices for two clients (1001, 1002) and a tax account of 1001
+            Bereitstellung(postfach, "DivaBescheidESt", "est2023", "9198012345678", "Anhang bezeichnung=\"ESt-Bescheid 2023\" typ=\"pdf\"", "est2023.pdf", "%PDF-1.4 ESt 2023");
+            Bereitstellung(postfach, "DivaBescheidGewSt", "gewst2023", "9143022233344", "Anhang bezeichnung=\"GewSt-Messbescheid 2023\" typ=\"pdf\"", "gewst2023.pdf", "%PDF-1.4 GewSt 2023");
+            Bereitstellung(postfach, "DivaBescheidKSt", "kst2023", "9143022233344", "Anhang bezeichnung=\"KSt-Bescheid 2023\" typ=\"pdf\"", "kst2023.pdf", "%PDF-1.4 KSt 2023");
+            Bereitstellung(postfach, "Steuerkonto", "stkto2025", "9181081508155", "Datenpaket", "stkto2025-daten.xml",
+                File.ReadAllText(Path.Combine(root, "examples", "Examples", "data", "elster", "steuerkonto.xml")));
+        }
+
+        /// <summary>A provision file of the ELSTER stand-in's mailbox and the file it names.</summary>
+        private static void Bereitstellung(string postfach, string datenart, string id, string steuernummer, string teil, string datei, string inhalt)
+        {
+            File.WriteAllText(Path.Combine(postfach, datei), inhalt);
+            File.WriteAllText(Path.Combine(postfach, id + ".xml"), $"<Bereitstellung datenart=\"{datenart}\" id=\"{id}\" ticket=\"t-{id}\">\n  <Meta name=\"steuernummer\">{steuernummer}</Meta>\n  <{teil} referenzId=\"{id}\" datei=\"{datei}\"/>\n</Bereitstellung>\n");
         }
 
         /// <summary>The shell's side: the application object and the client picker.</summary>
@@ -159,17 +172,37 @@ namespace Examples
             await b.Ruhe();
             Gespeichert("r1001a");
 
-            Schritt("ELSTER: Beantragen (Zeile 1)");
-            h.Auswahl(0);
+            Schritt("Hinzufügen StKto: dritte Vollmacht des Mandanten (nicht beantragt)");
+            h.Klick("barButtonItemAddStkto");
+            await b.Ruhe();
+
+            Schritt("ELSTER: Beantragen (Zeile 1 und 2)");
+            h.Auswahl(0, 1);
             h.Klick("barButtonItemRechtBeantragen");
             await b.Ruhe();
-            foreach (var datei in Directory.GetFiles(Path.Combine(work, "postfach"), "*", SearchOption.AllDirectories))
+            foreach (var datei in Directory.GetFiles(Path.Combine(work, "postfach", "Eingang")))
                 Console.WriteLine("  ELSTER-Stand-in erhielt: " + Path.GetFileName(datei));
 
             Schritt("ELSTER: Abruf Status (alle Zeilen)");
             h.Klick("barButtonItemAbrufRechteListe");
             await b.Ruhe();
             Zeige(h);
+            Rechte(1001);
+
+            Schritt("ELSTER: Stornieren (Zeile 1)");
+            h.Auswahl(0);
+            h.Klick("barButtonItemStorno");
+            await b.Ruhe();
+            foreach (var datei in Directory.GetFiles(Path.Combine(work, "postfach", "Eingang"), "*VMWiderruf.xml"))
+                Console.WriteLine("  {0}: VollmachtID {1}", Path.GetFileName(datei), System.Xml.Linq.XDocument.Load(datei).Descendants().First(e => e.Name.LocalName == "VollmachtID").Value);
+            Rechte(1001);
+
+            Schritt("DIVA Belegabruf (verborgener Knopf, Zeile 1)");
+            h.Feld<BarItem>("barButtonItemBelegabruf").Visibility = BarItemVisibility.Always;
+            h.Auswahl(0);
+            h.Klick("barButtonItemBelegabruf");
+            await b.Ruhe();
+            Bescheide(work);
 
             Schritt("Beleganzeige (Zeile 1)");
             h.Auswahl(0);
@@ -203,11 +236,26 @@ namespace Examples
             await b.Ruhe();
             Zeige(h);
 
+            Schritt("Hinzufügen über die Mandantenauswahl (alle gewählt): bestehende Vollmachten bleiben einfach");
+            h.Klick("barButtonItemAdd");
+            await b.Ruhe();
+            foreach (uint nr in new uint[] { 1, 1001, 1002 })
+                Rechte(nr);
+
             Schritt("Steuerkontoabruf (Zeile 1, StKto genehmigt)");
             h.Auswahl(0);
             h.Klick("barButtonItemBelegabruf");
             await b.Ruhe();
             Zeige(h);
+            Bescheide(work);
+
+            Schritt("Beleganzeige (Zeile 1, dann die Beispiel GmbH)");
+            h.Auswahl(0);
+            h.Klick("barButtonItemBeleganzeige");
+            await b.Ruhe();
+            h.Auswahl(Enumerable.Range(0, h.View.RowCount).First(i => ((IVdbVvwRecht)h.View.GetRow(i)).MandantNr == 1002));
+            h.Klick("barButtonItemBeleganzeige");
+            await b.Ruhe();
 
             Schritt("VDB-Export ohne Auswahl (alle 'Nicht beantragt')");
             h.View.ClearSelection();
@@ -264,6 +312,22 @@ namespace Examples
                     Console.WriteLine("  gespeichert {0}: Status {1}, Antragsdatum {2:yyyy-MM-dd}, StKto-Status {3}, Freischaltcode '{4}', Bekanntgabeadresse {5}",
                         r.ItemId, (int)r.Status, r.Antragsdatum, (int)r.AuthorisationOverviewPrefilled_tax_return_status, r.Freischaltcode, r.AuthorisationAnnouncementId);
             }
+        }
+
+        private static void Rechte(uint mandantNr)
+        {
+            using (var library = ResourceConnection.ConnectToLibrary(OpenMode.MODE_READ))
+                foreach (var r in library.GetVdbVvwRechte().Where(x => x.MandantNr == mandantNr))
+                    Console.WriteLine("  Recht {0} ({1}{2}, {3}): Status {4}, VollmachtID {5}", r.ItemId, r.IsKanzlei ? "Kanzlei " : "", r.MandantNr, r.ArtdesRechts, r.Status, r.AntragsId ?? "-");
+        }
+
+        private static void Bescheide(string work)
+        {
+            using (var library = ResourceConnection.ConnectToLibrary(OpenMode.MODE_READ))
+                foreach (var d in library.GetDivaBescheide())
+                    Console.WriteLine("  in der Bibliothek: {0} ({1}) {2}, Steuernummer {3}", d.Steuerart, d.IdAbholung, d.ReturnCode, d.MetaInformationen["bescheidsteuernummer"]);
+            foreach (var datei in Directory.GetFiles(Path.Combine(work, "postfach"), "*.xml").Select(System.Xml.Linq.XElement.Load).Where(x => x.Name == "Bereitstellung"))
+                Console.WriteLine("  Postfach {0}: bestaetigt={1}", (string)datei.Attribute("id"), (string)datei.Attribute("bestaetigt") ?? "nein");
         }
 
         private static void Zeige(VvwHost h)
