@@ -1,6 +1,7 @@
 #!/usr/bin/env bash
 # Prepares a test run of the installation-variant program (005) in WORKDIR (default /tmp/variante):
-#   WORKDIR/main      copy of testdata/main, the test main installation (reached as UNC path //WORKDIR/main)
+#   WORKDIR/main      copy of testdata/main, the test main installation (reached as UNC path //WORKDIR/main),
+#                     its addeploy.ini naming the deployment //WORKDIR/deploy
 #   WORKDIR/deploy    deployment folder with the stand-in setup.exe (stubs/Setup) and its program files
 #   WORKDIR/programm  the program with config/installationSettings.ini and shared/logs
 #   WORKDIR/registry  Mono's registry for the run, with the HKLM\Software key Mono lacks
@@ -17,6 +18,8 @@ dotnet build "$root/stubs/Setup" -v q -nologo >/dev/null
 
 rm -rf "$work/main" "$work/deploy" "$work/programm" "$work/lokal" "$work/registry" "$work/emt"
 cp -r "$here/testdata/main" "$work/main"
+# the main installation names its deployment (a mobile client's edit screen takes it from there)
+sed -i "s|^DeploymentFolder=.*|DeploymentFolder=/$work/deploy|" "$work/main/config/deployment/addeploy.ini"
 cp -r "$here/testdata/deploy" "$work/deploy"
 cp "$root/stubs/Setup/bin/Debug/net48/setup.exe" "$work/deploy/setup.exe"
 mkdir -p "$work/programm"

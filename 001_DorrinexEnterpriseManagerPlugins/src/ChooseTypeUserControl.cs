@@ -48,7 +48,7 @@ namespace Dorrinex.EnterpriseManager.Plugins.AutoInstallation
 
         private void ChooseTypeUserControl_MouseLeave(object sender, EventArgs e)
         {
-            // Any state other than the station box being checked counts as MobileClient.
+            // Any state other than the station box being checked counts as Mobile.
             Mode = checkEditStation.Checked ? InstallationManager.InstallationMode.Stationary : InstallationManager.InstallationMode.Mobile;
         }
 

@@ -10,6 +10,7 @@ using System.Linq;
 using System.Reflection;
 using System.ServiceProcess;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Xml.Linq;
 using FrameworkTools = Dorrinex.EnterpriseManager.Foundation.Framework.Tools;
 
@@ -1174,16 +1175,16 @@ namespace Dorrinex.EnterpriseManager.Plugins.AutoInstallation
 
                 if (folder != null)
                 {
-                    var pathValue = folder.GetValue("Run", "");
+                    var pathValue = folder.GetValue("run", "");
                     if (pathValue != null)
                     {
                         pathFromReg = pathValue.ToString();
                         if (!string.IsNullOrEmpty(pathFromReg))
                         {
-                            // Example: the Run value "C:\Deploy\setup.exe" in quotes followed by
+                            // Example: the run value "C:\Deploy\setup.exe" in quotes followed by
                             // QUIET gives startpos 0 and endpos 20. Substring(1, 19) then yields
-                            // C:\Deploy\setup.exe, which becomes c:\deploy after lowercasing and
-                            // removing \setup.exe. The second condition reduces to endpos > 0. The
+                            // C:\Deploy\setup.exe, which becomes C:\Deploy after removing
+                            // \setup.exe in any case. The second condition reduces to endpos > 0. The
                             // length endpos - 1 spans the quoted text when the value starts with
                             // the quote, as the value written by StartInstallation does.
                             int startpos = pathFromReg.IndexOf("\"");
@@ -1191,9 +1192,9 @@ namespace Dorrinex.EnterpriseManager.Plugins.AutoInstallation
                             if (pathFromReg.Length > startpos + 1 &&
                                 pathFromReg.Length > pathFromReg.Length - endpos)
                             {
-                                pathFromReg = pathFromReg
-                                    .Substring(startpos + 1, (pathFromReg.Length - (pathFromReg.Length - endpos)) - 1)
-                                    .ToLower().Replace(@"\setup.exe", "");
+                                pathFromReg = Regex.Replace(pathFromReg
+                                    .Substring(startpos + 1, (pathFromReg.Length - (pathFromReg.Length - endpos)) - 1),
+                                    @"\\setup\.exe", "", RegexOptions.IgnoreCase);
                                 if (!string.IsNullOrEmpty(pathFromReg))
                                 {
                                     Deployment = new DeploymentItem(pathFromReg);

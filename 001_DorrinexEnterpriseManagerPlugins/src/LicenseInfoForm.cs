@@ -16,8 +16,8 @@ namespace Dorrinex.EnterpriseManager.Plugins.AutoInstallation
     {
         private readonly LicenseItem _license;
         private readonly bool _editable;
-        private readonly TextEdit[] _felder = new TextEdit[7];
-        private static readonly string[] Beschriftungen = { "Name", "Installationsdatum", "PLZ", "Ort", "Kundennummer", "Schlüssel", "Setup" };
+        private readonly TextEdit[] _fields = new TextEdit[7];
+        private static readonly string[] Captions = { "Name", "Installationsdatum", "PLZ", "Ort", "Kundennummer", "Schlüssel", "Setup" };
 
         public LicenseInfoForm(ref LicenseItem license, bool editable)
         {
@@ -34,65 +34,65 @@ namespace Dorrinex.EnterpriseManager.Plugins.AutoInstallation
             StartPosition = FormStartPosition.CenterParent;
             ClientSize = new Size(460, 300);
 
-            for (int i = 0; i < _felder.Length; i++)
+            for (int i = 0; i < _fields.Length; i++)
             {
-                Controls.Add(new LabelControl { Text = Beschriftungen[i] + ":", Location = new Point(12, 15 + i * 30) });
-                _felder[i] = new TextEdit { Location = new Point(140, 12 + i * 30), Size = new Size(305, 20), Name = "textEdit" + i };
-                _felder[i].Properties.ReadOnly = true;
-                Controls.Add(_felder[i]);
+                Controls.Add(new LabelControl { Text = Captions[i] + ":", Location = new Point(12, 15 + i * 30) });
+                _fields[i] = new TextEdit { Location = new Point(140, 12 + i * 30), Size = new Size(305, 20), Name = "textEdit" + i };
+                _fields[i].Properties.ReadOnly = true;
+                Controls.Add(_fields[i]);
             }
-            Anzeigen(_license);
+            ShowLicense(_license);
 
             var buttonOk = new SimpleButton { Text = "OK", DialogResult = DialogResult.OK, Location = new Point(370, 262), Size = new Size(75, 25) };
             Controls.Add(buttonOk);
             AcceptButton = buttonOk;
             if (_editable)
             {
-                var buttonLaden = new SimpleButton { Text = "Lizenzdatei laden...", Location = new Point(12, 262), Size = new Size(140, 25) };
-                buttonLaden.Click += buttonLaden_Click;
-                Controls.Add(buttonLaden);
-                var buttonAbbrechen = new SimpleButton { Text = "Abbrechen", DialogResult = DialogResult.Cancel, Location = new Point(289, 262), Size = new Size(75, 25) };
-                Controls.Add(buttonAbbrechen);
-                CancelButton = buttonAbbrechen;
+                var buttonLoad = new SimpleButton { Text = "Lizenzdatei laden...", Location = new Point(12, 262), Size = new Size(140, 25) };
+                buttonLoad.Click += buttonLoad_Click;
+                Controls.Add(buttonLoad);
+                var buttonCancel = new SimpleButton { Text = "Abbrechen", DialogResult = DialogResult.Cancel, Location = new Point(289, 262), Size = new Size(75, 25) };
+                Controls.Add(buttonCancel);
+                CancelButton = buttonCancel;
             }
         }
 
         /// <summary>Die angezeigten Werte.</summary>
-        public string[] Werte
+        public string[] Values
         {
-            get { return Array.ConvertAll(_felder, f => f.Text); }
+            get { return Array.ConvertAll(_fields, f => f.Text); }
         }
 
-        private void Anzeigen(LicenseItem item)
+        private void ShowLicense(LicenseItem item)
         {
-            _felder[0].Text = item.Name ?? "";
-            _felder[1].Text = item.InstallDate ?? "";
-            _felder[2].Text = item.PLZ ?? "";
-            _felder[3].Text = item.Ort ?? "";
-            _felder[4].Text = item.KundenNr ?? "";
-            _felder[5].Text = item.Key ?? "";
-            _felder[6].Text = item.Setup ?? "";
+            _fields[0].Text = item.Name ?? "";
+            _fields[1].Text = item.InstallDate ?? "";
+            _fields[2].Text = item.PLZ ?? "";
+            _fields[3].Text = item.Ort ?? "";
+            _fields[4].Text = item.KundenNr ?? "";
+            _fields[5].Text = item.Key ?? "";
+            _fields[6].Text = item.Setup ?? "";
         }
 
         /// <summary>Liest die Lizenzdaten aus einer ausgewählten lizenz.ini.</summary>
-        private void buttonLaden_Click(object sender, EventArgs e)
+        private void buttonLoad_Click(object sender, EventArgs e)
         {
             using (var dialog = new OpenFileDialog { Filter = "Lizenzdatei (lizenz.ini)|lizenz.ini|INI-Dateien (*.ini)|*.ini", Title = "Lizenzdatei laden" })
             {
                 if (dialog.ShowDialog(this) == DialogResult.OK && File.Exists(dialog.FileName))
                 {
-                    var datei = dialog.FileName;
-                    var gelesen = new LicenseItem
+                    var file = dialog.FileName;
+                    var loaded = new LicenseItem
                     {
-                        Name = WinApi.GetPrivateProfileString("License", "Name", "", datei),
-                        InstallDate = WinApi.GetPrivateProfileString("License", "InstallDate", "", datei),
-                        PLZ = WinApi.GetPrivateProfileString("License", "PLZ", "", datei),
-                        Ort = WinApi.GetPrivateProfileString("License", "Ort", "", datei),
-                        KundenNr = WinApi.GetPrivateProfileString("License", "KundenNr", "", datei),
-                        Key = WinApi.GetPrivateProfileString("License", "Key", "", datei),
-                        Setup = WinApi.GetPrivateProfileString("License", "Setup", "", datei)
+                        Name = WinApi.GetPrivateProfileString("License", "Name", "", file),
+                        InstallDate = WinApi.GetPrivateProfileString("License", "InstallDate", "", file),
+                        PLZ = WinApi.GetPrivateProfileString("License", "PLZ", "", file),
+                        Ort = WinApi.GetPrivateProfileString("License", "Ort", "", file),
+                        KundenNr = WinApi.GetPrivateProfileString("License", "KundenNr", "", file),
+                        Key = WinApi.GetPrivateProfileString("License", "Key", "", file),
+                        Setup = WinApi.GetPrivateProfileString("License", "Setup", "", file)
                     };
-                    Anzeigen(gelesen);
+                    ShowLicense(loaded);
                 }
             }
         }
@@ -102,13 +102,13 @@ namespace Dorrinex.EnterpriseManager.Plugins.AutoInstallation
             // Nur im Bearbeitungsmodus und mit OK werden die geladenen Werte übernommen.
             if (_editable && DialogResult == DialogResult.OK)
             {
-                _license.Name = _felder[0].Text;
-                _license.InstallDate = _felder[1].Text;
-                _license.PLZ = _felder[2].Text;
-                _license.Ort = _felder[3].Text;
-                _license.KundenNr = _felder[4].Text;
-                _license.Key = _felder[5].Text;
-                _license.Setup = _felder[6].Text;
+                _license.Name = _fields[0].Text;
+                _license.InstallDate = _fields[1].Text;
+                _license.PLZ = _fields[2].Text;
+                _license.Ort = _fields[3].Text;
+                _license.KundenNr = _fields[4].Text;
+                _license.Key = _fields[5].Text;
+                _license.Setup = _fields[6].Text;
             }
             base.OnFormClosing(e);
         }

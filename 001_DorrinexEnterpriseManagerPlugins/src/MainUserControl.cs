@@ -612,7 +612,7 @@ namespace Dorrinex.EnterpriseManager.Plugins.AutoInstallation
         /// <summary>
         /// Decides whether the host may close the panel. A running installation keeps _canClose
         /// false, and then closing is refused without any prompt. Unsaved changes lead to a yes/no
-        /// question whose text depends on whether the original mode is NO_INITDATA or
+        /// question whose text depends on whether the original mode is None or
         /// UndefinedVariant.
         /// </summary>
         public bool CanClose()

@@ -12,41 +12,41 @@ namespace Dorrinex.EnterpriseManager.Plugins.AutoInstallation
     /// </summary>
     public class QuickOverviewUserControl : XtraUserControl
     {
-        private readonly TableLayoutPanel _tabelle;
+        private readonly TableLayoutPanel _table;
 
         public QuickOverviewUserControl()
         {
             Name = "QuickOverviewUserControl";
-            _tabelle = new TableLayoutPanel
+            _table = new TableLayoutPanel
             {
                 Dock = DockStyle.Top,
                 AutoSize = true,
                 ColumnCount = 2,
                 Padding = new Padding(10)
             };
-            _tabelle.ColumnStyles.Add(new ColumnStyle(SizeType.Absolute, 200f));
-            _tabelle.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 100f));
-            Controls.Add(_tabelle);
+            _table.ColumnStyles.Add(new ColumnStyle(SizeType.Absolute, 200f));
+            _table.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 100f));
+            Controls.Add(_table);
 
             var manager = InstallationManager.Instance;
             manager.LoadOverview();
 
-            Zeile("Installationsvariante", manager.OriginalModeName, "");
-            Zeile("Hauptinstallation", manager.MainInstallation.Path, manager.MainInstallation.ErrorMsg);
-            Zeile("Lokale Installation", manager.LocalInstallation.Path, manager.LocalInstallation.ErrorMsg);
-            Zeile("Bereitstellungsverzeichnis", manager.Deployment.Path, manager.Deployment.ErrorMsg);
+            AddRow("Installationsvariante", manager.OriginalModeName, "");
+            AddRow("Hauptinstallation", manager.MainInstallation.Path, manager.MainInstallation.ErrorMsg);
+            AddRow("Lokale Installation", manager.LocalInstallation.Path, manager.LocalInstallation.ErrorMsg);
+            AddRow("Bereitstellungsverzeichnis", manager.Deployment.Path, manager.Deployment.ErrorMsg);
         }
 
-        private void Zeile(string titel, string wert, string fehler)
+        private void AddRow(string title, string value, string error)
         {
-            _tabelle.RowCount++;
-            _tabelle.Controls.Add(new LabelControl { Text = titel + ":", Font = new Font(Font, FontStyle.Bold), Margin = new Padding(3, 6, 3, 6) });
-            var label = new LabelControl { Name = "label" + titel.Replace(" ", ""), Text = string.IsNullOrEmpty(wert) ? "-" : wert, Margin = new Padding(3, 6, 3, 6) };
-            _tabelle.Controls.Add(label);
-            if (!string.IsNullOrEmpty(fehler))
+            _table.RowCount++;
+            _table.Controls.Add(new LabelControl { Text = title + ":", Font = new Font(Font, FontStyle.Bold), Margin = new Padding(3, 6, 3, 6) });
+            var label = new LabelControl { Name = "label" + title.Replace(" ", ""), Text = string.IsNullOrEmpty(value) ? "-" : value, Margin = new Padding(3, 6, 3, 6) };
+            _table.Controls.Add(label);
+            if (!string.IsNullOrEmpty(error))
             {
                 label.ForeColor = Color.Red;
-                label.Text += " (" + fehler + ")";
+                label.Text += " (" + error + ")";
             }
         }
     }

@@ -13,7 +13,7 @@ namespace Dorrinex.EnterpriseManager.Plugins.AutoInstallation
         private readonly TextEdit _textEditHost;
         private readonly TextEdit _textEditPort;
         private readonly SimpleButton _buttonOk;
-        private readonly bool _pruefen;
+        private readonly bool _checkInput;
 
         /// <param name="title">Name des Servers im Titel.</param>
         /// <param name="host">bisheriger Host.</param>
@@ -21,7 +21,7 @@ namespace Dorrinex.EnterpriseManager.Plugins.AutoInstallation
         /// <param name="checkInput">OK erst mit Host und gültigem Port (1-65535).</param>
         public ServerChangeForm(string title, string host, string port, bool checkInput)
         {
-            _pruefen = checkInput;
+            _checkInput = checkInput;
             Text = title + " ändern";
             FormBorderStyle = FormBorderStyle.FixedDialog;
             MaximizeBox = MinimizeBox = false;
@@ -36,15 +36,15 @@ namespace Dorrinex.EnterpriseManager.Plugins.AutoInstallation
             Controls.Add(_textEditPort);
 
             _buttonOk = new SimpleButton { Text = "OK", DialogResult = DialogResult.OK, Location = new Point(192, 75), Size = new Size(75, 25) };
-            var buttonAbbrechen = new SimpleButton { Text = "Abbrechen", DialogResult = DialogResult.Cancel, Location = new Point(273, 75), Size = new Size(75, 25) };
+            var buttonCancel = new SimpleButton { Text = "Abbrechen", DialogResult = DialogResult.Cancel, Location = new Point(273, 75), Size = new Size(75, 25) };
             Controls.Add(_buttonOk);
-            Controls.Add(buttonAbbrechen);
+            Controls.Add(buttonCancel);
             AcceptButton = _buttonOk;
-            CancelButton = buttonAbbrechen;
+            CancelButton = buttonCancel;
 
-            _textEditHost.TextChanged += (s, e) => Pruefen();
-            _textEditPort.TextChanged += (s, e) => Pruefen();
-            Pruefen();
+            _textEditHost.TextChanged += (s, e) => ValidateInput();
+            _textEditPort.TextChanged += (s, e) => ValidateInput();
+            ValidateInput();
         }
 
         public string Host
@@ -64,7 +64,7 @@ namespace Dorrinex.EnterpriseManager.Plugins.AutoInstallation
         {
             get
             {
-                if (!_pruefen)
+                if (!_checkInput)
                 {
                     return true;
                 }
@@ -73,7 +73,7 @@ namespace Dorrinex.EnterpriseManager.Plugins.AutoInstallation
             }
         }
 
-        private void Pruefen()
+        private void ValidateInput()
         {
             _buttonOk.Enabled = IsInputValid;
             _textEditPort.ErrorText = IsInputValid || string.IsNullOrEmpty(Port) ? "" : "Bitte geben Sie einen Port zwischen 1 und 65535 an.";

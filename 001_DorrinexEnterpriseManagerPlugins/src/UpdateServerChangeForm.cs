@@ -26,9 +26,9 @@ namespace Dorrinex.EnterpriseManager.Plugins.AutoInstallation
             Controls.Add(new LabelControl { Text = "Download-Verzeichnis:", Location = new Point(12, 15) });
             _textEditDownloadPath = new TextEdit { Name = "textEditDownloadPath", Location = new Point(150, 12), Size = new Size(270, 20), Text = downloadPath ?? "" };
             Controls.Add(_textEditDownloadPath);
-            var buttonSuchen = new SimpleButton { Text = "...", Location = new Point(426, 10), Size = new Size(32, 24) };
-            buttonSuchen.Click += buttonSuchen_Click;
-            Controls.Add(buttonSuchen);
+            var buttonBrowse = new SimpleButton { Text = "...", Location = new Point(426, 10), Size = new Size(32, 24) };
+            buttonBrowse.Click += buttonBrowse_Click;
+            Controls.Add(buttonBrowse);
 
             _checkEditInstallAuto = new CheckEdit { Name = "checkEditInstallAuto", Location = new Point(12, 45), Size = new Size(440, 20) };
             _checkEditInstallAuto.Properties.Caption = "Updates automatisch installieren";
@@ -40,11 +40,11 @@ namespace Dorrinex.EnterpriseManager.Plugins.AutoInstallation
             Controls.Add(_checkEditInstallLocal);
 
             var buttonOk = new SimpleButton { Text = "OK", DialogResult = DialogResult.OK, Location = new Point(302, 105), Size = new Size(75, 25) };
-            var buttonAbbrechen = new SimpleButton { Text = "Abbrechen", DialogResult = DialogResult.Cancel, Location = new Point(383, 105), Size = new Size(75, 25) };
+            var buttonCancel = new SimpleButton { Text = "Abbrechen", DialogResult = DialogResult.Cancel, Location = new Point(383, 105), Size = new Size(75, 25) };
             Controls.Add(buttonOk);
-            Controls.Add(buttonAbbrechen);
+            Controls.Add(buttonCancel);
             AcceptButton = buttonOk;
-            CancelButton = buttonAbbrechen;
+            CancelButton = buttonCancel;
         }
 
         public string DownloadPath
@@ -65,7 +65,7 @@ namespace Dorrinex.EnterpriseManager.Plugins.AutoInstallation
             set { _checkEditInstallLocal.Checked = value; }
         }
 
-        private void buttonSuchen_Click(object sender, EventArgs e)
+        private void buttonBrowse_Click(object sender, EventArgs e)
         {
             using (var dialog = new FolderBrowserDialog { SelectedPath = DownloadPath })
             {

@@ -120,7 +120,7 @@ namespace Dorrinex.Tools.InstallationVariantAutoSetup
             }
             else
             {
-                // A Mode of Invalid here is the only case that lets the setup go on. Every other
+                // A Mode of None here is the only case that lets the setup go on. Every other
                 // value ends with an error, either an undefined variant or an existing
                 // installation.
                 _manager.Mode = _manager.OriginalMode;

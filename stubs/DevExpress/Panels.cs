@@ -1,6 +1,9 @@
 // Stand-in for the DevExpress panels (DevExpress.XtraEditors.PanelControl, GroupControl,
-// XtraScrollableControl), built on Panel and GroupBox.
+// XtraScrollableControl), built on Panel and GroupBox. Like the real ones, the panel and the group
+// scale their size limits with their size (Mono's ScaleControl leaves MaximumSize/MinimumSize as they are).
+using System;
 using System.ComponentModel;
+using System.Drawing;
 using System.Windows.Forms;
 using DevExpress.XtraEditors.Controls;
 
@@ -32,6 +35,19 @@ namespace DevExpress.XtraEditors
         public void EndInit()
         {
         }
+
+        protected override void ScaleControl(SizeF factor, BoundsSpecified specified)
+        {
+            ScaleSizeLimits(this, factor);
+            base.ScaleControl(factor, specified);
+        }
+
+        internal static void ScaleSizeLimits(Control control, SizeF factor)
+        {
+            Func<Size, Size> scale = s => new Size((int)Math.Round(s.Width * factor.Width), (int)Math.Round(s.Height * factor.Height));
+            control.MaximumSize = scale(control.MaximumSize);
+            control.MinimumSize = scale(control.MinimumSize);
+        }
     }
 
     public partial class GroupControl : GroupBox, ISupportInitialize
@@ -42,6 +58,12 @@ namespace DevExpress.XtraEditors
 
         public void EndInit()
         {
+        }
+
+        protected override void ScaleControl(SizeF factor, BoundsSpecified specified)
+        {
+            PanelControl.ScaleSizeLimits(this, factor);
+            base.ScaleControl(factor, specified);
         }
     }
 

@@ -4,8 +4,10 @@
 // HKLM\Software[\Wow6432Node]\DORRINEX\Setup\Destinations and the files the InstallationManager
 // prepared there (lizenz.ini, master\config\setup.cfg; for SEPARAT also tomain.ini and
 // internet-assistent\isetup.ini, for SINGLE config\deployment\addeploy.ini). When they are there
-// it copies the program files of the deployment's "programm" folder into the installation and
-// returns 0; otherwise it writes the reason to %APPDATA%\dorrinex\master.err and returns 1.
+// it copies the program files of the deployment's "programm" folder into the installation (a
+// SEPARAT client also gets config\deployment\addeploy.ini with MasterFolder = the main installation
+// that tomain.ini names) and returns 0; otherwise it writes the reason to
+// %APPDATA%\dorrinex\master.err and returns 1.
 // Every step goes to %APPDATA%\DORRINEX\dorrinex quiet.log. As Mono's registry reaches its files
 // only some seconds after a write, it waits up to 10 s for the ZMIS entry.
 using System;
@@ -13,6 +15,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Runtime.InteropServices;
+using System.Text;
 using Microsoft.Win32;
 
 namespace Setup
@@ -26,11 +29,11 @@ namespace Setup
             var appData = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
             var masterErr = Path.Combine(appData, "dorrinex", "master.err");
             _log = Path.Combine(appData, "DORRINEX", "dorrinex quiet.log");
-            ExaktAnlegen(_log, false);
             if (File.Exists(masterErr)) File.Delete(masterErr);
 
             Log("Setup gestartet: " + string.Join(" ", args));
             var fehler = new List<string>();
+            string hauptinstallation = null;
             // Mono schreibt Registrierungswerte erst nach einigen Sekunden in seine Dateien;
             // deshalb bis zu 10 Sekunden auf den Eintrag warten.
             var zmis = RegistrierteInstallation();
@@ -53,7 +56,7 @@ namespace Setup
                 var modus = Pruefen(fehler, setupCfg, "ZMiS Setup", "InstallMode");
                 if ("SEPARAT".Equals(modus, StringComparison.OrdinalIgnoreCase))
                 {
-                    Pruefen(fehler, Path.Combine(zmis, "tomain.ini"), "ldb_StandardDB", "ZMISDATA");
+                    hauptinstallation = Pruefen(fehler, Path.Combine(zmis, "tomain.ini"), "ldb_StandardDB", "ZMISDATA");
                     Pruefen(fehler, Path.Combine(zmis, "internet-assistent", "isetup.ini"), "CONNECTION SETTINGS", "DownloadDir");
                 }
                 else if ("SINGLE".Equals(modus, StringComparison.OrdinalIgnoreCase))
@@ -77,35 +80,59 @@ namespace Setup
                         Log("Installiert: " + Path.GetFileName(datei));
                     }
                 }
+                var addeploy = Path.Combine(zmis, "config", "deployment", "addeploy.ini");
+                if (hauptinstallation != null && !File.Exists(addeploy))
+                {
+                    Directory.CreateDirectory(Path.GetDirectoryName(addeploy));
+                    File.WriteAllText(addeploy, "[Deployment]\r\nMasterFolder=" + hauptinstallation + "\r\n");
+                    Log("Installiert: " + addeploy);
+                }
                 Log("Setup erfolgreich beendet.");
                 return 0;
             }
 
-            ExaktAnlegen(masterErr, true);
-            File.WriteAllLines(masterErr, fehler);
+            ExaktSchreiben(masterErr, string.Join(Environment.NewLine, fehler) + Environment.NewLine, false);
             foreach (var f in fehler) Log("FEHLER: " + f);
             Log("Setup mit Fehlern beendet.");
             return 1;
         }
 
-        [DllImport("libc", SetLastError = true)]
-        private static extern int creat(string path, int mode);
+        [DllImport("libc")]
+        private static extern int mkdir(string path, int mode);
+
+        [DllImport("libc")]
+        private static extern int open(string path, int flags, int mode);
+
+        [DllImport("libc")]
+        private static extern IntPtr write(int fd, byte[] buffer, IntPtr count);
 
         [DllImport("libc")]
         private static extern int close(int fd);
 
         /// <summary>
-        /// Legt Verzeichnis und Datei mit genau dieser Schreibweise an. Unter MONO_IOMAP würde Mono
-        /// eine noch fehlende Datei sonst in ein gleichnamiges Verzeichnis anderer Schreibweise
-        /// legen (dorrinex und DORRINEX liegen hier nebeneinander).
+        /// Schreibt den Text (angehängt oder neu) in die Datei mit genau dieser Schreibweise, ihr
+        /// Verzeichnis eingeschlossen. Unter MONO_IOMAP löst Mono Verzeichnis und Datei beim Anlegen
+        /// sonst ohne Rücksicht auf Groß-/Kleinschreibung auf und schreibt in ein gleichnamiges
+        /// Verzeichnis anderer Schreibweise (dorrinex und DORRINEX liegen hier nebeneinander).
         /// </summary>
-        private static void ExaktAnlegen(string datei, bool leeren)
+        private static void ExaktSchreiben(string datei, string text, bool anhaengen)
         {
-            Directory.CreateDirectory(Path.GetDirectoryName(datei));
-            if (Path.DirectorySeparatorChar == '/' && (leeren || !File.Exists(datei)))
+            var ordner = Path.GetDirectoryName(datei);
+            Directory.CreateDirectory(Path.GetDirectoryName(ordner));
+            if (Path.DirectorySeparatorChar != '/')
             {
-                int fd = creat(datei, 420 /*0644*/);
-                if (fd >= 0) close(fd);
+                Directory.CreateDirectory(ordner);
+                if (anhaengen) File.AppendAllText(datei, text); else File.WriteAllText(datei, text);
+                return;
+            }
+            mkdir(ordner, 493 /*0755*/);
+            var bytes = Encoding.UTF8.GetBytes(text);
+            // O_WRONLY | O_CREAT, dazu O_APPEND oder O_TRUNC
+            int fd = open(datei, 0x41 | (anhaengen ? 0x400 : 0x200), 420 /*0644*/);
+            if (fd >= 0)
+            {
+                write(fd, bytes, (IntPtr)bytes.Length);
+                close(fd);
             }
         }
 
@@ -161,7 +188,7 @@ namespace Setup
 
         private static void Log(string text)
         {
-            File.AppendAllText(_log, DateTime.Now.ToString("s") + " " + text + Environment.NewLine);
+            ExaktSchreiben(_log, DateTime.Now.ToString("s") + " " + text + Environment.NewLine, true);
         }
     }
 }

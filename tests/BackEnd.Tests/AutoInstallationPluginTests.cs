@@ -146,6 +146,15 @@ namespace BackEnd.Tests
             Eingeben("textEditInstallation", U.Lokal);
         }
 
+        /// <summary>Vorbereitung: das Programm (005) installiert den Client; seine Registry-Einträge kommen in die dieses Prozesses.</summary>
+        public static Action<VariantenUmgebung> Installiert(params string[] args) => u =>
+        {
+            u.EinstellungenSchreiben();
+            u.Starten(args);
+            VariantenUmgebung.Kopieren(Path.Combine(u.Registry, "LocalMachine", "software", "dorrinex"),
+                Path.Combine(Environment.GetEnvironmentVariable("MONO_REGISTRY_PATH"), "LocalMachine", "software", "dorrinex"));
+        };
+
         /// <summary>Beantwortet den nächsten modalen Dialog vom Typ T, sobald er offen ist.</summary>
         public static void DialogBeantworten<T>(Action<T> handeln) where T : Form
         {
@@ -225,7 +234,7 @@ namespace BackEnd.Tests
                 var manager = InstallationManager.Instance;
                 var lizenz = manager.LicenseItem;
                 string[] angezeigt = null;
-                PluginHost.DialogBeantworten<LicenseInfoForm>(f => { angezeigt = f.Werte; f.DialogResult = DialogResult.OK; });
+                PluginHost.DialogBeantworten<LicenseInfoForm>(f => { angezeigt = f.Values; f.DialogResult = DialogResult.OK; });
                 PluginHost.Finden<SimpleButton>(h.Inhalt, "simpleButtonLicenseInfo").PerformClick();
                 Assert.Equal(new[] { "Steuerkanzlei Muster", "15.01.2024", "80331", "Muenchen", "104711", "", "" }, angezeigt);
                 Assert.Same(lizenz, manager.LicenseItem);
@@ -343,34 +352,30 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void Uebersicht_ZeigtVorhandeneStationaereInstallation()
+        public void Uebersicht_NachStationaererInstallation_ZeigtHauptinstallationOhneFehler()
         {
-            string lokal = null, main = null;
-            // Dieser PC hat schon eine registrierte stationäre Installation (SEPARAT mit Hauptinstallation).
-            using (var h = new PluginHost(u =>
-            {
-                lokal = Path.Combine(u.Basis, "installiert");
-                main = VariantenUmgebung.Unc(u.Main);
-                Directory.CreateDirectory(Path.Combine(lokal, "master", "config"));
-                Directory.CreateDirectory(Path.Combine(lokal, "config", "deployment"));
-                File.WriteAllText(Path.Combine(lokal, "master", "config", "setup.cfg"), "[ZMiS Setup]\nInstallMode=SEPARAT\n");
-                File.WriteAllText(Path.Combine(lokal, "config", "deployment", "addeploy.ini"), "[Deployment]\nMasterFolder=" + main + "\n");
-                using (var key = Registry.LocalMachine.CreateSubKey(@"Software\DORRINEX\Setup\Destinations"))
-                {
-                    key.SetValue("ZMIS", lokal);
-                    key.Flush();
-                }
-            }))
+            using (var h = new PluginHost(PluginHost.Installiert("-q")))
             {
                 var uebersicht = Assert.IsType<QuickOverviewUserControl>(h.Inhalt);
                 var texte = uebersicht.Controls.Find("labelInstallationsvariante", true).Single().Text
                             + "|" + uebersicht.Controls.Find("labelHauptinstallation", true).Single().Text
                             + "|" + uebersicht.Controls.Find("labelLokaleInstallation", true).Single().Text;
-                Assert.Equal("Stationärer Client|" + main + "|" + lokal, texte);
+                Assert.Equal("Stationärer Client|" + VariantenUmgebung.Unc(h.U.Main) + "|" + h.U.Lokal, texte);
                 Assert.Equal("Ändern", h.Leiste("barLargeButtonItemEdit").Caption);
 
                 h.Klicken("barLargeButtonItemEdit");
                 Assert.IsType<MainUserControl>(h.Inhalt);
+            }
+        }
+
+        [Fact]
+        public void MobilerClient_BereitstellungAusRegistry_UebersichtZeigtSie_BearbeitungErlaubtStart()
+        {
+            using (var h = new PluginHost(PluginHost.Installiert("-q", "-6")))
+            {
+                Assert.Equal(VariantenUmgebung.Unc(h.U.Deploy), h.Inhalt.Controls.Find("labelBereitstellungsverzeichnis", true).Single().Text);
+                h.Klicken("barLargeButtonItemEdit");
+                Assert.True(h.Leiste("barButtonItemStart").Enabled);
             }
         }
     }

@@ -37,7 +37,7 @@ namespace BackEnd.Tests
 
         public VariantenUmgebung()
         {
-            Basis = Path.Combine(Path.GetTempPath(), "variante-" + Guid.NewGuid().ToString("N").Substring(0, 8));
+            Basis = Path.Combine(Path.GetTempPath(), "Variante-" + Guid.NewGuid().ToString("N").Substring(0, 8));
             var testdata = Path.Combine(RepoRoot, "005_DorrinexToolsInstallationVariant", "testdata");
             Kopieren(Path.Combine(testdata, "main"), Main);
             Kopieren(Path.Combine(testdata, "deploy"), Deploy);
@@ -119,7 +119,7 @@ namespace BackEnd.Tests
             return null;
         }
 
-        private static void Kopieren(string von, string nach)
+        public static void Kopieren(string von, string nach)
         {
             Directory.CreateDirectory(nach);
             foreach (var d in Directory.GetDirectories(von)) Kopieren(d, Path.Combine(nach, Path.GetFileName(d)));
@@ -256,7 +256,9 @@ namespace BackEnd.Tests
                 Assert.Contains("FEHLER bei der Installation", u.LogText);
                 Assert.Contains("master.err", u.LogText);
                 Assert.DoesNotContain(Erfolg, u.LogText);
-                Assert.True(File.Exists(Path.Combine(u.AppData, "dorrinex", "master.err")));
+                // der Grund steht in genau der Datei, die der Code nennt (dorrinex, nicht DORRINEX)
+                Assert.Contains(Path.Combine(u.AppData, "dorrinex"), Directory.GetDirectories(u.AppData));
+                Assert.Contains("fehlt [License] Name.", File.ReadAllText(Path.Combine(u.AppData, "dorrinex", "master.err")));
                 Assert.Null(u.RegistryWert(Destinations, "ZMIS"));
             }
         }
