@@ -38,10 +38,11 @@ namespace DevExpress.XtraEditors
 
         protected override void ScaleControl(SizeF factor, BoundsSpecified specified)
         {
-            ScaleSizeLimits(this, factor);
             base.ScaleControl(factor, specified);
+            ScaleSizeLimits(this, factor);
         }
 
+        // Called after the base has scaled the size: raising the limits first would scale the raised size again.
         internal static void ScaleSizeLimits(Control control, SizeF factor)
         {
             Func<Size, Size> scale = s => new Size((int)Math.Round(s.Width * factor.Width), (int)Math.Round(s.Height * factor.Height));
@@ -62,8 +63,8 @@ namespace DevExpress.XtraEditors
 
         protected override void ScaleControl(SizeF factor, BoundsSpecified specified)
         {
-            PanelControl.ScaleSizeLimits(this, factor);
             base.ScaleControl(factor, specified);
+            PanelControl.ScaleSizeLimits(this, factor);
         }
     }
 
