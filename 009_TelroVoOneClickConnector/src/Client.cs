@@ -183,6 +183,10 @@ namespace TelroVo.OneClick.Connector
             if (memberToken == null)
             {
                 memberToken = await _services.TokenStore.ReadAsync(credentials.UserId);
+                if (memberToken == null)
+                {
+                    throw new Exceptions.PortalException("No token stored for this user; sign in first.");
+                }
             }
             var provider = BuildProvider(this._environment, this._services);
             var token = await provider.SwitchProfile(memberToken.IdentityName, credentials);

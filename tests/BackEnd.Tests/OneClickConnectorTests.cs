@@ -247,6 +247,11 @@ namespace BackEnd.Tests
             var hint = LoginHint(await client.OneClick.BuildUrlAsync());
             Assert.Equal(Convert.ToBase64String(Encoding.ASCII.GetBytes(MaxLohn.ToString())), hint["pr"]);
             Assert.Throws<UnauthorizedAccessException>(() => client.IdP);
+
+            // A profile the user lacks is refused, and the client stays on its profile.
+            var ex = await Assert.ThrowsAsync<PortalException>(() => client.SwitchProfile(Guid.NewGuid()));
+            Assert.Equal("invalid_grant", ex.Message);
+            Assert.Equal(MaxLohn, client.User.ProfileId);
         }
 
         [Fact]
@@ -280,12 +285,15 @@ namespace BackEnd.Tests
             };
             foreach (var e in expected)
             {
-                var url = await e.Item1.BuildUrlAsync("akte/1");
+                // The path's Base64 holds a '+', which the query must carry encoded.
+                var url = await e.Item1.BuildUrlAsync("akte/~entwurf");
                 Assert.StartsWith("https://services." + _fixture.Server.Domain + "/servicehosts/authority/connect/authorize?", url);
                 var query = Query(url);
                 Assert.Equal(e.Item2, query["client_id"]);
                 Assert.Equal(e.Item3, query["redirect_uri"]);
                 Assert.Equal(e.Item4, query["response_type"]);
+                var state = Encoding.UTF8.GetString(Convert.FromBase64String(WebUtility.UrlDecode(query["state"])));
+                Assert.Equal("akte/~entwurf", state.StartsWith("{") ? JsonConvert.DeserializeObject<Dictionary<string, string>>(state)["redirectPath"] : state);
                 Assert.Equal("Secret:ZXJpa2Etc2VjcmV0", LoginHint(url)["un"]);
                 Assert.Equal("BackEndTests", LoginHint(url)["pw"]);
             }

@@ -35,9 +35,9 @@ namespace TelroVo.OneClick.Connector.Services
             }
             var redirect_uri = $"https://{_client.Credentials.Url}.{_client.Environment.Domain}/{_client.Environment.DocuWare.Path}";
             var urlBase = _client.Environment.SsoUrl();
-            // The requested path travels in state as Base64 and comes back after sign-in; ASCII
-            // encoding turns non-ASCII characters into '?'.
-            var state = Convert.ToBase64String(Encoding.ASCII.GetBytes(path));
+            // The requested path travels in state as Base64 of its UTF-8 bytes, URL-encoded in the
+            // query, and comes back after sign-in.
+            var state = Convert.ToBase64String(Encoding.UTF8.GetBytes(path));
             // 16 random bytes become a 32-character hex nonce.
             var nonce = BitConverter.ToString(nonceBytes).Replace("-", "");
             var profileId = _client.MemberToken.IsIdentityLogin() ? Convert.ToBase64String(Encoding.ASCII.GetBytes(_client.MemberToken.ProfileId.Value.ToString())) : "";
@@ -56,7 +56,7 @@ namespace TelroVo.OneClick.Connector.Services
                 $"redirect_uri={redirect_uri}&" +
                 $"response_type=id_token token&" +
                 $"scope={string.Join(" ", _client.Environment.DocuWare.Scopes)}&" +
-                $"state={state}&" +
+                $"state={WebUtility.UrlEncode(state)}&" +
                 $"nonce={nonce}&" +
                 $"login_hint={loginHint}"
                 ;

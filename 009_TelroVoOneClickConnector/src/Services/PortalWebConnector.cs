@@ -30,7 +30,7 @@ namespace TelroVo.OneClick.Connector.Services
 			var url = _client.Credentials.Url;
 			var domain = _client.Environment.Domain;
 			var portal = _client.Environment.Portal;
-			var state = Convert.ToBase64String(Encoding.ASCII.GetBytes(path));
+			var state = Convert.ToBase64String(Encoding.UTF8.GetBytes(path));
 			var nonce = CreateNonce();
 			var email = _client.MemberToken.IsIdentityLogin() ? Convert.ToBase64String(Encoding.ASCII.GetBytes(_client.MemberToken.ProfileId.Value.ToString())) : "";
 			var req = new Dictionary<string, string>
@@ -41,7 +41,7 @@ namespace TelroVo.OneClick.Connector.Services
 			};
 
 			var hint = WebUtility.UrlEncode(JsonConvert.SerializeObject(req));
-			return $"{server}?client_id={clientId}&redirect_uri=https://{url}.{domain}/{portal.Path}/&response_type=id_token token&scope={string.Join(" ", portal.Scopes)}&state={state}&nonce={nonce.ToString()}&login_hint={hint}";
+			return $"{server}?client_id={clientId}&redirect_uri=https://{url}.{domain}/{portal.Path}/&response_type=id_token token&scope={string.Join(" ", portal.Scopes)}&state={WebUtility.UrlEncode(state)}&nonce={nonce.ToString()}&login_hint={hint}";
 		}
 
 		public async Task OpenAsync(string path = "")

@@ -36,7 +36,7 @@ namespace TelroVo.OneClick.Connector.Services
                 { "redirectPath", path }
             };
 
-            var state = Convert.ToBase64String(Encoding.ASCII.GetBytes(JsonConvert.SerializeObject(stateObject)));
+            var state = Convert.ToBase64String(Encoding.UTF8.GetBytes(JsonConvert.SerializeObject(stateObject)));
 
             var nonce = CreateNonce();
             var email = _client.MemberToken.IsIdentityLogin() ? Convert.ToBase64String(Encoding.ASCII.GetBytes(_client.MemberToken.ProfileId.Value.ToString())) : "";
@@ -50,7 +50,7 @@ namespace TelroVo.OneClick.Connector.Services
 
             var hint = WebUtility.UrlEncode(JsonConvert.SerializeObject(req));
 
-            return $"{server}?client_id={clientId}&redirect_uri=https://{sdn.ServerUrl}/{sdn.Path}/&response_type=code&scope={string.Join(" ", sdn.Scopes)}&state={state}&nonce={nonce.ToString()}&login_hint={hint}";
+            return $"{server}?client_id={clientId}&redirect_uri=https://{sdn.ServerUrl}/{sdn.Path}/&response_type=code&scope={string.Join(" ", sdn.Scopes)}&state={WebUtility.UrlEncode(state)}&nonce={nonce.ToString()}&login_hint={hint}";
         }
 
         public async Task OpenAsync(string path = "")

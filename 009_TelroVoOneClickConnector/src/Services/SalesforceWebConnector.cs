@@ -30,7 +30,7 @@ namespace TelroVo.OneClick.Connector.Services
 			var url = _client.Credentials.Url;
 			var domain = _client.Environment.Domain;
 			var salesforce = _client.Environment.Salesforce;
-			var state = Convert.ToBase64String(Encoding.ASCII.GetBytes(path));
+			var state = Convert.ToBase64String(Encoding.UTF8.GetBytes(path));
 			var nonce = CreateNonce();
 			var email = _client.MemberToken.IsIdentityLogin() ? Convert.ToBase64String(Encoding.ASCII.GetBytes(_client.MemberToken.ProfileId.Value.ToString())) : "";
 
@@ -43,7 +43,7 @@ namespace TelroVo.OneClick.Connector.Services
 
 			var hint = WebUtility.UrlEncode(JsonConvert.SerializeObject(req));
 
-			return $"{server}?client_id={clientId}&redirect_uri=https://{url}.{domain}/{salesforce.Path}&response_type=id_token&scope={string.Join(" ", salesforce.Scopes)}&state={state}&nonce={nonce.ToString()}&login_hint={hint}";
+			return $"{server}?client_id={clientId}&redirect_uri=https://{url}.{domain}/{salesforce.Path}&response_type=id_token&scope={string.Join(" ", salesforce.Scopes)}&state={WebUtility.UrlEncode(state)}&nonce={nonce.ToString()}&login_hint={hint}";
 		}
 
 		public async Task OpenAsync(string path = "")

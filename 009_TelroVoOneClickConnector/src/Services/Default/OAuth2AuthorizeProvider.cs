@@ -100,6 +100,11 @@ namespace TelroVo.OneClick.Connector.Services.Default
 			var request = BuildProfileTokenRequest(_environment, identityName, credentials);
 			var response = await client.RequestTokenAsync(request);
 
+			if (response.IsError)
+			{
+				throw new PortalException(response.Error);
+			}
+
 			return response.ToPortalMemberToken();
 		}
 
