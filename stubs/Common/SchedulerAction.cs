@@ -74,6 +74,12 @@ namespace Common.Foundation.SDNFileUpload
             _properties[name] = new ActionProperty(name, values);
         }
 
+        /// <summary>Nimmt eine Property weg, etwa bevor dieselbe Aktion für einen anderen Auftrag läuft.</summary>
+        public void RemoveProperty(string name)
+        {
+            _properties.Remove(name);
+        }
+
         protected bool TryGetProperty(string name, out ActionProperty property)
         {
             return _properties.TryGetValue(name, out property);

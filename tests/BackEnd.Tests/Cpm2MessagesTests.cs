@@ -178,12 +178,19 @@ namespace BackEnd.Tests
         {
             var library = Bibliothek(json => Mandant(json, 10002)["Daten"]["Aktiv"] = false);
 
-            Assert.True(Ausfuehren(new CreateOrUpdateFullClientAction(), library, "MandantId=0", "SendAllObjects=1"));
+            var action = new CreateOrUpdateFullClientAction();
+            Assert.True(Ausfuehren(action, library, "MandantId=0", "SendAllObjects=1"));
 
             var cmd = Gesendet<ClientFullSyncCommand>(out var md);
             Assert.Equal("ClientFullSyncCommand Alle Mandanten", md.Description);
             Assert.Equal(0u, md.ClientNo);
             Assert.Equal("10001", Assert.Single(cmd.Clients).ClientCode);
+
+            // dieselbe Aktion ohne SendAllObjects sendet wieder nur den genannten Mandanten
+            Directory.Delete(_outbox, true);
+            action.RemoveProperty("SendAllObjects");
+            Assert.True(Ausfuehren(action, library, "MandantId=10002"));
+            Assert.Equal("10002", Assert.Single(Gesendet<ClientFullSyncCommand>().Clients).ClientCode);
         }
 
         [Fact]

@@ -22,8 +22,7 @@ namespace Common.Business.Global.CPM2.Messages
 
         /// <summary>
         /// Kept as a field because ExecuteCore sets it and then uses it again to choose the debug
-        /// file name; it stays true for later runs of the same instance unless SendAllObjects is
-        /// given again.
+        /// file name; each run sets it anew from SendAllObjects.
         /// </summary>
         bool _SendAllClients = false;
 
@@ -72,6 +71,7 @@ namespace Common.Business.Global.CPM2.Messages
                 }
 
                 ActionProperty sendAllObjects;
+                _SendAllClients = false;
                 if (base.TryGetProperty(ActionPropertyName.SendAllObjects.ToString(), out sendAllObjects))
                 {
                     _SendAllClients = sendAllObjects.Value != "0";
@@ -219,7 +219,7 @@ namespace Common.Business.Global.CPM2.Messages
                         throw new ApplicationException($"{mandantKanzlei} Nr. {mandantNr} existiert nicht");
                     }
                     // The name comes from the first client only and is then reused for all
-                    // following entries and log lines.
+                    // following log lines.
                     if (string.IsNullOrEmpty(mandantName))
                     {// erster mandant
                         mandantName = rcMandant.GetKurzbezeichnung();
@@ -229,7 +229,7 @@ namespace Common.Business.Global.CPM2.Messages
                             mandantName += " und weitere";
                     }
                     Static.Logger.LogInformation($"Ermittle Daten für {mandantKanzlei} {mandantName} ({mandantNr})");
-                    AddRcMandantToClientFullList(sendClientAccessList, false, mandantName, clientFullSyncCommand, mandantNr, rcMandant);
+                    AddRcMandantToClientFullList(sendClientAccessList, false, rcMandant.GetKurzbezeichnung(), clientFullSyncCommand, mandantNr, rcMandant);
                 }
             }
             return clientFullSyncCommand;
@@ -336,8 +336,8 @@ namespace Common.Business.Global.CPM2.Messages
 
             foreach (IMandant rcMandant in rcMandanten)
             {
-                // Each client's own short name is passed as the fallback name, unlike the ranged
-                // path, which uses the first client's name for all.
+                // Each client's own short name is passed as the fallback name, as on the ranged
+                // path.
                 AddRcMandantToClientFullList(sendClientAccessList, true, rcMandant.GetKurzbezeichnung(), clientFullSyncCommand, rcMandant.MandantNr, rcMandant);
             }
 

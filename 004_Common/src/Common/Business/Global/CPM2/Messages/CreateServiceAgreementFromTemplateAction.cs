@@ -221,9 +221,7 @@ namespace Common.Business.Global.CPM2.Messages {
 
             var index = 0;
             var wjIndex = 0;
-            // index counts only frames whose id parses as a Guid, so wjIndex can point to a
-            // different position than this frame's place in FramesLists when unparsable ids come
-            // before it.
+            // index counts every frame, so wjIndex is the found frame's place in FramesLists.
             foreach (var frame in frames.FramesLists) {
                 if (Guid.TryParse(frame.Id.Value, out Guid guid)) {
                     if (guid == Wirtschaftsjahr.GUID) {
@@ -236,9 +234,8 @@ namespace Common.Business.Global.CPM2.Messages {
                             frame.FrameDe.FiscalYear.annual_accounts_settings = null;
                         }
                     }
-
-                    index++;
                 }
+                index++;
             }
 
             // Zeiträume bis fibuende
