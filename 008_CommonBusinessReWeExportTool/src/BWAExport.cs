@@ -52,8 +52,8 @@ namespace Common.Business.ReWe.ExportTool
         public bool Start(string connectionType, string configFile, string debugMode, string mandantNr, string kanzleiMandant, string wjBegin, string periodeNr, string awkNr)
         {
             bool result = false;
-            // An unparsable debug mode leaves zero, which keeps the configuration file from being
-            // deleted.
+            // An unparsable debug mode leaves zero, so the configuration file is deleted as in a
+            // normal run.
             int.TryParse(debugMode, out _debugMode);
 
             BWAConfig baseConfig = new BWAConfig();
@@ -150,8 +150,10 @@ namespace Common.Business.ReWe.ExportTool
             {
                 // Stays false when no configurations are read; afterwards each configuration's
                 // result overwrites it, so only the last configuration's current-year export sets
-                // the start value for the prior-year chain.
+                // the start value for the prior-year chain. alleErfolgreich keeps a failure of any
+                // configuration.
                 result = true;
+                bool alleErfolgreich = true;
                 foreach (var config in configs)
                 {
                     if (_mandant != null)
@@ -210,7 +212,9 @@ namespace Common.Business.ReWe.ExportTool
                             }
                         }
                     }
+                    alleErfolgreich = alleErfolgreich && result;
                 }
+                result = alleErfolgreich;
             }
 
             return result;
@@ -297,9 +301,9 @@ namespace Common.Business.ReWe.ExportTool
 
             try
             {
-                // Any nonzero debug mode deletes the configuration file after reading; failures to
-                // delete are ignored.
-                if (_debugMode != 0)
+                // A normal run (debug mode zero) deletes the configuration file after reading; a
+                // debug run keeps it. Failures to delete are ignored.
+                if (_debugMode == 0)
                 {
                     File.Delete(configFile);
                 }

@@ -33,7 +33,7 @@ namespace Common.Business.ReWe.ExportTool
             Static.Trace.TraceInformation("Entering Common.Business.ReWe.ExportTool ExportTool(string args)");
             if (string.IsNullOrEmpty(args))
             {
-                throw new System.ArgumentException("args is not valid: args={0}", args);
+                throw new System.ArgumentException(string.Format("args is not valid: args={0}", args), nameof(args));
             }
         }
 

@@ -21,9 +21,10 @@ namespace BackEnd.Tests
             return new ReweSchedulerSetting { SdnTargetSmartConnect = sc, SdnTargetSmartBox = sb, OnboardingSmartConnect = onboarding, OnboardingSmartBox = onboarding, Stichtag = Stichtag };
         }
 
-        private static Tuple<bool, string[], bool, string[]> Analyze(uint mandantNr, ReweSchedulerSetting setting, bool mitJournal = true)
+        private static Tuple<bool, string[], bool, string[]> Analyze(uint mandantNr, ReweSchedulerSetting setting, bool mitJournal = true, Action<Mandant> aendern = null)
         {
             var mandant = ReWeExportDaten.Mandant(mandantNr);
+            aendern?.Invoke(mandant);
             var fibu = (IFibuProject)mandant.GetProject(ProjektSachgebiet.Buchfuehrung, 0);
             var analyzer = new ExportTaskAnalyzerForOnboardingAndNormal(mandant, fibu, mitJournal ? fibu.GetActionJournalManager() : null, setting);
             List<ExportTask> konten, buchungen;
@@ -98,6 +99,10 @@ namespace BackEnd.Tests
                 "ActionJournal 01.01.2023-30.06.2024 seit 01.05.2024 10:00:00.500",
                 "Project 01.07.2024-30.09.2024",
             }, r.Item4);
+
+            // Fall 2b: SmartBox beginnt nicht spaeter (letzter Stand = SmartBox-Buchungen), liest aber seit dem aelteren Zeitstempel
+            var sbZuerst = Analyze(20002, Setting(true, true), aendern: m => m.Fibu.SyncStates.Last().PeriodStart = new DateTime(2018, 1, 1));
+            Assert.Equal(new[] { "ActionJournal 01.01.2018-30.06.2024 seit 01.05.2024 10:00:00.500", "Project 01.07.2024-30.09.2024" }, sbZuerst.Item4);
         }
 
         [Fact]

@@ -88,7 +88,9 @@ namespace BackEnd.Tests
             Assert.Contains("8;1100;\"inkl. Tätigkeitsvergütung[#r][#n]Gesellschafter A\"", zeilen);
             Assert.Equal(new[] { "9;DE;\"Zahlen; \"\"vorläufig\"\"", "Stand März\"" }, zeilen.Skip(zeilen.Length - 2));
             Assert.Contains("5;1010;Umsatzerlöse;13965,97;13965,97", File.ReadAllLines(export.ExportedFiles[0]));
-            // debugMode ungleich 0 loescht die Konfiguration nach dem Lesen
+            // debugMode ungleich 0 behaelt die Konfiguration, ein normaler Lauf (0) loescht sie nach dem Lesen
+            Assert.True(File.Exists(config));
+            Assert.True(new BWAExport().Start("dorrinex", config, "0", "10010", "false", "01.01.2024", "3", "0"));
             Assert.False(File.Exists(config));
         }
 

@@ -670,8 +670,8 @@ namespace Common.Business.ReWe.ExportTool.Accounting
                             DataAccess = ExportTask.DataAccessMode.ActionJournal,
                             PeriodFrom = lastSynchronizationStateSb.PeriodStart,
                             PeriodTo = lastSynchronizationStateSb.PeriodEnd,
-                            TimeStamp = lastSynchronizationStateSb.TimeStamp,
-                            TimeStampNanoSecondsPart = lastSynchronizationStateSb.TimeStampNanoSecondsPart
+                            TimeStamp = olderTimeStamp,
+                            TimeStampNanoSecondsPart = olderTimeStampNanos
                         };
                         exportTasksBuchungen.Add(actionJournalTask);
 
