@@ -459,10 +459,14 @@ namespace Common.Business.Global.Elster.ElsterVdb
                         default:
                             var sb = new StringBuilder();
                             sb.AppendLine(GetFehlertext(error, eric.HoleFehlerText(error), rueckgabeXml, serverantwortBuf));
-                            var xs = new XmlSerializer(typeof(Dorrinex.ModelSystem.Contracts.Elster.Elster));
-                            var elster = (Dorrinex.ModelSystem.Contracts.Elster.Elster)xs.Deserialize(new StringReader(serverantwortBuf));
-                            foreach (var datenteil in elster.DatenTeil.Nutzdatenblock)
+                            // Without a server answer (header or send failed) there is nothing to read.
+                            if (serverantwortBuf != null)
                             {
+                                var xs = new XmlSerializer(typeof(Dorrinex.ModelSystem.Contracts.Elster.Elster));
+                                var elster = (Dorrinex.ModelSystem.Contracts.Elster.Elster)xs.Deserialize(new StringReader(serverantwortBuf));
+                                foreach (var datenteil in elster.DatenTeil.Nutzdatenblock)
+                                {
+                                }
                             }
 
                             fehlerList.Add(sb.ToString());
@@ -827,8 +831,6 @@ namespace Common.Business.Global.Elster.ElsterVdb
                     logger.Information(message);
                     break;
             }
-
-            logger.Information(message);
         }
 
         #endregion

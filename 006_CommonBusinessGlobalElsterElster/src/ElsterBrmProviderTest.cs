@@ -299,10 +299,14 @@ namespace Common.Business.Global.Elster.ElsterVdb
               StringBuilder fehlertext = new StringBuilder();
               fehlertext.AppendLine(GetFehlertext(error, eric.HoleFehlerText(error), rueckgabeXml, serverantwortBuf));
 
-              XmlSerializer xmlSer = new XmlSerializer(typeof(Dorrinex.ModelSystem.Contracts.Elster.Elster));
-              var dteil = ((Dorrinex.ModelSystem.Contracts.Elster.Elster)xmlSer.Deserialize(new StringReader(serverantwortBuf))).DatenTeil;
-              foreach (NutzdatenblockCType blockCtype in dteil.Nutzdatenblock)
+              // Without a server answer (header or send failed) there is nothing to read.
+              if (serverantwortBuf != null)
               {
+                XmlSerializer xmlSer = new XmlSerializer(typeof(Dorrinex.ModelSystem.Contracts.Elster.Elster));
+                var dteil = ((Dorrinex.ModelSystem.Contracts.Elster.Elster)xmlSer.Deserialize(new StringReader(serverantwortBuf))).DatenTeil;
+                foreach (NutzdatenblockCType blockCtype in dteil.Nutzdatenblock)
+                {
+                }
               }
               fehlerList.Add(fehlertext.ToString());
               return false;
@@ -467,9 +471,7 @@ namespace Common.Business.Global.Elster.ElsterVdb
       builder.AppendLine($"Ergebnis:{error} - {fehlertext}");
       if (!string.IsNullOrEmpty(returnXml))
       {
-        builder.AppendLine("RückgabeXml:" + returnXml);
-        // The return XML is appended on its own line after its label line as well, so it appears
-        // twice in the error text.
+        builder.AppendLine("RückgabeXml:");
         builder.AppendLine(returnXml ?? "");
       }
       if (!string.IsNullOrEmpty(serverantwort))
@@ -557,9 +559,6 @@ namespace Common.Business.Global.Elster.ElsterVdb
           logger.Information(message);
           break;
       }
-      // Every message is written at Information level again after the level-specific call, so
-      // errors and warnings show up twice in the file log.
-      logger.Information(message);
     }
 
     #endregion private

@@ -217,14 +217,14 @@ namespace Common.Business.Global.Elster.ElsterVdb
         protected override Type TypeOfNutzdaten => typeof (NutzdatenCType_Datenabholung);
 
         /// <summary>
-        /// Defaults to "bestaetigt". Only the exact setting value "alle" widens the query, and a
+        /// Defaults to "neue". Only the exact setting value "alle" widens the query, and a
         /// failure while reading the setting falls back to the default after tracing it.
         /// </summary>
         private PostfachAnfrageRequestCTypeEinschraenkung Einschraenkung
         {
             get
             {
-                PostfachAnfrageRequestCTypeEinschraenkung e = PostfachAnfrageRequestCTypeEinschraenkung.bestaetigt;
+                PostfachAnfrageRequestCTypeEinschraenkung e = PostfachAnfrageRequestCTypeEinschraenkung.neue;
 
                 try
                 {

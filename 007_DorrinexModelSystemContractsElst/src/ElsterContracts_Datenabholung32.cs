@@ -129,6 +129,9 @@ namespace Dorrinex.ModelSystem.Contracts.Elster.Datenabholung32 {
         
         /// <remarks/>
         alle,
+        
+        /// <remarks/>
+        neue,
     }
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.8.3928.0")]

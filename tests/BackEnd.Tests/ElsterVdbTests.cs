@@ -215,6 +215,9 @@ namespace BackEnd.Tests
         [Fact]
         public void ElsterVdb_Umschlag_TraegtDatenartUndVersion()
         {
+            // By default only new provisions are asked for.
+            Assert.Equal("neue", (string)XElement.Parse(new DatenabholungAnfrage(1, new[] { "DivaBescheidESt" }).XmlAsString)
+                .Descendants().Single(e => e.Name.LocalName == "PostfachAnfrage").Attribute("einschraenkung"));
             ElsterVdbSettings.Default.Einschraenkung = "alle";
             try
             {
@@ -291,6 +294,26 @@ namespace BackEnd.Tests
             Assert.Equal(-1, download.Result);
             Assert.Equal(0, verarbeitung.Result);
             Assert.Contains("Fehler beim Setzen des Zertifikats", _fehler.Single());
+
+            // The mock's producer fails (its TestDir is missing) and still ends the queue.
+            var alt = ElsterVdbSettings.Default.TestDir;
+            ElsterVdbSettings.Default.TestDir = Path.Combine(_ordner, "fehlt");
+            try
+            {
+                using (var mock = new RechteDataProviderTest())
+                {
+                    queue = new SimpleProducerConsumerQueue<DivaBescheid>();
+                    download = mock.GetDivaDatenOttoAsync(_cert, queue, bescheide, _fehler, CancellationToken.None);
+                    verarbeitung = mock.BescheideVerarbeitenAsync(queue, _fehler, CancellationToken.None);
+
+                    Assert.True(verarbeitung.Wait(10000));
+                    Assert.IsType<DirectoryNotFoundException>(Assert.Throws<AggregateException>(() => download.Wait()).InnerException);
+                }
+            }
+            finally
+            {
+                ElsterVdbSettings.Default.TestDir = alt;
+            }
         }
 
         [Fact]
@@ -360,6 +383,14 @@ namespace BackEnd.Tests
 
             Assert.Equal(-1, _provider.ElsterBrmProvider.PostfachAnfrage(new[] { "DivaBescheidESt" }, _cert, _fehler));
             Assert.Contains("ERIC_TRANSFER_ERR_CONNECTSERVER", _fehler.Single());
+
+            // A receipt that never reached the server is no success, in both providers.
+            _fehler.Clear();
+            var bescheid = new[] { new DivaBescheid { IdAbholung = "be01est2023", ReturnCode = DivaBescheidReturnCode.Success } };
+            Assert.False(_provider.ElsterBrmProvider.SendDivaEmpfangsbestaetigung(_cert, _fehler, bescheid));
+            using (var mock = new RechteDataProviderTest())
+                Assert.False(mock.ElsterBrmProvider.SendDivaEmpfangsbestaetigung(_cert, _fehler, bescheid));
+            Assert.Equal(2, _fehler.Count(f => f.Contains("ERIC_TRANSFER_ERR_CONNECTSERVER")));
         }
     }
 }

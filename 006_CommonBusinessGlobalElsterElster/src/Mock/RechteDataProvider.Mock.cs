@@ -222,7 +222,7 @@ namespace Common.Business.Global.Elster.ElsterVdb.Mock
                 using (IBOLibrary iLibrary = ResourceConnection.ConnectToLibrary(OpenMode.MODE_WRITE))
                 {
                     this._Context = iLibrary.ReLock(this._Context);
-                    this._Context.Dispose();
+                    this._Context?.Dispose();
                 }
             }
 
@@ -411,17 +411,23 @@ namespace Common.Business.Global.Elster.ElsterVdb.Mock
 
         /// <summary>
         /// Runs the producer on the thread pool, then enqueues null as the end marker that stops
-        /// the loop in BescheideVerarbeitenAsync. The marker is also sent after cancellation.
+        /// the loop in BescheideVerarbeitenAsync. The marker is also sent after cancellation or a
+        /// failure of the producer.
         /// </summary>
         public async Task<int> GetDivaDatenOttoAsync(CertInfo certInfo, SimpleProducerConsumerQueue<DivaBescheid> bescheidQueue, IList<DivaBescheid> bescheide, IList<string> fehlerList, CancellationToken cancellationToken)
         {
             var returnValue = await Task.Run(() =>
             {
-                // Passing the queue and token selects the private overload, not the public one
-                // that throws.
-                var result = GetDivaDatenOtto(certInfo, bescheidQueue, bescheide, fehlerList, cancellationToken);
-                bescheidQueue.ProduceItem(null);
-                return result;
+                try
+                {
+                    // Passing the queue and token selects the private overload, not the public one
+                    // that throws.
+                    return GetDivaDatenOtto(certInfo, bescheidQueue, bescheide, fehlerList, cancellationToken);
+                }
+                finally
+                {
+                    bescheidQueue.ProduceItem(null);
+                }
             });
             Static.Trace.TraceInformation("GetDivaDatenOttoAsync finished");
             return returnValue;
@@ -491,10 +497,10 @@ namespace Common.Business.Global.Elster.ElsterVdb.Mock
         /// </summary>
         public void BescheidVerarbeiten(DivaBescheid bescheid, IList<string> fehlerList)
         {
-            ResourceConnection.CurrentConnectionType = this._ConnectionType;
-            using (var iLibrary = ResourceConnection.ConnectToLibrary(OpenMode.MODE_WRITE))
+            lock (_lockObject) // gleichzeitiges Zugreifen auf _Context führt zu Fehlern
             {
-                lock (_lockObject) // gleichzeitiges Zugreifen auf _Context führt zu Fehlern
+                ResourceConnection.CurrentConnectionType = this._ConnectionType;
+                using (var iLibrary = ResourceConnection.ConnectToLibrary(OpenMode.MODE_WRITE))
                 {
                     if (this._Context == null)
                     {

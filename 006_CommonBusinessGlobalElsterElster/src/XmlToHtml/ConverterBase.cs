@@ -163,7 +163,7 @@ namespace Common.Business.Global.Elster.ElsterVdb.XmlToHtml
                     ConformanceLevel = ConformanceLevel.Fragment,
                     CloseOutput = false,
                     Indent = true,
-                    Encoding = Encoding.UTF8
+                    Encoding = new UTF8Encoding(false)
                 };
 
                 // XML aus String parsen
@@ -230,8 +230,8 @@ namespace Common.Business.Global.Elster.ElsterVdb.XmlToHtml
                     // before the finally block anyway; the bytes are decoded with UTF-8 to match
                     // the writer's Encoding setting.
                     var resultBytes = resultStream.ToArray();
-                    // If the writer emitted a UTF-8 byte order mark, GetString keeps it as a
-                    // leading U+FEFF character in the returned string.
+                    // The writer's encoding emits no byte order mark, so the string starts with
+                    // the HTML itself.
                     var result = Encoding.UTF8.GetString(resultBytes);
                     
                     // Output consisting only of whitespace counts as empty, for example a style
