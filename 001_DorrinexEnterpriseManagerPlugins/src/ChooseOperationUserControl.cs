@@ -23,17 +23,18 @@ namespace Dorrinex.EnterpriseManager.Plugins.AutoInstallation
         public ChooseOperationUserControl()
         {
             InitializeComponent();
+            ChooseTypeUserControl_MouseLeave(this, EventArgs.Empty);
         }
 
         /// <summary>
-        /// Set only by the mouse-leave handler below.
+        /// Set by the handler below, from the check boxes as they are now.
         /// </summary>
         public InstallationManager.Operation Type { get; set; }
 
         /// <summary>
-        /// Runs only when the pointer leaves this control, so Type keeps its previous value until
-        /// then. The three boxes share radio group 1, so at most one is checked; if none is, Type
-        /// is left unchanged.
+        /// Runs when the pointer leaves this control and whenever one of the three boxes changes,
+        /// by mouse or keyboard. If none is checked, Type is left unchanged; if several are, the
+        /// last of them below wins.
         /// </summary>
         private void ChooseTypeUserControl_MouseLeave(object sender, EventArgs e)
         {
@@ -187,6 +188,9 @@ namespace Dorrinex.EnterpriseManager.Plugins.AutoInstallation
             base.Name = "ChooseOperationUserControl";
             base.Size = new System.Drawing.Size(847, 315);
             MouseLeave += new EventHandler(ChooseTypeUserControl_MouseLeave);
+            checkEditNew.CheckedChanged += new EventHandler(ChooseTypeUserControl_MouseLeave);
+            checkEditRepair.CheckedChanged += new EventHandler(ChooseTypeUserControl_MouseLeave);
+            checkEditReset.CheckedChanged += new EventHandler(ChooseTypeUserControl_MouseLeave);
             tableLayoutPanelTypes.ResumeLayout(false);
             panelControl3.EndInit();
             panelControl3.ResumeLayout(false);

@@ -501,6 +501,7 @@ namespace Dorrinex.EnterpriseManager.Plugins.AutoInstallation
             }
             else
             {
+                destinationManager.Dispose();
                 errMessage = "Das Verzeichnis \"Config\" ist für die Installation unter \"" + curPath + "\" nicht ermittelbar, somit können keine Installationseinstellungen ausgelesen werden.";
             }
 
@@ -1176,6 +1177,7 @@ namespace Dorrinex.EnterpriseManager.Plugins.AutoInstallation
                 if (folder != null)
                 {
                     var pathValue = folder.GetValue("run", "");
+                    folder.Close();
                     if (pathValue != null)
                     {
                         pathFromReg = pathValue.ToString();
@@ -1669,9 +1671,12 @@ namespace Dorrinex.EnterpriseManager.Plugins.AutoInstallation
                         {
                             downloadPath = UpdateServer.DownloadPath;
                         }
-                        if (downloadPath.ToUpper().StartsWith(localRootPath))
+                        // A path below isetup.ini's folder is stored relative to it, as
+                        // LoadISetupIni resolves it.
+                        var iniFolder = Path.GetDirectoryName(localRootPath);
+                        if (downloadPath.ToUpper().StartsWith(iniFolder.ToUpper()))
                         {
-                            var testPath = downloadPath.ToLower().Replace(localRootPath.ToLower(), "").Trim('\\', '/');
+                            var testPath = downloadPath.ToLower().Replace(iniFolder.ToLower(), "").Trim('\\', '/');
                             if (testPath.Length > 0)
                             {
                                 downloadPath = testPath;
@@ -1831,8 +1836,11 @@ namespace Dorrinex.EnterpriseManager.Plugins.AutoInstallation
 
                         if (destinations != null)
                         {
-                            RegistryKey googi = destinations.CreateSubKey("DORRINEX\\Setup\\Destinations");
-                            googi.SetValue("ZMIS", LocalInstallation.Path);
+                            using (destinations)
+                            using (RegistryKey googi = destinations.CreateSubKey("DORRINEX\\Setup\\Destinations"))
+                            {
+                                googi.SetValue("ZMIS", LocalInstallation.Path);
+                            }
                         }
                     }
                     catch(Exception ex)
@@ -1964,6 +1972,7 @@ namespace Dorrinex.EnterpriseManager.Plugins.AutoInstallation
                                         // the licence, setup.cfg, addeploy.ini and isetup.ini were
                                         // all saved without a message.
                                         run.SetValue("run", $"\"{Deployment.Path}\\Setup.exe\" QUIET");
+                                        run.Close();
                                     }
                                 }
                                 catch (Exception ex)
@@ -1992,6 +2001,7 @@ namespace Dorrinex.EnterpriseManager.Plugins.AutoInstallation
             exceptionMessage = "";
 
             var p = new System.Diagnostics.Process();
+            p.StartInfo = new System.Diagnostics.ProcessStartInfo(Path.Combine(Deployment.Path, "setup.exe"), "quiet");
             // With a handler the call returns 0 at once and Exited reports the end. Without one it
             // blocks and returns setup.exe's exit code.
             if (setupExitedHandler != null)
@@ -2004,14 +2014,16 @@ namespace Dorrinex.EnterpriseManager.Plugins.AutoInstallation
                 p.StartInfo.UseShellExecute = false;
             }
 
-            p.StartInfo = new System.Diagnostics.ProcessStartInfo(Path.Combine(Deployment.Path, "setup.exe"), "quiet");
             try
             {
                 p.Start();
                 if (setupExitedHandler == null)
                 {
                     p.WaitForExit();
-                    return p.ExitCode;
+                    using (p)
+                    {
+                        return p.ExitCode;
+                    }
                 }
                 else
                 {

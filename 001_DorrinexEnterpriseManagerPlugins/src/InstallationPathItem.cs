@@ -58,19 +58,19 @@ namespace Dorrinex.EnterpriseManager.Plugins.AutoInstallation
 
         public InstallationPathItem(string path, bool isInRegistry)
         {
-            this.Path = path;
             this.IsValid = false;
             this.ErrorMsg = "";
+            this.Path = path;
             this.IsInRegistry = isInRegistry;
             this.AllowEdit = true;
         }
 
         public InstallationPathItem(string path)
         {
-            this.Path = path;
             this.IsValid = false;
             this.IsInRegistry = false;
             this.ErrorMsg = "";
+            this.Path = path;
             this.AllowEdit = true;
         }
     }

@@ -178,8 +178,11 @@ namespace Dorrinex.EnterpriseManager.Plugins.AutoInstallation
                     components.Dispose();
                 }
 
-                // Only drops the reference. The SetupStatusChanged subscription on the singleton
-                // stays in place.
+                // The singleton outlives this control, so its subscription is removed first.
+                if (_manager != null)
+                {
+                    _manager.SetupStatusChanged -= _manager_SetupStatusChanged;
+                }
                 _manager = null;
             }
             
@@ -200,7 +203,9 @@ namespace Dorrinex.EnterpriseManager.Plugins.AutoInstallation
 
             _manager = InstallationManager.Instance;
             // The handler is added on every call, including the re-initialisation after a
-            // successful setup. A fresh singleton instance only starts getting a handler then.
+            // successful setup; removing it first keeps one subscription per instance. A fresh
+            // singleton instance only starts getting a handler then.
+            _manager.SetupStatusChanged -= _manager_SetupStatusChanged;
             _manager.SetupStatusChanged += _manager_SetupStatusChanged;
 
             if (_manager.Mode == InstallationManager.InstallationMode.None)
@@ -213,10 +218,11 @@ namespace Dorrinex.EnterpriseManager.Plugins.AutoInstallation
                     StandardMessageBox.Show(this, "Es trat ein Fehler auf, die Installationsvariante kann nicht ermittelt werden. Die Software ist dadurch nicht lauffähig.", "EMT: Fehler", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }
 
+                this.Cursor = Cursors.Default;
+                _internalRefresh = false;
                 if (StartStatusChanged != null)
                 {
-                    // The last argument asks the host to deactivate the plugin. This early return
-                    // also leaves _internalRefresh true and the wait cursor set.
+                    // The last argument asks the host to deactivate the plugin.
                     StartStatusChanged(this, new StartStatusChangedArgs(_manager.CanStart, false, false, false, true));
                 }
 
@@ -1041,15 +1047,14 @@ namespace Dorrinex.EnterpriseManager.Plugins.AutoInstallation
         }
 
         /// <summary>
-        /// Runs on the UI thread. A non-empty result aborts before the setup starts and makes the
-        /// control closable again. Otherwise the host is told starting is no longer possible while
-        /// the setup runs.
+        /// Runs on the UI thread. A non-empty result, or an error thrown by the preparation, aborts
+        /// before the setup starts and makes the control closable again. Otherwise the host is told
+        /// starting is no longer possible while the setup runs.
         /// </summary>
         private void backgroundWorkerPrepareInstallation_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            // ToString throws if the worker did not set a result, for example when
-            // StartInstallation threw, because e.Result is then null or rethrows the error.
-            string msg = e.Result.ToString();
+            // e.Result rethrows the worker's error, so the error's message is taken instead.
+            string msg = e.Error != null ? e.Error.Message : Convert.ToString(e.Result);
             if (!string.IsNullOrEmpty(msg))
             {
                 StandardMessageBox.Show(this, msg, "Fehler beim Speichern der Einstellungsdateien", MessageBoxButtons.OK, MessageBoxIcon.Error);

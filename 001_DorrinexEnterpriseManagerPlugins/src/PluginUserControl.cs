@@ -217,12 +217,11 @@ namespace Dorrinex.EnterpriseManager.Plugins.AutoInstallation
 
         private void PluginUserControl_StartStatusChanged(object sender, MainUserControl.StartStatusChangedArgs e)
         {
-            // The event can arrive from another thread; Invoke waits until EnableStartButton has
-            // run on the UI thread.
+            // The event can arrive from another thread; Invoke waits until this handler has run
+            // on the UI thread.
             if (this.InvokeRequired)
             {
-                EnableStartButtonCallback d = new EnableStartButtonCallback(this.EnableStartButton);
-                this.Invoke(d, new object[] { e });
+                this.Invoke(new EventHandler<MainUserControl.StartStatusChangedArgs>(this.PluginUserControl_StartStatusChanged), new object[] { sender, e });
             }
             else if (e.Deactivate)
             {
@@ -236,7 +235,6 @@ namespace Dorrinex.EnterpriseManager.Plugins.AutoInstallation
             }
         }
 
-        private delegate void EnableStartButtonCallback(MainUserControl.StartStatusChangedArgs args);
         private void EnableStartButton(MainUserControl.StartStatusChangedArgs args)
         {
             // Export and start are always enabled or disabled together.

@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using DevExpress.Utils;
 using DevExpress.XtraBars;
@@ -266,7 +267,7 @@ namespace BackEnd.Tests
                 h.Eingeben("textEditMainInstallation", "");
 
                 var main = h.Inhalt;
-                Assert.NotEqual("", PluginHost.Finden<TextEdit>(main, "textEditMainInstallation").ErrorText);
+                Assert.Equal("Es wurde kein Verzeichnis angegeben.", PluginHost.Finden<TextEdit>(main, "textEditMainInstallation").ErrorText);
                 var rot = PluginHost.Feld<ImageCollection>(main, "imageCollectionStatus").Images["Abgerechnet.png"];
                 Assert.Same(rot, PluginHost.Finden<PictureEdit>(main, "pictureEditMainInstallation").Image);
                 Assert.False(h.Leiste("barButtonItemStart").Enabled);
@@ -311,6 +312,53 @@ namespace BackEnd.Tests
                 {
                     Assert.Null(key?.GetValue("ZMIS"));
                 }
+            }
+        }
+
+        [Fact]
+        public void Start_VorbereitungWirftFehler_MeldetIhnUndDasPluginLaesstSichSchliessen()
+        {
+            using (var h = new PluginHost())
+            {
+                h.StationaerEinrichten();
+                EventHandler<ProgressValueEventArgs> wirft = (s, e) => { if (e?.Message == "Lizenzdatei wird gespeichert.") throw new IOException("Datenträger voll"); };
+                PluginEventProvider.Instance.RaiseProgressEvent += wirft;
+                try
+                {
+                    h.Klicken("barButtonItemStart");
+                    Assert.True(PluginHost.Warten(() => h.Meldungen.Any(m => m.Text == "Datenträger voll"), 20), "keine Fehlermeldung");
+                }
+                finally
+                {
+                    PluginEventProvider.Instance.RaiseProgressEvent -= wirft;
+                }
+                Assert.True(h.Plugin.TryDestroyUserControl());
+            }
+        }
+
+        [Fact]
+        public void Deaktivierung_AusAnderemThread_ZeigtDenHinweis()
+        {
+            using (var h = new PluginHost())
+            {
+                h.StationaerEinrichten();
+                var main = h.Inhalt;
+                var melden = PluginHost.Feld<EventHandler<MainUserControl.StartStatusChangedArgs>>(main, "StartStatusChanged");
+                var t = Task.Run(() => melden(main, new MainUserControl.StartStatusChangedArgs(false, false, false, false, true)));
+                Assert.True(PluginHost.Warten(() => t.IsCompleted, 10));
+                Assert.Equal("Plugin deaktiviert", h.Leiste("barStaticItemModeTitle").Caption);
+                Assert.Null(h.Inhalt);
+            }
+        }
+
+        [Fact]
+        public void Aenderungsoption_FolgtDerAuswahlOhneMausbewegung()
+        {
+            using (var wahl = new ChooseOperationUserControl())
+            {
+                Assert.Equal(InstallationManager.Operation.NewSetup, wahl.Type);
+                PluginHost.Finden<CheckEdit>(wahl, "checkEditRepair").Checked = true;
+                Assert.Equal(InstallationManager.Operation.Repair, wahl.Type);
             }
         }
 
