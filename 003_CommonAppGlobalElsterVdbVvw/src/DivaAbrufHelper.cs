@@ -41,6 +41,10 @@ namespace Common.App.Global.Elster.VdbVvw
                 frm.WorkFinished = true;
                 Static.Trace.TracePerformance(ref now, "End Diva");
 
+                // A failed retrieval (thrown in DoWork) is reported with the other errors.
+                if (eventArgs.Error != null)
+                    fehlerliste.Add(eventArgs.Error.GetBaseException().Message);
+
                 // The receipt is sent only when the retrieval reported at least one attachment.
                 if (anzahlAnhaenge > 0)
                 {

@@ -534,7 +534,7 @@ Static.Trace.TraceInformation("TearDown");
                                             Resources.VdbVvwControl_barButtonItemVdbExport_ItemClick_VDB_Export));
                     }
 
-                    var saveFileDialog1 = new SaveFileDialog()
+                    using (var saveFileDialog1 = new SaveFileDialog()
                     {
                         FileName = Resources.VdbVvwControl_barButtonItemVdbExport_ItemClick_VDB_Export + " " + DateTime.Now.ToShortDateString(),
                         DefaultExt = "csv",
@@ -542,7 +542,7 @@ Static.Trace.TraceInformation("TearDown");
                         FilterIndex = 1,
                         InitialDirectory = exportPfad,
                         RestoreDirectory = true
-                    };
+                    })
 
                     if (saveFileDialog1.ShowDialog(this) == System.Windows.Forms.DialogResult.OK)
                     {
@@ -571,21 +571,20 @@ Static.Trace.TraceInformation("TearDown");
                                     if (item.Aenderungstyp == (int)enumAenderungTyp.KEINE)
                                         item.Status = AntragsStatus.InArbeit;
 
-                                    // The type advances one step per successful export and is
-                                    // saved. For example, an item at KEINE becomes KEINE+1 and
-                                    // gets status InArbeit. An item already at LOESCHUNG is
-                                    // neither advanced nor saved here.
+                                    // The type advances one step per successful export. For
+                                    // example, an item at KEINE becomes KEINE+1 and gets status
+                                    // InArbeit. An item already at LOESCHUNG is not advanced.
                                     if (item.Aenderungstyp < (int)enumAenderungTyp.LOESCHUNG)
                                     {
                                         item.Aenderungstyp++;
-                                        _viewModel.SaveRecht(item);
                                     }
 
                                     // This also catches an item that has just reached LOESCHUNG
-                                    // through the increment above. Its status is only set in
-                                    // memory, because SaveRecht ran before this assignment.
+                                    // through the increment above. The item is saved after both
+                                    // steps, so this status is stored too.
                                     if (item.Aenderungstyp == (int)enumAenderungTyp.LOESCHUNG)
                                         item.Status = AntragsStatus.AbgelehntAufgehoben;
+                                    _viewModel.SaveRecht(item);
                                 }
                                 bindingSource1.ResetBindings(false);
 

@@ -322,6 +322,10 @@ namespace Common.App.Global.Elster.VdbVvw
             this.Cursor = Cursors.WaitCursor;
             this.progressPanel1.Caption = "Alle Vollmachten werden synchronisiert";
 			this.progressPanel1.Visible = true;
+			// The user's filter is saved and the column filters are cleared for the sync. The
+			// filter is restored in finally, after the data source has been replaced, so it is
+			// applied to the reloaded list, and also when the sync fails.
+			string currentFilter = gridView1.ActiveFilterString;
 			try
 			{
 				Static.Trace.TraceInformation("Alle Vollmachten aus VDB abrufen - Start");
@@ -330,17 +334,11 @@ namespace Common.App.Global.Elster.VdbVvw
 
 				var vdbHelper = new VdbVvwAPIHelper();
 
-				// The user's filter is saved and the column filters are cleared for the sync. The
-				// filter is restored only after the data source has been replaced, so it is
-				// applied to the reloaded list.
-				string currentFilter = gridView1.ActiveFilterString;
-				
 				gridView1.ClearColumnsFilter();
 				await vdbHelper.VDBLogInAsync(GetAllAntraegeMitStNrFAs(out stNrFA).ToList(), "GetBerechtigungListe");
 
 				_viewModel.Refresh();
 				bindingSource1.DataSource = _viewModel.VdbVvwRechteListe;
-				gridView1.ActiveFilterString = currentFilter;
 
 				Static.Trace.TraceInformation("Alle Vollmachten aus VDB abrufen - Ende");
 			}
@@ -366,6 +364,7 @@ namespace Common.App.Global.Elster.VdbVvw
 			}   // catch
 			finally
 			{
+				gridView1.ActiveFilterString = currentFilter;
                 this.Cursor = Cursors.Default;
 				this.Enabled = true;
 				this.progressPanel1.Visible = false;
@@ -529,7 +528,7 @@ namespace Common.App.Global.Elster.VdbVvw
 		/// <param name="sender">The source of the event.</param>
 		/// <param name="e">The <see cref="DevExpress.XtraBars.ItemClickEventArgs"/> instance containing the event data.</param>
 		/// requests PostBerechtigungPDF
-		private void barButtonItemAnzeigeAuthorisationPDF_ItemClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
+		private async void barButtonItemAnzeigeAuthorisationPDF_ItemClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
 		{
 			this.Enabled = false;
 			this.progressPanel1.Caption = "Vollmacht in PDF wandeln";
@@ -545,7 +544,7 @@ namespace Common.App.Global.Elster.VdbVvw
 
 				var vdbHelper = new VdbVvwAPIHelper();
 
-				vdbHelper.VDBLogInAsync(berechtigung, "PostBerechtigungPDF");
+				await vdbHelper.VDBLogInAsync(berechtigung, "PostBerechtigungPDF");
 
 				Static.Trace.TraceInformation("Vollmacht in PDF wandeln - Ende");
 			}
@@ -601,7 +600,20 @@ namespace Common.App.Global.Elster.VdbVvw
 			var vdbHelper = new VdbVvwAPIHelper();
 
 			// execute GetListeBekanntgabeadressen
-			await vdbHelper.VDBLogInAsync(null, string.Empty);
+			try
+			{
+				await vdbHelper.VDBLogInAsync(null, string.Empty);
+			}
+			catch (TimeoutException)
+			{
+				MessageBox.Show("Zeitüberschreitung beim Login! Die Aufgabe wird beendet.", "VDB Login", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+				return;
+			}
+			catch (InvalidOperationException ex)
+			{
+				MessageBox.Show(string.Format("Beim Login ist ein Problem aufgetreten!  Die Aufgabe wird beendet.\n\n[{0}]", ex.Message), "VDB Login", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+				return;
+			}
 
 			var veradr = VdbVvwAPIHelper.result_getListeBekanntgabeadressen;
 

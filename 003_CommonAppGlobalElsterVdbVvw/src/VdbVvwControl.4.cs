@@ -191,7 +191,20 @@ public partial class VdbVvwControl : XtraUserControl, ISupportControlNotificatio
 		VdbVvwAPIHelper apiHelper = new VdbVvwAPIHelper();
 		// The announcement addresses are read from a static result filled by this login, so the
 		// login must be awaited before that read.
-		await apiHelper.VDBLogInAsync(null, string.Empty);
+		try
+		{
+			await apiHelper.VDBLogInAsync(null, string.Empty);
+		}
+		catch (TimeoutException)
+		{
+			MessageBox.Show("Zeitüberschreitung beim Login! Die Aufgabe wird beendet.", "VDB Login", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+			return;
+		}
+		catch (InvalidOperationException ex)
+		{
+			MessageBox.Show(string.Format("Beim Login ist ein Problem aufgetreten!  Die Aufgabe wird beendet.\n\n[{0}]", ex.Message), "VDB Login", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+			return;
+		}
 		var announcementAddresses = VdbVvwAPIHelper.result_getListeBekanntgabeadressen;
 
         Static.Trace.TraceInformation("Vollmacht anzeigen - Liste Bekanntgabeadressen geholt für Anzeige im Dialog");
@@ -253,7 +266,7 @@ public partial class VdbVvwControl : XtraUserControl, ISupportControlNotificatio
 		}
 	}
 
-	private void vollmachtPDFToolStripMenuItem1_Click(object sender, System.EventArgs e)
+	private async void vollmachtPDFToolStripMenuItem1_Click(object sender, System.EventArgs e)
 	{
 		Enabled = false;
 		progressPanel1.Caption = "Vollmacht in PDF wandeln";
@@ -265,7 +278,15 @@ public partial class VdbVvwControl : XtraUserControl, ISupportControlNotificatio
 			var selection = selectedAntraegeMitStNrFAs.ToList();
 
 			VdbVvwAPIHelper apiHelper = new VdbVvwAPIHelper();
-			var result = apiHelper.VDBLogInAsync(selection, "PostBerechtigungPDF");
+			var result = await apiHelper.VDBLogInAsync(selection, "PostBerechtigungPDF");
+		}
+		catch (TimeoutException)
+		{
+			MessageBox.Show("Zeitüberschreitung beim Login! Die Aufgabe wird beendet.", "VDB Login", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+		}
+		catch (InvalidOperationException ex)
+		{
+			MessageBox.Show(string.Format("Beim Login ist ein Problem aufgetreten!  Die Aufgabe wird beendet.\n\n[{0}]", ex.Message), "VDB Login", MessageBoxButtons.OK, MessageBoxIcon.Warning);
 		}
 		finally
 		{
@@ -337,7 +358,7 @@ public partial class VdbVvwControl : XtraUserControl, ISupportControlNotificatio
 	}
 
 	/// <summary>
-	/// Detaches the overlay and drops the snapshot. Call this after EndDataUpdate so the next
+	/// Detaches the overlay and disposes the snapshot. Call this after EndDataUpdate so the next
 	/// repaint shows the refreshed rows.
 	/// </summary>
 	protected internal void UnfreezeGrid()
@@ -345,6 +366,7 @@ public partial class VdbVvwControl : XtraUserControl, ISupportControlNotificatio
 		if (_gridControlBuffer != null)
 		{
 			gridControl1.Paint -= gridControl1_Paint;
+			_gridControlBuffer.Dispose();
 			_gridControlBuffer = null;
 		}
 	}

@@ -214,9 +214,8 @@ namespace Common.App.Global.Elster.VdbVvw
         [Navigation(Uri = RootUri + "#Initialize", PreferredView = ViewNames.View)]
         public void Initialize(string modus, string jahr, string mandantNr, string aktenType, string readOnly, string adminMode)
         {
-            // A new dictionary is built on every call, but the view model below is only created on
-            // the first call. A repeated Initialize therefore never hands this new dictionary to
-            // it.
+            // A new dictionary is built on every call, and the view model below is created anew
+            // with it, so a repeated Initialize shows the records of its own mode and client.
             variablen = new Dictionary<string, string>();
 
             // Only the exact value "1" makes the control read-only. Disabling the control also
@@ -279,6 +278,14 @@ namespace Common.App.Global.Elster.VdbVvw
                     reorgToolStripMenuItem.Visible = false;
                     vdbLoggingToolStripMenuItem.Visible = false;
                 }
+
+                // A Vollmacht-mode Initialize before rewired the retrieval button to DIVA: it gets its
+                // tax account caption and handler back (once).
+                barButtonItemBelegabruf.Caption = "Steuerkontoabruf";
+                barButtonItemBelegabruf.SuperTip = null;
+                barButtonItemBelegabruf.ItemClick -= BarButtonItemBelegabruf_ItemClick;
+                barButtonItemBelegabruf.ItemClick -= barButtonItemStKtoabruf_ItemClick;
+                barButtonItemBelegabruf.ItemClick += barButtonItemStKtoabruf_ItemClick;
 
                 // These items are shown in this mode regardless of connection type.
                 barCheckItemAbweichendesZertifikat.Visibility = BarItemVisibility.Always;
@@ -348,8 +355,10 @@ namespace Common.App.Global.Elster.VdbVvw
                 superToolTip1.Items.Add(new ToolTipItem() { Text = "Für das verwendete Zertifikat werden alle von der Finanzverwaltung bereitgestellten DIVA-Belege abgeholt." });
                 barButtonItemBelegabruf.SuperTip = superToolTip1;
                 // Removing the tax account handler first means a click in this mode never starts a
-                // tax account retrieval. Removal does nothing if that handler was not attached.
+                // tax account retrieval. Removal does nothing if that handler was not attached; the
+                // DIVA handler is removed too, so a repeated Initialize attaches it once.
                 barButtonItemBelegabruf.ItemClick -= barButtonItemStKtoabruf_ItemClick;
+                barButtonItemBelegabruf.ItemClick -= BarButtonItemBelegabruf_ItemClick;
                 barButtonItemBelegabruf.ItemClick += BarButtonItemBelegabruf_ItemClick;
                 barCheckItemAbweichendesZertifikat.Visibility = BarItemVisibility.Never;
                 barButtonItemAbrufRechteListe.Visibility = BarItemVisibility.Always;
@@ -435,8 +444,8 @@ namespace Common.App.Global.Elster.VdbVvw
             }
             
             // View model for Vollmachten
-            if (_viewModel == null)
-                _viewModel = new RechtViewModel(variablen);
+            _viewModel?.Dispose();
+            _viewModel = new RechtViewModel(variablen);
 
             // The grid shows the view model's list itself, so changes to that list reach the grid
             // through the binding source.

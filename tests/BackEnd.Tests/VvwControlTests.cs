@@ -123,6 +123,21 @@ namespace BackEnd.Tests
             Assert.False(((ShellApplication)ApplicationFactory.Application).HasNumberChangedHandlers);
         }
 
+        [Fact]
+        public void ZweitesInitialize_ZeigtModusUndMandantDesAufrufs()
+        {
+            Starte("Vollmacht", "1001", "Mandant", async h =>
+            {
+                h.Control.Initialize("Steuerkontoabfrage", "", "1001", "Mandant", "0", "0");
+                await h.Ruhe();
+                Assert.Equal(new[] { "r1001b" }, h.Zeilen().Select(r => r.ItemId));
+                h.Auswahl(0);
+                h.Klick("barButtonItemBelegabruf");
+                await h.Ruhe();
+            }, out var meldungen);
+            Assert.Contains(meldungen, m => m.StartsWith("Steuerkonto kann nicht abgerufen werden!"));
+        }
+
         // ---- edit in the grid ----
 
         [Fact]
@@ -363,6 +378,25 @@ namespace BackEnd.Tests
         }
 
         [Fact]
+        public void VdbExport_BisZurLoeschung_SpeichertDenStatusAufgehoben()
+        {
+            var recht = Recht("r1001b");
+            recht.Aenderungstyp = (int)enumAenderungTyp.AENDERUNG;
+            recht.Store();
+            // Mono's file dialog starts the next one (the log copy's) in this one's folder: one that outlives the test
+            File.WriteAllText(Path.Combine(_ordner, "trojamdi.ini"), "[Elster]\nVDBExportverzeichnis=" + Path.GetTempPath() + "\n");
+            Starte("Steuerkontoabfrage", "1001", "Mandant", async h =>
+            {
+                h.Auswahl(0);
+                h.Dateiname = Path.Combine(_ordner, "vdb.csv");
+                h.Klick("barButtonItemVdbExport");
+                await h.Ruhe();
+            });
+            Assert.Equal((int)enumAenderungTyp.LOESCHUNG, Recht("r1001b").Aenderungstyp);
+            Assert.Equal(AntragsStatus.AbgelehntAufgehoben, Recht("r1001b").Status);
+        }
+
+        [Fact]
         public void VdbUebertragen_UndEinzelnAbrufen()
         {
             Starte("Steuerkontoabfrage", "1001", "Mandant", async h =>
@@ -439,6 +473,29 @@ namespace BackEnd.Tests
                 await h.Ruhe(() => _server.Anfragen.Any(a => a.EndsWith("/pdf")));
             });
             Assert.Contains(_server.Anfragen, a => a.EndsWith("/pdf"));
+        }
+
+        [Fact]
+        public void VdbAnmeldungAbgelehnt_PdfUndAnzeigeMeldenDenFehler()
+        {
+            VdbSettings.Default.VdbPasswort = "falsch";
+            Starte("Steuerkontoabfrage", "1001", "Mandant", async h =>
+            {
+                h.Auswahl(0);
+                h.Klick("barButtonItemAnzeigeAuthorisationPDF");
+                await h.Ruhe(() => h.Meldungen.Count == 1);
+                h.Klick("barButtonItemAnzeigeAuthorisation");
+                await h.Ruhe(() => h.Meldungen.Count == 2);
+            }, out var meldungen);
+            Starte("Vollmacht", "1001", "Mandant", async h =>
+            {
+                h.Auswahl(0);
+                h.Menue("vollmachtPDFtoolStripMenuItem1");
+                await h.Ruhe(() => h.Meldungen.Count == 1);
+                h.Menue("vollmachtBearbeitenToolStripMenuItem");
+                await h.Ruhe(() => h.Meldungen.Count == 2);
+            }, out var meldungenVollmacht);
+            Assert.Equal(4, meldungen.Concat(meldungenVollmacht).Count(m => m.StartsWith("Beim Login ist ein Problem aufgetreten!")));
         }
 
         // ---- settings, log, reorganise ----
