@@ -38,7 +38,7 @@ namespace BackEnd.Tests
         public VariantenUmgebung()
         {
             Basis = Path.Combine(Path.GetTempPath(), "Variante-" + Guid.NewGuid().ToString("N").Substring(0, 8));
-            var testdata = Path.Combine(RepoRoot, "005_DorrinexToolsInstallationVariant", "testdata");
+            var testdata = Path.Combine(RepoRoot, "Dorrinex.Tools.InstallationVariantAutoSetup", "testdata");
             Kopieren(Path.Combine(testdata, "main"), Main);
             Kopieren(Path.Combine(testdata, "deploy"), Deploy);
             var bin = AppDomain.CurrentDomain.BaseDirectory;

@@ -13,7 +13,7 @@ here="$(cd "$(dirname "$0")" && pwd)"
 root="$(cd "$here/.." && pwd)"
 work="$(mkdir -p "${1:-/tmp/variante}" && cd "${1:-/tmp/variante}" && pwd)"
 
-dotnet build "$root/005_DorrinexToolsInstallationVariant" -v q -nologo >/dev/null
+dotnet build "$root/Dorrinex.Tools.InstallationVariantAutoSetup" -v q -nologo >/dev/null
 dotnet build "$root/stubs/Setup" -v q -nologo >/dev/null
 
 rm -rf "$work/main" "$work/deploy" "$work/programm" "$work/lokal" "$work/registry" "$work/emt"
@@ -23,7 +23,7 @@ sed -i "s|^DeploymentFolder=.*|DeploymentFolder=/$work/deploy|" "$work/main/conf
 cp -r "$here/testdata/deploy" "$work/deploy"
 cp "$root/stubs/Setup/bin/Debug/net48/setup.exe" "$work/deploy/setup.exe"
 mkdir -p "$work/programm"
-cp -r "$root/005_DorrinexToolsInstallationVariant/bin/Debug/net48/." "$work/programm/"
+cp -r "$root/Dorrinex.Tools.InstallationVariantAutoSetup/bin/Debug/net48/." "$work/programm/"
 mkdir -p "$work/programm/config" "$work/programm/shared/logs" "$work/registry/LocalMachine/software"
 
 # UNC paths \\server\share\... are the folders /server/share/... on this machine: "/" + absolute path
