@@ -32,18 +32,18 @@ namespace TelroVo.OneClick.Connector.Services
 			var salesforce = _client.Environment.Salesforce;
 			var state = Convert.ToBase64String(Encoding.UTF8.GetBytes(path));
 			var nonce = CreateNonce();
-			var email = _client.MemberToken.IsIdentityLogin() ? Convert.ToBase64String(Encoding.ASCII.GetBytes(_client.MemberToken.ProfileId.Value.ToString())) : "";
+			var profileId = _client.MemberToken.IsIdentityLogin() ? Convert.ToBase64String(Encoding.ASCII.GetBytes(_client.MemberToken.ProfileId.Value.ToString())) : "";
 
 			var req = new Dictionary<string, string>
 			{
 				{ "un", "Secret:" + _client.MemberToken.ClientSecret.Value },
 				{ "pw", _client.Environment.ClientName },
-				{ "pr", email }
+				{ "pr", profileId }
 			};
 
 			var hint = WebUtility.UrlEncode(JsonConvert.SerializeObject(req));
 
-			return $"{server}?client_id={clientId}&redirect_uri=https://{url}.{domain}/{salesforce.Path}&response_type=id_token&scope={string.Join(" ", salesforce.Scopes)}&state={WebUtility.UrlEncode(state)}&nonce={nonce.ToString()}&login_hint={hint}";
+			return $"{server}?client_id={clientId}&redirect_uri=https://{url}.{domain}/{salesforce.Path}&response_type=id_token&scope={string.Join(" ", salesforce.Scopes)}&state={WebUtility.UrlEncode(state)}&nonce={nonce}&login_hint={hint}";
 		}
 
 		public async Task OpenAsync(string path = "")
