@@ -33,7 +33,7 @@ namespace TelroVo.OneClick.Connector.Services
             {
                 random.GetBytes(nonceBytes);
             }
-            var redirect_uri = $"https://{_client.Credentials.Url}.{_client.Environment.Domain}/{_client.Environment.DocuWare.Path}";
+            var redirectUri = $"https://{_client.Credentials.Url}.{_client.Environment.Domain}/{_client.Environment.DocuWare.Path}";
             var urlBase = _client.Environment.SsoUrl();
             // The requested path travels in state as Base64 of its UTF-8 bytes, URL-encoded in the
             // query, and comes back after sign-in.
@@ -53,7 +53,7 @@ namespace TelroVo.OneClick.Connector.Services
 
             return 
                 $"{urlBase}?client_id={_client.Environment.DocuWare.ClientId}&" +
-                $"redirect_uri={redirect_uri}&" +
+                $"redirect_uri={redirectUri}&" +
                 $"response_type=id_token token&" +
                 $"scope={string.Join(" ", _client.Environment.DocuWare.Scopes)}&" +
                 $"state={WebUtility.UrlEncode(state)}&" +
