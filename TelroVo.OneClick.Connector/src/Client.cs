@@ -221,8 +221,8 @@ namespace TelroVo.OneClick.Connector
                 if (memberToken.ProfileId == null)
                 {
                     var tokenHandler = new JwtSecurityTokenHandler();
-                    var tokenS = tokenHandler.ReadToken(memberToken.AccessToken) as JwtSecurityToken;
-                    var claims = tokenS.Claims;
+                    var jwtToken = tokenHandler.ReadToken(memberToken.AccessToken) as JwtSecurityToken;
+                    var claims = jwtToken.Claims;
                 }
             }
             return memberToken;
@@ -239,12 +239,12 @@ namespace TelroVo.OneClick.Connector
                 // Identity logins, which carry a ProfileId, live under useridentities; plain
                 // member logins live under members.
                 var route = memberToken.IsIdentityLogin() ? "useridentities" : "members";
-                var clientCredentials = $"oneclick/api/network/{route}/{memberToken.Id}/alternatecredentials/{environment.ClientName}";
+                var path = $"oneclick/api/network/{route}/{memberToken.Id}/alternatecredentials/{environment.ClientName}";
                 try
                 {
                     // The endpoint returns the secret as a JSON string, so it is deserialized
                     // rather than used raw.
-                    var value = JsonConvert.DeserializeObject<string>(await client.GetStringAsync(clientCredentials));
+                    var value = JsonConvert.DeserializeObject<string>(await client.GetStringAsync(path));
                     return new Secret()
                     {
                         Value = value,

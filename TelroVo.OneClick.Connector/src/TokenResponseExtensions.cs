@@ -97,10 +97,8 @@ namespace TelroVo.OneClick.Connector
         public static System.Collections.Generic.IEnumerable<Claim> ExtractClaims(this TokenResponse source)
         {
             var tokenHandler = new JwtSecurityTokenHandler();
-            var tokenS = tokenHandler.ReadToken(source.AccessToken) as JwtSecurityToken;
-            var claims = tokenS.Claims;
-
-            return claims;
+            var jwtToken = tokenHandler.ReadToken(source.AccessToken) as JwtSecurityToken;
+            return jwtToken.Claims;
         }
     }
 }
