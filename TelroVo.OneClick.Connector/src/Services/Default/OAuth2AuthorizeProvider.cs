@@ -123,8 +123,6 @@ namespace TelroVo.OneClick.Connector.Services.Default
 			memberToken.RefreshToken = response.RefreshToken;
 			memberToken.AccessToken = response.AccessToken;
 			memberToken.ExpiresOn = DateTime.UtcNow.AddSeconds(response.ExpiresIn);
-
-			return;
 		}
 
 		public async Task SignOutAsync(PortalMemberToken memberToken)
