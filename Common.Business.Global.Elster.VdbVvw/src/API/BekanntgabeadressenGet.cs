@@ -57,7 +57,7 @@ namespace Common.Business.Global.Elster.VdbVvw.API
       Log.Information("GetBekanntgabeadressenAsync - apiResult.StatusCode: " + apiResult.StatusCode.ToString());
 
       // Stays null when the request fails, so callers must expect null as well as an empty list.
-      List<AnnouncementAddress> ba = null;
+      List<AnnouncementAddress> adressen = null;
 
       if (apiResult.IsSuccessStatusCode == false)
       {
@@ -70,8 +70,8 @@ namespace Common.Business.Global.Elster.VdbVvw.API
       {
         // A body of "null" yields a null wrapper, and the null-conditional then returns null for
         // the addresses.
-        AnnouncementAddresses baa = JsonConvert.DeserializeObject<AnnouncementAddresses>(apiResult.Content.ReadAsStringAsync().Result);
-        ba = baa?.Addresses;
+        AnnouncementAddresses antwort = JsonConvert.DeserializeObject<AnnouncementAddresses>(apiResult.Content.ReadAsStringAsync().Result);
+        adressen = antwort?.Addresses;
         // The content is read a second time only for logging, so the full response body ends up in
         // the log.
         Log.Information("GetBekanntgabeadressenAsync >> " + apiResult.Content.ReadAsStringAsync().Result);
@@ -79,7 +79,7 @@ namespace Common.Business.Global.Elster.VdbVvw.API
 
       Log.Information("GetBekanntgabeadressenAsync - Ende");
 
-      return ba;
+      return adressen;
     }
   }
 }
