@@ -53,18 +53,18 @@ namespace Common.Business.Global.Elster.VdbVvw.API
       //------------------------------------------------
       foreach (IVdbVvwRecht vollmacht in bereinigteVrListe)
       {
-        string authorId = vollmacht.AuthorisationId.ToString();
-        string org = vollmacht.OrganisationId.ToString();
+        string authorisationId = vollmacht.AuthorisationId.ToString();
+        string organisationsId = vollmacht.OrganisationId.ToString();
 
         // The URI is built from the organisation id and the authorisation id, read before the
         // record is reset below.
-        string vrUri = VdbVvwAPIHelper.VDBGetUriForAction(aktion, org, authorId);
+        string vrUri = VdbVvwAPIHelper.VDBGetUriForAction(aktion, organisationsId, authorisationId);
         // Requests run one after another; a failure on one entry does not stop the rest.
         HttpResponseMessage vrApiResult = await apiClient.DeleteAsync(vrUri);
 
         if (vrApiResult.IsSuccessStatusCode)
         {
-          Log.Information("DeleteBerechtigungEinzelnAsync - Löschen der >> AuthorisationId " + authorId + "/ Mandant " + vollmacht.Name);
+          Log.Information("DeleteBerechtigungEinzelnAsync - Löschen der >> AuthorisationId " + authorisationId + "/ Mandant " + vollmacht.Name);
 
           //---------- DB-Update      
           #region -- Temporäre Bereinigung des TableAdapters für den DELETE: Neutralisierung
@@ -87,7 +87,7 @@ namespace Common.Business.Global.Elster.VdbVvw.API
         else if (vrApiResult.StatusCode == HttpStatusCode.Conflict)
         {
           //------------ Behandlung StatusCode Conflict
-          Log.Information("DeleteBerechtigungEinzelnAsync - Fehler 409 - StatusCode Conflict >> AuthorisationId " + authorId + "/ Mandant " + vollmacht.Name);
+          Log.Information("DeleteBerechtigungEinzelnAsync - Fehler 409 - StatusCode Conflict >> AuthorisationId " + authorisationId + "/ Mandant " + vollmacht.Name);
 
           // A conflict blocks on a modal dialog for each affected entry and leaves the local
           // record unchanged.
