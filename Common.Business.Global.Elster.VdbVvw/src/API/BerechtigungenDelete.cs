@@ -35,9 +35,8 @@ namespace Common.Business.Global.Elster.VdbVvw.API
 
       //--- Bereinigung der weitergegebenen vrliste
       //wg "A4 - abgelehnt mit Hinweis" u.ä. kann authorisationId = 0 sein (ist normal in order to respect the data protection)
-      IList<IVdbVvwRecht> bereinigteVrListe = new List<IVdbVvwRecht>();
       // Works on a copy so entries can be removed while the loop below walks the original list.
-      bereinigteVrListe = vrliste.ToList();
+      IList<IVdbVvwRecht> bereinigteVrListe = vrliste.ToList();
 
       foreach (IVdbVvwRecht vr in vrliste)
       {
@@ -72,8 +71,8 @@ namespace Common.Business.Global.Elster.VdbVvw.API
           // Ids and status are set to zero before storing, so after a successful delete the object
           // no longer holds its server keys.
           vollmacht.OrganisationId = 0;
-          vollmacht.Status = 0;
-          vollmacht.AuthorisationOverviewPrefilled_tax_return_status = 0;
+          vollmacht.Status = AntragsStatus.NichtBeantragt;
+          vollmacht.AuthorisationOverviewPrefilled_tax_return_status = TaxReturnStatus.NichtBeantragt;
           vollmacht.AuthorisationOverviewTransfer_status_message = "";
           #endregion -- Temporäre Bereinigung des TableAdapters für den DELETE: Neutralisierung
 
