@@ -443,10 +443,10 @@ namespace Common.Business.Global.Elster.VdbVvw
         /// </summary>
         public bool LookupSteuerId(IMandant mandant, string steuerId)
         {
-            var m = mandant as Mandant;
-            if (m == null || string.IsNullOrEmpty(m.SteuerId) || string.IsNullOrEmpty(steuerId))
+            var mandantDaten = mandant as Mandant;
+            if (mandantDaten == null || string.IsNullOrEmpty(mandantDaten.SteuerId) || string.IsNullOrEmpty(steuerId))
                 return false;
-            return new string(m.SteuerId.Where(char.IsDigit).ToArray()) == new string(steuerId.Where(char.IsDigit).ToArray());
+            return new string(mandantDaten.SteuerId.Where(char.IsDigit).ToArray()) == new string(steuerId.Where(char.IsDigit).ToArray());
         }
 
         public int Reorganisieren(IVdbVvwRecht vdbVvwRecht)
