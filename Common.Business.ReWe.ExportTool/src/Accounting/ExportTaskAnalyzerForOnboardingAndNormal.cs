@@ -192,19 +192,16 @@ namespace Common.Business.ReWe.ExportTool.Accounting
                         };
                         exportTasksKonten.Add(firstTask);
 
-                        // The names are swapped relative to their content. secondBeginInWj is the
-                        // start of the gap, and firstBeginInWj is the end of the fiscal year
-                        // before second.
-                        DateTime? secondBeginInWj = AccountingTools.GetWjBeginOfNextWj(_fibuProject, first.PeriodEnd);
-                        DateTime? firstBeginInWj = AccountingTools.GetWjEndOfPrevWj(_fibuProject, second.PeriodStart);
-                        if (secondBeginInWj.HasValue && firstBeginInWj.HasValue && secondBeginInWj.Value < bis)
+                        DateTime? gapBegin = AccountingTools.GetWjBeginOfNextWj(_fibuProject, first.PeriodEnd);
+                        DateTime? gapEnd = AccountingTools.GetWjEndOfPrevWj(_fibuProject, second.PeriodStart);
+                        if (gapBegin.HasValue && gapEnd.HasValue && gapBegin.Value < bis)
                         {
                             // Luecke aus Datenbank
                             ExportTask projectTask = new ExportTask()
                             {
                                 DataAccess = ExportTask.DataAccessMode.Project,
-                                PeriodFrom = secondBeginInWj.Value,
-                                PeriodTo = AccountingTools.GetOlderDate(firstBeginInWj.Value, bis)
+                                PeriodFrom = gapBegin.Value,
+                                PeriodTo = AccountingTools.GetOlderDate(gapEnd.Value, bis)
                             };
                             exportTasksKonten.Add(projectTask);
 
