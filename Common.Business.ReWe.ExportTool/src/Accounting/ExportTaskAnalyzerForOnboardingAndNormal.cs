@@ -574,14 +574,14 @@ namespace Common.Business.ReWe.ExportTool.Accounting
                             // For example, for a SmartConnect end of 31.01. and a SmartBox start
                             // of 01.04., it covers 01.02. to 31.03., capped at bis.
                             DateTime actionJournal1bis = AccountingTools.GetFirstDayOfNextMonth(lastSynchronizationStateSc.PeriodEnd);
-                            DateTime snybis = AccountingTools.GetOlderDate(AccountingTools.GetLastDayOfPrevMonth(lastSynchronizationStateSb.PeriodStart), bis);
-                            if (actionJournal1bis < snybis)
+                            DateTime projectBis = AccountingTools.GetOlderDate(AccountingTools.GetLastDayOfPrevMonth(lastSynchronizationStateSb.PeriodStart), bis);
+                            if (actionJournal1bis < projectBis)
                             {
                                 ExportTask projectTask = new ExportTask()
                                 {
                                     DataAccess = ExportTask.DataAccessMode.Project,
                                     PeriodFrom = actionJournal1bis,
-                                    PeriodTo = snybis,
+                                    PeriodTo = projectBis,
                                     OnlySmartConnectBuchungen = true
                                 };
                                 exportTasksBuchungen.Add(projectTask);
