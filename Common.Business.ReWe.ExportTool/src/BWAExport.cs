@@ -351,7 +351,7 @@ namespace Common.Business.ReWe.ExportTool
                         writer.WriteLine(string.Format("1;{0};{1}", auswUid, konsIgnoreEli));
                         writer.WriteLine(string.Format("2;{0};{1}", config.Ueberschrift1, config.Ueberschrift2));
 
-                        List<IBwaPosition> ls = info.GetBwaPositionen(art);
+                        List<IBwaPosition> positionen = info.GetBwaPositionen(art);
 
                         foreach (var spalte in art.Spalten)
                         {
@@ -359,30 +359,30 @@ namespace Common.Business.ReWe.ExportTool
                             writer.WriteLine(line);
                         }
 
-                        foreach (IBwaPosition item in ls)
+                        foreach (IBwaPosition item in positionen)
                         {
                             bool balkenGrafik = item.BalkenGrafik;
 
-                            string pa = typeof(PositionsArt).GetEnumName(item.PositionsArt);
-                            string line = string.Format("4;{0};{1};{2};{3};{4};{5};{6};{7}", item.Position, pa, balkenGrafik,
+                            string positionsArt = typeof(PositionsArt).GetEnumName(item.PositionsArt);
+                            string line = string.Format("4;{0};{1};{2};{3};{4};{5};{6};{7}", item.Position, positionsArt, balkenGrafik,
                                 item.GrafikVZUmkehren, item.FormatBold, item.FormatShaded, item.ZeileNichtAndrucken, item.IsProzentZeile);
                             writer.WriteLine(line);
 
                             line = string.Format("5;{0};{1}", item.Position, item.Bezeichnung);
-                            foreach (PositionsWert dec in item.Bilanzwerte)
+                            foreach (PositionsWert wert in item.Bilanzwerte)
                             {
                                 // Amounts use German formatting with a decimal comma, e.g. 1234,5,
                                 // so they do not clash with the semicolon separator.
-                                line += string.Format(";{0}", dec.Betrag.ToString(CultureInfo.CreateSpecificCulture("de-DE")));
+                                line += string.Format(";{0}", wert.Betrag.ToString(CultureInfo.CreateSpecificCulture("de-DE")));
                             }
                             writer.WriteLine(line);
 
-                            foreach (var item3 in info.GetKontenZurPosition(item, art))
+                            foreach (var bwaKonto in info.GetKontenZurPosition(item, art))
                             {
-                                if (!item3.IsUnterkonto)
+                                if (!bwaKonto.IsUnterkonto)
                                 {
-                                    line = string.Format("6;{0};{1};{2};{3}", item3.MandantNummer, item3.Konto, item3.Unterkonto, item3.Bezeichnung);
-                                    foreach (PositionsWert value in item3.Werte)
+                                    line = string.Format("6;{0};{1};{2};{3}", bwaKonto.MandantNummer, bwaKonto.Konto, bwaKonto.Unterkonto, bwaKonto.Bezeichnung);
+                                    foreach (PositionsWert value in bwaKonto.Werte)
                                     {
                                         line += string.Format(";{0}", value.Betrag.ToString(CultureInfo.CreateSpecificCulture("de-DE")));
                                     }
@@ -390,7 +390,7 @@ namespace Common.Business.ReWe.ExportTool
 
                                     {
                                         Guid kontoid = Guid.Empty;
-                                        using (IKonto konto = wj.GetKonto(item3.Konto))
+                                        using (IKonto konto = wj.GetKonto(bwaKonto.Konto))
                                         {
                                             if (konto != null)
                                             {
@@ -401,10 +401,10 @@ namespace Common.Business.ReWe.ExportTool
                                             }
                                         }
 
-                                        line = string.Format("7;{0};{1};{2};{3};{4}", item3.MandantNummer, item3.Konto, item3.Unterkonto, item3.Bezeichnung, kontoid);
-                                        foreach (PositionsWert item2 in item3.Werte)
+                                        line = string.Format("7;{0};{1};{2};{3};{4}", bwaKonto.MandantNummer, bwaKonto.Konto, bwaKonto.Unterkonto, bwaKonto.Bezeichnung, kontoid);
+                                        foreach (PositionsWert wert in bwaKonto.Werte)
                                         {
-                                            line += ";" + item2.Betrag.ToString(CultureInfo.CreateSpecificCulture("de-DE"));
+                                            line += ";" + wert.Betrag.ToString(CultureInfo.CreateSpecificCulture("de-DE"));
                                         }
                                         writer.WriteLine(line);
                                     }
@@ -412,7 +412,7 @@ namespace Common.Business.ReWe.ExportTool
                                 else
                                 {
                                     Guid kontoid = Guid.Empty;
-                                    using (IKonto konto = wj.GetKonto(item3.Konto))
+                                    using (IKonto konto = wj.GetKonto(bwaKonto.Konto))
                                     {
                                         if (konto != null)
                                         {
@@ -420,8 +420,8 @@ namespace Common.Business.ReWe.ExportTool
                                         }
                                     }
 
-                                    line = string.Format("10;{0};{1};{2};{3};{4}", item3.MandantNummer, item3.Konto, item3.Unterkonto, item3.Bezeichnung, kontoid);
-                                    foreach (PositionsWert value in item3.Werte)
+                                    line = string.Format("10;{0};{1};{2};{3};{4}", bwaKonto.MandantNummer, bwaKonto.Konto, bwaKonto.Unterkonto, bwaKonto.Bezeichnung, kontoid);
+                                    foreach (PositionsWert value in bwaKonto.Werte)
                                     {
                                         line += ";" + value.Betrag.ToString(CultureInfo.CreateSpecificCulture("de-DE"));
                                     }
