@@ -489,8 +489,8 @@ namespace Common.Business.ReWe.ExportTool
             }
 
             // A missing registry value throws here, since ToString is called on null.
-            Assembly ass = Assembly.LoadFile(Path.Combine(itDir.ToString(), @"Assemblies\DRAVABEX.Business.Common.ReweExportTool.dll"));
-            return ass.CreateInstance("DRAVABEX.Business.Common.ReweExportTool.ExportToolHelper") as IExportToolHelper;
+            Assembly assembly = Assembly.LoadFile(Path.Combine(itDir.ToString(), @"Assemblies\DRAVABEX.Business.Common.ReweExportTool.dll"));
+            return assembly.CreateInstance("DRAVABEX.Business.Common.ReweExportTool.ExportToolHelper") as IExportToolHelper;
         }
 
 
