@@ -100,7 +100,7 @@ namespace Common.Business.ReWe.ExportTool
                 Static.Trace.TraceInformation("Fehler beim BWA Export: {0}.", exc.Message);
                 // Only the message and the inner exception are kept; the stack trace of the caught
                 // exception is lost.
-                throw new Exception("Fehler beim BWA Export: " + exc.Message.ToString(), exc.InnerException);
+                throw new Exception("Fehler beim BWA Export: " + exc.Message, exc.InnerException);
             }
             finally
             {
@@ -274,7 +274,7 @@ namespace Common.Business.ReWe.ExportTool
                         catch (Exception exc)
                         {
                             Static.Trace.TraceInformation("Fehler beim Schreiben der BWAInfo: {0}.", exc.Message);
-                            throw new Exception("Fehler beim Schreiben der BWAInfo: " + exc.Message.ToString(), exc.InnerException);
+                            throw new Exception("Fehler beim Schreiben der BWAInfo: " + exc.Message, exc.InnerException);
                         }
                     }
                 }
