@@ -30,8 +30,7 @@ namespace Common.Business.ReWe.ExportTool
                 // touches the data source.
                 if (_connector == null)
                 {
-                    var connectionType = ConnectionType;
-                    _connector = ResourceConnection.ConnectToLibrary(connectionType, _bbsUser, _bbsPw);
+                    _connector = ResourceConnection.ConnectToLibrary(ConnectionType, _bbsUser, _bbsPw);
                 }
                 return _connector;
             }
