@@ -35,7 +35,7 @@ namespace Common.Business.ReWe.ExportTool.Accounting
             // WorkAround: 2015 nach von (unendl.) verschoben
             if (GueltigAb.Year == 2015)
             {
-                GueltigAb = new DateTime(1, 1, 1);
+                GueltigAb = DateTime.MinValue;
             }
         }
     }
