@@ -192,19 +192,16 @@ namespace Common.Business.ReWe.ExportTool.Accounting
                         };
                         exportTasksKonten.Add(firstTask);
 
-                        // The names are swapped relative to their content. secondBeginInWj is the
-                        // start of the gap, and firstBeginInWj is the end of the fiscal year
-                        // before second.
-                        DateTime? secondBeginInWj = AccountingTools.GetWjBeginOfNextWj(_fibuProject, first.PeriodEnd);
-                        DateTime? firstBeginInWj = AccountingTools.GetWjEndOfPrevWj(_fibuProject, second.PeriodStart);
-                        if (secondBeginInWj.HasValue && firstBeginInWj.HasValue && secondBeginInWj.Value < bis)
+                        DateTime? gapBegin = AccountingTools.GetWjBeginOfNextWj(_fibuProject, first.PeriodEnd);
+                        DateTime? gapEnd = AccountingTools.GetWjEndOfPrevWj(_fibuProject, second.PeriodStart);
+                        if (gapBegin.HasValue && gapEnd.HasValue && gapBegin.Value < bis)
                         {
                             // Luecke aus Datenbank
                             ExportTask projectTask = new ExportTask()
                             {
                                 DataAccess = ExportTask.DataAccessMode.Project,
-                                PeriodFrom = secondBeginInWj.Value,
-                                PeriodTo = AccountingTools.GetOlderDate(firstBeginInWj.Value, bis)
+                                PeriodFrom = gapBegin.Value,
+                                PeriodTo = AccountingTools.GetOlderDate(gapEnd.Value, bis)
                             };
                             exportTasksKonten.Add(projectTask);
 
@@ -577,14 +574,14 @@ namespace Common.Business.ReWe.ExportTool.Accounting
                             // For example, for a SmartConnect end of 31.01. and a SmartBox start
                             // of 01.04., it covers 01.02. to 31.03., capped at bis.
                             DateTime actionJournal1bis = AccountingTools.GetFirstDayOfNextMonth(lastSynchronizationStateSc.PeriodEnd);
-                            DateTime snybis = AccountingTools.GetOlderDate(AccountingTools.GetLastDayOfPrevMonth(lastSynchronizationStateSb.PeriodStart), bis);
-                            if (actionJournal1bis < snybis)
+                            DateTime projectBis = AccountingTools.GetOlderDate(AccountingTools.GetLastDayOfPrevMonth(lastSynchronizationStateSb.PeriodStart), bis);
+                            if (actionJournal1bis < projectBis)
                             {
                                 ExportTask projectTask = new ExportTask()
                                 {
                                     DataAccess = ExportTask.DataAccessMode.Project,
                                     PeriodFrom = actionJournal1bis,
-                                    PeriodTo = snybis,
+                                    PeriodTo = projectBis,
                                     OnlySmartConnectBuchungen = true
                                 };
                                 exportTasksBuchungen.Add(projectTask);
