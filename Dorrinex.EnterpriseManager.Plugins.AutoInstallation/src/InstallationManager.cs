@@ -58,7 +58,7 @@ namespace Dorrinex.EnterpriseManager.Plugins.AutoInstallation
         /// The InstallPaths section also holds DownloadDir, although the other update-server flags
         /// live in [UpdateServer].
         /// </summary>
-        private const string Section_Settings = "InstallPaths";
+        private const string Section_InstallPaths = "InstallPaths";
         private const string Section_UpdateServer = "UpdateServer";
         private const string Section_Scheduler = "Scheduler";
         private const string Section_Options = "Options";
@@ -524,7 +524,7 @@ namespace Dorrinex.EnterpriseManager.Plugins.AutoInstallation
             {
                 if (File.Exists(_settingsFilePath))
                 {
-                    LocalInstallation.Path = FrameworkTools.DllImport.GetIniEinstellung(Section_Settings, "InstallDir", "", _settingsFilePath);
+                    LocalInstallation.Path = FrameworkTools.DllImport.GetIniEinstellung(Section_InstallPaths, "InstallDir", "", _settingsFilePath);
                     // Creating the directory is attempted only when the path already carries an
                     // error, and only after IsSetupFolderOK accepts it. The DLL writes its reason
                     // into errMsg, whose capacity is MaxLengthErrMsg.
@@ -552,10 +552,10 @@ namespace Dorrinex.EnterpriseManager.Plugins.AutoInstallation
                         }
                     }
 
-                    MainInstallation.Path = FrameworkTools.DllImport.GetIniEinstellung(Section_Settings, "MainInstallDir", "", _settingsFilePath);
+                    MainInstallation.Path = FrameworkTools.DllImport.GetIniEinstellung(Section_InstallPaths, "MainInstallDir", "", _settingsFilePath);
                     Deployment.Path = FrameworkTools.DllImport.GetIniEinstellung(Section_Deployment, "DeployDir", "", _settingsFilePath);
                     DeploymentActivated.Activated = FrameworkTools.DllImport.GetIniWert(Section_Deployment, "DeploymentActivated", 0, _settingsFilePath) == 1;
-                    UpdateServer.DownloadPath = FrameworkTools.DllImport.GetIniEinstellung(Section_Settings, "DownloadDir", "", _settingsFilePath);
+                    UpdateServer.DownloadPath = FrameworkTools.DllImport.GetIniEinstellung(Section_InstallPaths, "DownloadDir", "", _settingsFilePath);
                     UpdateServer.InstallAuto = FrameworkTools.DllImport.GetIniWert(Section_UpdateServer, "AutoInstall", 0, _settingsFilePath) == 1;
                     UpdateServer.InstallLocal = FrameworkTools.DllImport.GetIniWert(Section_UpdateServer, "LocalInstall", 0, _settingsFilePath) == 1;
                     SchedulerServer.ServerName = FrameworkTools.DllImport.GetIniEinstellung(Section_Scheduler, "SchedulerHost", "", _settingsFilePath);
@@ -586,11 +586,11 @@ namespace Dorrinex.EnterpriseManager.Plugins.AutoInstallation
             // The settings are stored in the main installation's config folder, and
             // _settingsFilePath is redirected there for later loads and DeleteSettings. The ||
             // chain stops at the first write returning 0.
-            if (FrameworkTools.DllImport.SetIniEinstellung(Section_Settings, "InstallDir", LocalInstallation.Path, _settingsFilePath) == 0 ||
-                FrameworkTools.DllImport.SetIniEinstellung(Section_Settings, "MainInstallDir", MainInstallation.Path, _settingsFilePath) == 0 ||
+            if (FrameworkTools.DllImport.SetIniEinstellung(Section_InstallPaths, "InstallDir", LocalInstallation.Path, _settingsFilePath) == 0 ||
+                FrameworkTools.DllImport.SetIniEinstellung(Section_InstallPaths, "MainInstallDir", MainInstallation.Path, _settingsFilePath) == 0 ||
                 FrameworkTools.DllImport.SetIniEinstellung(Section_Deployment, "DeployDir", Deployment.Path, _settingsFilePath) == 0 ||
                 FrameworkTools.DllImport.SetIniEinstellung(Section_Deployment, "DeploymentActivated", DeploymentActivated.Activated ? "1" : "0", _settingsFilePath) == 0 ||
-                FrameworkTools.DllImport.SetIniEinstellung(Section_Settings, "DownloadDir", UpdateServer.DownloadPath, _settingsFilePath) == 0 ||
+                FrameworkTools.DllImport.SetIniEinstellung(Section_InstallPaths, "DownloadDir", UpdateServer.DownloadPath, _settingsFilePath) == 0 ||
                 FrameworkTools.DllImport.SetIniEinstellung(Section_UpdateServer, "AutoInstall", UpdateServer.InstallAuto ? "1" : "0", _settingsFilePath) == 0 ||
                 FrameworkTools.DllImport.SetIniEinstellung(Section_UpdateServer, "LocalInstall", UpdateServer.InstallLocal ? "1" : "0", _settingsFilePath) == 0 ||
                 FrameworkTools.DllImport.SetIniEinstellung(Section_Scheduler, "SchedulerHost", SchedulerServer.ServerName, _settingsFilePath) == 0 ||
@@ -1784,10 +1784,10 @@ namespace Dorrinex.EnterpriseManager.Plugins.AutoInstallation
 
             if (destinations != null)
             {
-                var googi = destinations.OpenSubKey("DORRINEX\\Setup\\Destinations", true);
-                if (googi?.GetValue("ZMIS") != null)
+                var destinationsKey = destinations.OpenSubKey("DORRINEX\\Setup\\Destinations", true);
+                if (destinationsKey?.GetValue("ZMIS") != null)
                 {
-                    googi.DeleteValue("ZMIS");
+                    destinationsKey.DeleteValue("ZMIS");
                 }
             }
         }
@@ -1837,9 +1837,9 @@ namespace Dorrinex.EnterpriseManager.Plugins.AutoInstallation
                         if (destinations != null)
                         {
                             using (destinations)
-                            using (RegistryKey googi = destinations.CreateSubKey("DORRINEX\\Setup\\Destinations"))
+                            using (RegistryKey destinationsKey = destinations.CreateSubKey("DORRINEX\\Setup\\Destinations"))
                             {
-                                googi.SetValue("ZMIS", LocalInstallation.Path);
+                                destinationsKey.SetValue("ZMIS", LocalInstallation.Path);
                             }
                         }
                     }
@@ -1857,12 +1857,12 @@ namespace Dorrinex.EnterpriseManager.Plugins.AutoInstallation
                         {
                             SetupStatusChanged?.Invoke(this, new SetupStatusChangedArgs("ToMain.ini wird kopiert und auf Hauptinstallation angepasst.", true));
                             // copy toMain ini to local installation path
-                            string oldPath = Path.Combine(MainInstallation.Path, "tomain.ini");
+                            string mainToMainIniFilePath = Path.Combine(MainInstallation.Path, "tomain.ini");
                             try
                             {
                                 // This overwrites the local tomain.ini. An IOException is
                                 // swallowed because the existence check below decides the outcome.
-                                File.Copy(oldPath, toMainIniFilePath, true);
+                                File.Copy(mainToMainIniFilePath, toMainIniFilePath, true);
                             }
                             catch (IOException)
                             {
@@ -1912,27 +1912,27 @@ namespace Dorrinex.EnterpriseManager.Plugins.AutoInstallation
                                 SetLocalInstallationAsDest();
                                 DestinationManager.SetCurrentGlobalZmisPath(LocalInstallation.Path);
                             }
-                            string ret = "";
+                            string saveErrors = "";
                             string iniRetMsg = "";
                             SetupStatusChanged?.Invoke(this, new SetupStatusChangedArgs("Lizenzdatei wird gespeichert.", true));
                             iniRetMsg = SaveLicenseInfo(LocalInstallation.Path);
                             if (!string.IsNullOrWhiteSpace(iniRetMsg))
                             {
-                                ret += iniRetMsg + Environment.NewLine;
+                                saveErrors += iniRetMsg + Environment.NewLine;
                             }
 
                             SetupStatusChanged?.Invoke(this, new SetupStatusChangedArgs("Setup.cfg wird gespeichert.", true));
                             iniRetMsg = SaveSetupCfg(MainInstallation.MasterConfig, LocalInstallation.MasterConfig);
                             if (!string.IsNullOrWhiteSpace(iniRetMsg))
                             {
-                                ret += iniRetMsg + Environment.NewLine;
+                                saveErrors += iniRetMsg + Environment.NewLine;
                             }
 
                             SetupStatusChanged?.Invoke(this, new SetupStatusChangedArgs("AdDeploy.ini wird gespeichert.", true));
                             iniRetMsg = SaveDeployIni(MainInstallation.Config, LocalInstallation.Config);
                             if (!string.IsNullOrWhiteSpace(iniRetMsg))
                             {
-                                ret += iniRetMsg + Environment.NewLine;
+                                saveErrors += iniRetMsg + Environment.NewLine;
                             }
 
                             // Mobile clients get no isetup.ini.
@@ -1948,12 +1948,12 @@ namespace Dorrinex.EnterpriseManager.Plugins.AutoInstallation
 
                             if (!string.IsNullOrWhiteSpace(iniRetMsg))
                             {
-                                ret += iniRetMsg + Environment.NewLine;
+                                saveErrors += iniRetMsg + Environment.NewLine;
                             }
 
-                            // ret collects the messages of all four saves. Any one of them
+                            // saveErrors collects the messages of all four saves. Any one of them
                             // suppresses the Run entry and becomes the returned error.
-                            if (string.IsNullOrWhiteSpace(ret))
+                            if (string.IsNullOrWhiteSpace(saveErrors))
                             {
                                 SetupStatusChanged?.Invoke(this, new SetupStatusChangedArgs("Setupeinstellungen werden in Registriergunsdatenbank gespeichert.", true));
                                 try
@@ -1982,7 +1982,7 @@ namespace Dorrinex.EnterpriseManager.Plugins.AutoInstallation
                             }
                             else
                             {
-                                errMsg = ret;
+                                errMsg = saveErrors;
                             }
                         }
                     }
@@ -2000,29 +2000,29 @@ namespace Dorrinex.EnterpriseManager.Plugins.AutoInstallation
         {
             exceptionMessage = "";
 
-            var p = new System.Diagnostics.Process();
-            p.StartInfo = new System.Diagnostics.ProcessStartInfo(Path.Combine(Deployment.Path, "setup.exe"), "quiet");
+            var setupProcess = new System.Diagnostics.Process();
+            setupProcess.StartInfo = new System.Diagnostics.ProcessStartInfo(Path.Combine(Deployment.Path, "setup.exe"), "quiet");
             // With a handler the call returns 0 at once and Exited reports the end. Without one it
             // blocks and returns setup.exe's exit code.
             if (setupExitedHandler != null)
             {
-                p.EnableRaisingEvents = true;
-                p.Exited += setupExitedHandler;
+                setupProcess.EnableRaisingEvents = true;
+                setupProcess.Exited += setupExitedHandler;
             }
             else
             {
-                p.StartInfo.UseShellExecute = false;
+                setupProcess.StartInfo.UseShellExecute = false;
             }
 
             try
             {
-                p.Start();
+                setupProcess.Start();
                 if (setupExitedHandler == null)
                 {
-                    p.WaitForExit();
-                    using (p)
+                    setupProcess.WaitForExit();
+                    using (setupProcess)
                     {
-                        return p.ExitCode;
+                        return setupProcess.ExitCode;
                     }
                 }
                 else
