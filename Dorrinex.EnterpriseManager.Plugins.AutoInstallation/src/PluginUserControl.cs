@@ -49,9 +49,9 @@ namespace Dorrinex.EnterpriseManager.Plugins.AutoInstallation
             // both read InstallationManager.Instance.
             InstallationManager.Instance.Settings = settings;
 
-            // Original mode 0 starts at variant selection; every other original mode starts at the
+            // Original mode None starts at variant selection; every other original mode starts at the
             // overview.
-            if (InstallationManager.Instance.OriginalMode == 0)
+            if (InstallationManager.Instance.OriginalMode == InstallationManager.InstallationMode.None)
             {
                 this._showNext = View.Type;
                 this.SetupGUI();
@@ -351,10 +351,10 @@ namespace Dorrinex.EnterpriseManager.Plugins.AutoInstallation
             {
                 // A null class name matches any window class, so the first top-level window whose
                 // title equals the caption is closed.
-                IntPtr w = DllImport.FindWindow(null, this._messageBoxCaption);
-                if (w != IntPtr.Zero)
+                IntPtr messageBoxWindow = DllImport.FindWindow(null, this._messageBoxCaption);
+                if (messageBoxWindow != IntPtr.Zero)
                 {
-                    DllImport.SendMessage(w, DllImport.WM_CLOSE, IntPtr.Zero, IntPtr.Zero);
+                    DllImport.SendMessage(messageBoxWindow, DllImport.WM_CLOSE, IntPtr.Zero, IntPtr.Zero);
                 }
             }
 
@@ -369,10 +369,10 @@ namespace Dorrinex.EnterpriseManager.Plugins.AutoInstallation
             this.Cursor = Cursors.WaitCursor;
             if (this._content is MainUserControl)
             {
-                string fn = string.Empty;
+                string settingsPath = string.Empty;
                 // SaveSettings returns an error text, empty on success, and gives the written file
-                // name in fn.
-                string exportResult = InstallationManager.Instance.SaveSettings(out fn);
+                // name in settingsPath.
+                string exportResult = InstallationManager.Instance.SaveSettings(out settingsPath);
                 if (!string.IsNullOrEmpty(exportResult))
                 {
                     StandardMessageBox.Show("Fehler beim Exportieren: " + exportResult, string.Empty,
@@ -380,7 +380,7 @@ namespace Dorrinex.EnterpriseManager.Plugins.AutoInstallation
                 }
                 else
                 {
-                    StandardMessageBox.Show(this, "Die Einstellungen wurden exportiert nach: \"" + fn + "\"", "Export der Einstellungen",
+                    StandardMessageBox.Show(this, "Die Einstellungen wurden exportiert nach: \"" + settingsPath + "\"", "Export der Einstellungen",
                                    MessageBoxButtons.OK, MessageBoxIcon.Information, MessageBoxDefaultButton.Button1, (MessageBoxOptions)0);
                     // After a successful export the toolbar state is refreshed through the status
                     // handler.
