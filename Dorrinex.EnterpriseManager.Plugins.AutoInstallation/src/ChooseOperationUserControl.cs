@@ -16,14 +16,14 @@ namespace Dorrinex.EnterpriseManager.Plugins.AutoInstallation
         private LabelControl labelControl2;
         private LabelControl labelControl3;
         private PanelControl panelControl3;
-        private PanelControl panelControlMobile;
-        private PanelControl panelControlStation;
+        private PanelControl panelControlRepair;
+        private PanelControl panelControlNew;
         private TableLayoutPanel tableLayoutPanelTypes;
 
         public ChooseOperationUserControl()
         {
             InitializeComponent();
-            ChooseTypeUserControl_MouseLeave(this, EventArgs.Empty);
+            ChooseOperationUserControl_MouseLeave(this, EventArgs.Empty);
         }
 
         /// <summary>
@@ -36,7 +36,7 @@ namespace Dorrinex.EnterpriseManager.Plugins.AutoInstallation
         /// by mouse or keyboard. If none is checked, Type is left unchanged; if several are, the
         /// last of them below wins.
         /// </summary>
-        private void ChooseTypeUserControl_MouseLeave(object sender, EventArgs e)
+        private void ChooseOperationUserControl_MouseLeave(object sender, EventArgs e)
         {
             if (checkEditNew.Checked)
             {
@@ -67,29 +67,29 @@ namespace Dorrinex.EnterpriseManager.Plugins.AutoInstallation
             panelControl3 = new PanelControl();
             checkEditReset = new CheckEdit();
             labelControl1 = new LabelControl();
-            panelControlMobile = new PanelControl();
+            panelControlRepair = new PanelControl();
             checkEditRepair = new CheckEdit();
             labelControl2 = new LabelControl();
-            panelControlStation = new PanelControl();
+            panelControlNew = new PanelControl();
             checkEditNew = new CheckEdit();
             labelControl3 = new LabelControl();
             tableLayoutPanelTypes.SuspendLayout();
             panelControl3.BeginInit();
             panelControl3.SuspendLayout();
             checkEditReset.Properties.BeginInit();
-            panelControlMobile.BeginInit();
-            panelControlMobile.SuspendLayout();
+            panelControlRepair.BeginInit();
+            panelControlRepair.SuspendLayout();
             checkEditRepair.Properties.BeginInit();
-            panelControlStation.BeginInit();
-            panelControlStation.SuspendLayout();
+            panelControlNew.BeginInit();
+            panelControlNew.SuspendLayout();
             checkEditNew.Properties.BeginInit();
             SuspendLayout();
             tableLayoutPanelTypes.AutoScroll = true;
             tableLayoutPanelTypes.ColumnCount = 1;
             tableLayoutPanelTypes.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 100F));
             tableLayoutPanelTypes.Controls.Add(panelControl3, 0, 2);
-            tableLayoutPanelTypes.Controls.Add(panelControlMobile, 0, 1);
-            tableLayoutPanelTypes.Controls.Add(panelControlStation, 0, 0);
+            tableLayoutPanelTypes.Controls.Add(panelControlRepair, 0, 1);
+            tableLayoutPanelTypes.Controls.Add(panelControlNew, 0, 0);
             tableLayoutPanelTypes.Location = new System.Drawing.Point(3, 3);
             tableLayoutPanelTypes.MinimumSize = new System.Drawing.Size(836, 297);
             tableLayoutPanelTypes.Name = "tableLayoutPanelTypes";
@@ -126,14 +126,14 @@ namespace Dorrinex.EnterpriseManager.Plugins.AutoInstallation
             labelControl1.Size = new System.Drawing.Size(806, 52);
             labelControl1.TabIndex = 12;
             labelControl1.Text = "Text";
-            panelControlMobile.BorderStyle = DevExpress.XtraEditors.Controls.BorderStyles.NoBorder;
-            panelControlMobile.Controls.Add(checkEditRepair);
-            panelControlMobile.Controls.Add(labelControl2);
-            panelControlMobile.Dock = DockStyle.Fill;
-            panelControlMobile.Location = new System.Drawing.Point(3, 92);
-            panelControlMobile.Name = "panelControlMobile";
-            panelControlMobile.Size = new System.Drawing.Size(830, 99);
-            panelControlMobile.TabIndex = 1;
+            panelControlRepair.BorderStyle = DevExpress.XtraEditors.Controls.BorderStyles.NoBorder;
+            panelControlRepair.Controls.Add(checkEditRepair);
+            panelControlRepair.Controls.Add(labelControl2);
+            panelControlRepair.Dock = DockStyle.Fill;
+            panelControlRepair.Location = new System.Drawing.Point(3, 92);
+            panelControlRepair.Name = "panelControlRepair";
+            panelControlRepair.Size = new System.Drawing.Size(830, 99);
+            panelControlRepair.TabIndex = 1;
             checkEditRepair.Location = new System.Drawing.Point(3, 2);
             checkEditRepair.Margin = new Padding(3, 2, 3, 2);
             checkEditRepair.Name = "checkEditRepair";
@@ -153,14 +153,14 @@ namespace Dorrinex.EnterpriseManager.Plugins.AutoInstallation
             labelControl2.Size = new System.Drawing.Size(808, 64);
             labelControl2.TabIndex = 10;
             labelControl2.Text = "Text";
-            panelControlStation.BorderStyle = DevExpress.XtraEditors.Controls.BorderStyles.NoBorder;
-            panelControlStation.Controls.Add(checkEditNew);
-            panelControlStation.Controls.Add(labelControl3);
-            panelControlStation.Dock = DockStyle.Fill;
-            panelControlStation.Location = new System.Drawing.Point(3, 3);
-            panelControlStation.Name = "panelControlStation";
-            panelControlStation.Size = new System.Drawing.Size(830, 83);
-            panelControlStation.TabIndex = 0;
+            panelControlNew.BorderStyle = DevExpress.XtraEditors.Controls.BorderStyles.NoBorder;
+            panelControlNew.Controls.Add(checkEditNew);
+            panelControlNew.Controls.Add(labelControl3);
+            panelControlNew.Dock = DockStyle.Fill;
+            panelControlNew.Location = new System.Drawing.Point(3, 3);
+            panelControlNew.Name = "panelControlNew";
+            panelControlNew.Size = new System.Drawing.Size(830, 83);
+            panelControlNew.TabIndex = 0;
             checkEditNew.EditValue = true;
             checkEditNew.Location = new System.Drawing.Point(3, 2);
             checkEditNew.Margin = new Padding(3, 2, 3, 2);
@@ -187,19 +187,19 @@ namespace Dorrinex.EnterpriseManager.Plugins.AutoInstallation
             base.Margin = new Padding(3, 2, 3, 2);
             base.Name = "ChooseOperationUserControl";
             base.Size = new System.Drawing.Size(847, 315);
-            MouseLeave += new EventHandler(ChooseTypeUserControl_MouseLeave);
-            checkEditNew.CheckedChanged += new EventHandler(ChooseTypeUserControl_MouseLeave);
-            checkEditRepair.CheckedChanged += new EventHandler(ChooseTypeUserControl_MouseLeave);
-            checkEditReset.CheckedChanged += new EventHandler(ChooseTypeUserControl_MouseLeave);
+            MouseLeave += new EventHandler(ChooseOperationUserControl_MouseLeave);
+            checkEditNew.CheckedChanged += new EventHandler(ChooseOperationUserControl_MouseLeave);
+            checkEditRepair.CheckedChanged += new EventHandler(ChooseOperationUserControl_MouseLeave);
+            checkEditReset.CheckedChanged += new EventHandler(ChooseOperationUserControl_MouseLeave);
             tableLayoutPanelTypes.ResumeLayout(false);
             panelControl3.EndInit();
             panelControl3.ResumeLayout(false);
             checkEditReset.Properties.EndInit();
-            panelControlMobile.EndInit();
-            panelControlMobile.ResumeLayout(false);
+            panelControlRepair.EndInit();
+            panelControlRepair.ResumeLayout(false);
             checkEditRepair.Properties.EndInit();
-            panelControlStation.EndInit();
-            panelControlStation.ResumeLayout(false);
+            panelControlNew.EndInit();
+            panelControlNew.ResumeLayout(false);
             checkEditNew.Properties.EndInit();
             ResumeLayout(false);
         }
