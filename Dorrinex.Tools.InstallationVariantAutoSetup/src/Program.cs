@@ -40,26 +40,26 @@ namespace Dorrinex.Tools.InstallationVariantAutoSetup
         {
             if (!string.IsNullOrEmpty(message))
             {
-                string message2 = "";
+                string logLine = "";
                 switch (level)
                 {
                     case LogErrorLevel.Warning:
-                        message2 = "WARNUNG - ";
+                        logLine = "WARNUNG - ";
                         break;
                     case LogErrorLevel.Error:
-                        message2 = "FEHLER - ";
+                        logLine = "FEHLER - ";
                         break;
                     case LogErrorLevel.Info:
                     default:
                         break;
                 }
-                message2 += (!string.IsNullOrEmpty(title) ? title + ": " : "") + message;
+                logLine += (!string.IsNullOrEmpty(title) ? title + ": " : "") + message;
 
                 // The message goes to the console when the log entry could not be written, even in
                 // quiet mode. This way no message is lost.
-                if (!_manager.WriteLogEntry(message2) || _showLog)
+                if (!_manager.WriteLogEntry(logLine) || _showLog)
                 {
-                    Console.WriteLine(message2);
+                    Console.WriteLine(logLine);
                 }
 
                 return true;
@@ -102,20 +102,20 @@ namespace Dorrinex.Tools.InstallationVariantAutoSetup
             _manager.SetupStatusChanged += new EventHandler<InstallationManager.SetupStatusChangedArgs>(_manager_SetupStatusChanged);
 
             bool settingsLoaded = false;
-            string errorXml;
-            // Returns a directory error, and an XML error through errorXml. Either one stops the
+            string errorLog;
+            // Returns a directory error, and a log folder error through errorLog. Either one stops the
             // setup before the mode is chosen.
-            string errorDir = _manager.GetSettingsFilePaths(out errorXml);
+            string errorDir = _manager.GetSettingsFilePaths(out errorLog);
 
-            if (!string.IsNullOrEmpty(errorDir) || !string.IsNullOrWhiteSpace(errorXml))
+            if (!string.IsNullOrEmpty(errorDir) || !string.IsNullOrWhiteSpace(errorLog))
             {
                 if (!string.IsNullOrEmpty(errorDir))
                 {
                     LogError(LogErrorLevel.Error, "", errorDir);
                 }
-                if (!string.IsNullOrWhiteSpace(errorXml))
+                if (!string.IsNullOrWhiteSpace(errorLog))
                 {
-                    LogError(LogErrorLevel.Error, "", errorXml);
+                    LogError(LogErrorLevel.Error, "", errorLog);
                 }
             }
             else
@@ -182,7 +182,7 @@ namespace Dorrinex.Tools.InstallationVariantAutoSetup
                 }
                 else if (LogError(LogErrorLevel.Error, "Hauptinstallationsverzeichnis", _manager.MainInstallation.ErrorMsg)) { }
                 else if (LogError(LogErrorLevel.Error, "Installationsverzeichnis", _manager.LocalInstallation.ErrorMsg)) { }
-                else if (LogError(LogErrorLevel.Error, "Bereitstellungsverzeichnis", ((InstallationPathItem)_manager.Deployment).ErrorMsg)) { }
+                else if (LogError(LogErrorLevel.Error, "Bereitstellungsverzeichnis", _manager.Deployment.ErrorMsg)) { }
                 else if (LogError(LogErrorLevel.Error, "Scheduler Server Konfiguration der Hauptinstallation", _manager.SchedulerServer.ErrorMsg)) { }
                 else
                 {
@@ -190,7 +190,7 @@ namespace Dorrinex.Tools.InstallationVariantAutoSetup
                     // second time. The order of this second check differs from the first.
                     _manager.InitializeInstallationData();
 
-                    if (LogError(LogErrorLevel.Error, "Bereitstellungsverzeichnis", ((InstallationPathItem)_manager.Deployment).ErrorMsg)) { }
+                    if (LogError(LogErrorLevel.Error, "Bereitstellungsverzeichnis", _manager.Deployment.ErrorMsg)) { }
                     else if (LogError(LogErrorLevel.Error, "Installationsverzeichnis", _manager.LocalInstallation.ErrorMsg)) { }
                     else if (LogError(LogErrorLevel.Error, "Hauptinstallationsverzeichnis", _manager.MainInstallation.ErrorMsg)) { }
                     else if (LogError(LogErrorLevel.Error, "Scheduler Server Konfiguration der Hauptinstallation", _manager.SchedulerServer.ErrorMsg)) { }
@@ -266,9 +266,9 @@ namespace Dorrinex.Tools.InstallationVariantAutoSetup
                 }
             }
 
-            // The window is shown and waits for a key when logging is on, or when the settings XML
+            // The window is shown and waits for a key when logging is on, or when the log folder
             // reported an error, even in quiet mode.
-            if (_showLog || !string.IsNullOrWhiteSpace(errorXml))
+            if (_showLog || !string.IsNullOrWhiteSpace(errorLog))
             {
                 ShowWindow(handle, SW_SHOW);
                 Console.WriteLine("Sie können diese Anwendung nun schließen.");
