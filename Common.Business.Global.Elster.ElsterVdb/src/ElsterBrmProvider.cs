@@ -300,13 +300,13 @@ namespace Common.Business.Global.Elster.ElsterVdb
                     {
                         // This is the output buffer for EmpfangenRaw. It is reused as the output
                         // of the decode step and finally replaces the attachment content.
-                        var außerordentlich_Dateiinhalt = new byte[0];
+                        var dateiinhalt = new byte[0];
 
                         returnCode = otto.EmpfangenRaw(
                             Encoding.UTF8.GetString(divaAnhang.Dateiinhalt),
                             divaAnhang.Dateityp,
                             certInfo.PublicKey,
-                            ref außerordentlich_Dateiinhalt);
+                            ref dateiinhalt);
                         if (returnCode != 0)
                         {
                             fehlerList.Add(
@@ -356,10 +356,10 @@ namespace Common.Business.Global.Elster.ElsterVdb
                                             // are encoded first. The decoded result overwrites the
                                             // same buffer.
                                             var base64Encoded =
-                                                Convert.ToBase64String(außerordentlich_Dateiinhalt);
+                                                Convert.ToBase64String(dateiinhalt);
                                             returnCode =
                                                 (int)
-                                                eric.DekodiereDaten(hToken, certInfo.Pin, base64Encoded, ref außerordentlich_Dateiinhalt);
+                                                eric.DekodiereDaten(hToken, certInfo.Pin, base64Encoded, ref dateiinhalt);
                                         }
 
                                         if (returnCode != 0)
@@ -381,7 +381,7 @@ namespace Common.Business.Global.Elster.ElsterVdb
                             }
                         }
                         
-                        divaAnhang.Dateiinhalt = außerordentlich_Dateiinhalt;
+                        divaAnhang.Dateiinhalt = dateiinhalt;
 
                         count++;
                     }
