@@ -45,7 +45,7 @@ namespace Common.Business.Global.Elster.ElsterVdb
         {
             get
             {
-                XNamespace _off = "http://finkonsens.de/elster/elsterdatenabholung/v3";
+                XNamespace ns = "http://finkonsens.de/elster/elsterdatenabholung/v3";
 
                 List<XElement> bestaetigungen = new List<XElement>();
                 foreach (DivaBescheid bescheid in _Bescheide)
@@ -57,7 +57,7 @@ namespace Common.Business.Global.Elster.ElsterVdb
                         continue;
 
                     bestaetigungen.Add (
-                        new XElement (_off + "Bereitstellung",
+                        new XElement (ns + "Bereitstellung",
                             new XAttribute ("id", bescheid.IdAbholung)));
                 }
 
@@ -75,10 +75,10 @@ namespace Common.Business.Global.Elster.ElsterVdb
                             new XElement (_xmlns + "DatenLieferant", _DatenLieferant)),
                         new XElement (_xmlns + "Nutzdaten",
                             new XElement (
-                                new XElement (_off + "Datenabholung",
+                                new XElement (ns + "Datenabholung",
                                     new XAttribute ("version", "32"),
-                                    new XElement (_off + "PostfachBestaetigung",
-                                        new XElement (_off + "Bereitstellungen",
+                                    new XElement (ns + "PostfachBestaetigung",
+                                        new XElement (ns + "Bereitstellungen",
                                             bestaetigungen)))))));
             }
         }
@@ -117,7 +117,7 @@ namespace Common.Business.Global.Elster.ElsterVdb
         {
             get
             {
-                XNamespace _off = "http://finkonsens.de/elster/elsterdatenabholung/v3";
+                XNamespace ns = "http://finkonsens.de/elster/elsterdatenabholung/v3";
 
                 XElement datenSatz = new XElement (_xmlns + "DatenTeil");
                 int ticket = 1;
@@ -148,10 +148,10 @@ namespace Common.Business.Global.Elster.ElsterVdb
                                 new XElement (_xmlns + "DatenLieferant", _DatenLieferant)),
                             new XElement (_xmlns + "Nutzdaten",
                                 new XElement (
-                                    new XElement (_off + "Datenabholung",
+                                    new XElement (ns + "Datenabholung",
                                         new XAttribute ("version", "32"),
-                                        _publicKey == null ? null : new XElement (_off + "Abholzertifikat", _publicKey),
-                                        new XElement (_off + "Abholung",
+                                        _publicKey == null ? null : new XElement (ns + "Abholzertifikat", _publicKey),
+                                        new XElement (ns + "Abholung",
                                             new XAttribute ("id", bereitstellung.bereitstellungsticket)))))));
                 }
 
@@ -224,19 +224,19 @@ namespace Common.Business.Global.Elster.ElsterVdb
         {
             get
             {
-                PostfachAnfrageRequestCTypeEinschraenkung e = PostfachAnfrageRequestCTypeEinschraenkung.neue;
+                PostfachAnfrageRequestCTypeEinschraenkung einschraenkung = PostfachAnfrageRequestCTypeEinschraenkung.neue;
 
                 try
                 {
                     if (Settings.Default.Einschraenkung == "alle")
-                        e = PostfachAnfrageRequestCTypeEinschraenkung.alle;
+                        einschraenkung = PostfachAnfrageRequestCTypeEinschraenkung.alle;
                 }
                 catch (Exception ex)
                 {
                     Static.Trace.TraceInformation(ex.Message);
                 }
 
-                return e;
+                return einschraenkung;
             }
         }
     }

@@ -16,7 +16,7 @@ namespace Common.Business.Global.Elster.ElsterVdb {
 
         protected override object NutzdatenCType {
             get {
-                int b = 0;
+                int anzahlBekannte = 0;
                 NeuaufnahmeSteuernummer_m666268197_CType neueSteuernummer = null;
                 // The array is sized for every entry, but entries for new tax numbers are never
                 // placed in it. Those slots stay null.
@@ -29,9 +29,9 @@ namespace Common.Business.Global.Elster.ElsterVdb {
                         neueSteuernummer = new NeuaufnahmeSteuernummer_m666268197_CType() {Finanzamt = string.Format("{0}", stnr.FinanzamtsNr)};
                     }
                     else {
-                        // Known numbers are packed from index 0 upward, in list order. b counts
+                        // Known numbers are packed from index 0 upward, in list order. anzahlBekannte counts
                         // only the entries that were actually filled.
-                        bekannteSteuernummern[b++] =
+                        bekannteSteuernummern[anzahlBekannte++] =
                             new BekannteSteuernummer_m666268197_CType() {
                                 Steuernummer = ElsterSteuernummer.BuildElsterSteuernummer(string.Format("{0}", stnr.FinanzamtsNr), stnr.Steuernummer)
                             };
