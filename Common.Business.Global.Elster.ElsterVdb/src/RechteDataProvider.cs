@@ -257,9 +257,9 @@ namespace Common.Business.Global.Elster.ElsterVdb
                     // Steuernummer im Bescheidformat, für die Zuordnung zum Mandanten
                     if (bescheid.MetaInformationen.TryGetValue("steuernummer", out string steuerNr))
                     {
-                        string steuerNrMit = this.ElsterBrmProvider.MakeBescheidStNr(steuerNr);
-                        bescheid.MetaInformationen["bescheidsteuernummer"] = steuerNrMit;
-                        Static.Trace.TraceInformation("BescheidSteuernummer:" + steuerNrMit);
+                        string bescheidStNr = this.ElsterBrmProvider.MakeBescheidStNr(steuerNr);
+                        bescheid.MetaInformationen["bescheidsteuernummer"] = bescheidStNr;
+                        Static.Trace.TraceInformation("BescheidSteuernummer:" + bescheidStNr);
                     }
 
                     if (bereitstellung.Datenpaket != null)

@@ -297,9 +297,9 @@ namespace Common.Business.Global.Elster.ElsterVdb.Mock
                         // Formatierte Steuernummer mit Bindestrich berechenen und als Meta übergeben
                         if (bescheid.MetaInformationen.TryGetValue("steuernummer", out string steuerNr))
                         {
-                            string steuerNrMit = this._ElsterBrmProvider.Value.MakeBescheidStNr(steuerNr);
-                            bescheid.MetaInformationen.Add("bescheidsteuernummer", steuerNrMit);
-                            Static.Trace.TraceInformation("BescheidSteuernummer:" + steuerNrMit);
+                            string bescheidStNr = this._ElsterBrmProvider.Value.MakeBescheidStNr(steuerNr);
+                            bescheid.MetaInformationen.Add("bescheidsteuernummer", bescheidStNr);
+                            Static.Trace.TraceInformation("BescheidSteuernummer:" + bescheidStNr);
                         }
 
                         // Datenpaket
