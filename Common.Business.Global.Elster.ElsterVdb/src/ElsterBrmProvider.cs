@@ -155,7 +155,7 @@ namespace Common.Business.Global.Elster.ElsterVdb
             // value.
             uint hToken = 0;
             eric_fehlercode error;
-            int antwortBuf;
+            int pinSupport;
             string serverantwortBuf;
             string rueckgabeXml;
             
@@ -186,7 +186,7 @@ namespace Common.Business.Global.Elster.ElsterVdb
                             .CreateLogger())
                     {
                         //Handle auf Zertifikat abrufen
-                        error = eric.GetHandleToCertificate(out hToken, out antwortBuf, certInfo.PathToKeystore);
+                        error = eric.GetHandleToCertificate(out hToken, out pinSupport, certInfo.PathToKeystore);
                         if (error != eric_fehlercode.ERIC_OK)
                         {
                             TraceInformation(TraceEventType.Error, logger, $"GetHandleToCertificate:{error} - {eric.HoleFehlerText(error)}");
@@ -426,7 +426,7 @@ namespace Common.Business.Global.Elster.ElsterVdb
             uint hToken = 0;
             eric_fehlercode error;
             EricMt.Eric_Verschluesselungs_Parameter evp;
-            int antwortBuf;
+            int pinSupport;
             string serverantwortBuf;
             string rueckgabeXml;
 
@@ -434,7 +434,7 @@ namespace Common.Business.Global.Elster.ElsterVdb
             {
                 try
                 {
-                    error = eric.GetHandleToCertificate(out hToken,  out antwortBuf, certInfo.PathToKeystore);
+                    error = eric.GetHandleToCertificate(out hToken,  out pinSupport, certInfo.PathToKeystore);
                     if (error != eric_fehlercode.ERIC_OK)
                     {
                         fehlerList.Add(eric.HoleFehlerText(error));
@@ -563,20 +563,20 @@ namespace Common.Business.Global.Elster.ElsterVdb
         #region private Mappings
 
         /// <summary>
-        /// Returns the antwortBuf value reported by GetHandleToCertificate, or 0 if the handle
+        /// Returns the PIN support value reported by GetHandleToCertificate, or 0 if the handle
         /// cannot be obtained.
         /// </summary>
         public Int32 GetCertInfoPinSupport(CertInfo certInfo)
         {
             using (var eric = new EricMt(_proxyInformation))
             {
-                var error = eric.GetHandleToCertificate(out _, out var antwortBuf, certInfo.PathToKeystore);
+                var error = eric.GetHandleToCertificate(out _, out var pinSupport, certInfo.PathToKeystore);
                 if (error != eric_fehlercode.ERIC_OK)
                 {
                     return 0;
                 }
 
-                return antwortBuf;
+                return pinSupport;
             }
         }
 
@@ -629,13 +629,13 @@ namespace Common.Business.Global.Elster.ElsterVdb
             var success = true;
             uint hToken;
             eric_fehlercode error;
-            int antwortXmlBuf;
+            int pinSupport;
             string rueckgabeXml;
             string serverantwortBuf;
 
             using (var eric = new EricMt(_proxyInformation))
             {
-                error = eric.GetHandleToCertificate(out hToken, out antwortXmlBuf, certInfo.PathToKeystore);
+                error = eric.GetHandleToCertificate(out hToken, out pinSupport, certInfo.PathToKeystore);
                 if (error != eric_fehlercode.ERIC_OK)
                 {
                     fehlerList.Add(eric.HoleFehlerText(error));

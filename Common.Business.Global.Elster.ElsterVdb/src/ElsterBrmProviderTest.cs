@@ -127,9 +127,9 @@ namespace Common.Business.Global.Elster.ElsterVdb
           {
             eric_fehlercode resultGetHandleToCertificate;
 
-            int RetryAnz;
+            int pinSupport;
             resultGetHandleToCertificate =
-              eric.GetHandleToCertificate(out hToken, out RetryAnz, certInfo.PathToKeystore);
+              eric.GetHandleToCertificate(out hToken, out pinSupport, certInfo.PathToKeystore);
             if (resultGetHandleToCertificate != 0)
             {
               TraceInformation(TraceEventType.Error, logger, $"GetHandleToCertificate:{resultGetHandleToCertificate} - {eric.HoleFehlerText(resultGetHandleToCertificate)}");
@@ -278,7 +278,7 @@ namespace Common.Business.Global.Elster.ElsterVdb
       {
         try
         {
-          var resultGetHandleToCertificate = eric.GetHandleToCertificate(out hToken, out var RetryAnz, certInfo.PathToKeystore);
+          var resultGetHandleToCertificate = eric.GetHandleToCertificate(out hToken, out var pinSupport, certInfo.PathToKeystore);
           if (resultGetHandleToCertificate != 0)
           {
             fehlerList.Add(eric.HoleFehlerText(resultGetHandleToCertificate));
@@ -341,14 +341,14 @@ namespace Common.Business.Global.Elster.ElsterVdb
       using (EricMt eric = new EricMt(_proxyInformation))
       {
         uint hToken;
-        var resultGetHandleToCertificate = eric.GetHandleToCertificate(out hToken, out var RetryAnz, certInfo.PathToKeystore);
+        var resultGetHandleToCertificate = eric.GetHandleToCertificate(out hToken, out var pinSupport, certInfo.PathToKeystore);
         if (resultGetHandleToCertificate != 0)
         {
-          // 0 is returned both when the certificate cannot be opened and when the retry count
+          // 0 is returned both when the certificate cannot be opened and when the PIN support value
           // itself is 0.
           return 0;
         }
-        return RetryAnz;
+        return pinSupport;
       }
     }
 
@@ -390,7 +390,7 @@ namespace Common.Business.Global.Elster.ElsterVdb
       using (EricMt eric = new EricMt(_proxyInformation))
       {
         uint hToken;
-        var resultGetHandleToCertificate = eric.GetHandleToCertificate(out hToken, out var RetryAnz, certInfo.PathToKeystore);
+        var resultGetHandleToCertificate = eric.GetHandleToCertificate(out hToken, out var pinSupport, certInfo.PathToKeystore);
         if (resultGetHandleToCertificate != 0)
         {
           fehlerList.Add(eric.HoleFehlerText(resultGetHandleToCertificate));
