@@ -703,7 +703,7 @@ namespace Common.Business.Global.Elster.ElsterVdb
                 return error;
             }
 
-            error = eric.BearbeiteVorgang(
+            return eric.BearbeiteVorgang(
                 transferHeader,
                 _thd.DatenartVersion,
                 EricMt.Eric_Bearbeitung_Flag.ERIC_SENDE,
@@ -711,7 +711,6 @@ namespace Common.Business.Global.Elster.ElsterVdb
                 evp,
                 out rueckgabeXml,
                 out serverantwortBuf);
-            return error;
         }
 
 

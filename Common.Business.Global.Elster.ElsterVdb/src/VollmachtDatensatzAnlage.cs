@@ -58,7 +58,7 @@ namespace Common.Business.Global.Elster.ElsterVdb {
                     };
                 }
 
-                NutzdatenCType_VMoVMVStBAnlage result = new NutzdatenCType_VMoVMVStBAnlage() {
+                return new NutzdatenCType_VMoVMVStBAnlage() {
                     VMoVMVStBAnlage = new VMoVMVStBAnlage_CType() {
                         VMoVMVStBAnlage = new VMoVMVStBAnlage_907919129_CType() {
                             Vollmachtgeber = new Vollmachtgeber_m1011358975_CType() {NatuerlichePerson = person, NichtNatuerlichePerson = unternehmer},
@@ -76,8 +76,6 @@ namespace Common.Business.Global.Elster.ElsterVdb {
                         }
                     }
                 };
-
-                return result;
             }
         }
 
