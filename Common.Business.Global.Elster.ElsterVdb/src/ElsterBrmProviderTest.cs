@@ -140,9 +140,9 @@ namespace Common.Business.Global.Elster.ElsterVdb
             // One record more than the configured maximum is requested; for MaxReceive 50 the
             // request asks for 51 notice IDs, so a response at the limit can be told apart from
             // one with more waiting.
-            var MaxReceive = Settings.Default.MaxReceive + 1;  //Anfrage von einem Datensatz mehr
-            TraceInformation(TraceEventType.Information, logger, $"Anzahl angefragte Bescheid.IDs: {MaxReceive}");
-            var xmlAsString = new DatenabholungAnfrage(MaxReceive, datenArtBereitstellungen).XmlAsString;
+            var anzahlAngeforderterBescheide = Settings.Default.MaxReceive + 1;  //Anfrage von einem Datensatz mehr
+            TraceInformation(TraceEventType.Information, logger, $"Anzahl angefragte Bescheid.IDs: {anzahlAngeforderterBescheide}");
+            var xmlAsString = new DatenabholungAnfrage(anzahlAngeforderterBescheide, datenArtBereitstellungen).XmlAsString;
             TraceInformation(TraceEventType.Information, logger, "DatenabholungAnfrage Xml:" + xmlAsString);
             string rueckgabeXml;
             string serverantwortBuf;
