@@ -155,7 +155,7 @@ namespace Common.Business.Global.Elster.ElsterVdb
             // value.
             uint hToken = 0;
             eric_fehlercode error;
-            int antwortBuf;
+            int pinSupport;
             string serverantwortBuf;
             string rueckgabeXml;
             
@@ -186,7 +186,7 @@ namespace Common.Business.Global.Elster.ElsterVdb
                             .CreateLogger())
                     {
                         //Handle auf Zertifikat abrufen
-                        error = eric.GetHandleToCertificate(out hToken, out antwortBuf, certInfo.PathToKeystore);
+                        error = eric.GetHandleToCertificate(out hToken, out pinSupport, certInfo.PathToKeystore);
                         if (error != eric_fehlercode.ERIC_OK)
                         {
                             TraceInformation(TraceEventType.Error, logger, $"GetHandleToCertificate:{error} - {eric.HoleFehlerText(error)}");
@@ -300,13 +300,13 @@ namespace Common.Business.Global.Elster.ElsterVdb
                     {
                         // This is the output buffer for EmpfangenRaw. It is reused as the output
                         // of the decode step and finally replaces the attachment content.
-                        var außerordentlich_Dateiinhalt = new byte[0];
+                        var dateiinhalt = new byte[0];
 
                         returnCode = otto.EmpfangenRaw(
                             Encoding.UTF8.GetString(divaAnhang.Dateiinhalt),
                             divaAnhang.Dateityp,
                             certInfo.PublicKey,
-                            ref außerordentlich_Dateiinhalt);
+                            ref dateiinhalt);
                         if (returnCode != 0)
                         {
                             fehlerList.Add(
@@ -356,10 +356,10 @@ namespace Common.Business.Global.Elster.ElsterVdb
                                             // are encoded first. The decoded result overwrites the
                                             // same buffer.
                                             var base64Encoded =
-                                                Convert.ToBase64String(außerordentlich_Dateiinhalt);
+                                                Convert.ToBase64String(dateiinhalt);
                                             returnCode =
                                                 (int)
-                                                eric.DekodiereDaten(hToken, certInfo.Pin, base64Encoded, ref außerordentlich_Dateiinhalt);
+                                                eric.DekodiereDaten(hToken, certInfo.Pin, base64Encoded, ref dateiinhalt);
                                         }
 
                                         if (returnCode != 0)
@@ -381,7 +381,7 @@ namespace Common.Business.Global.Elster.ElsterVdb
                             }
                         }
                         
-                        divaAnhang.Dateiinhalt = außerordentlich_Dateiinhalt;
+                        divaAnhang.Dateiinhalt = dateiinhalt;
 
                         count++;
                     }
@@ -426,7 +426,7 @@ namespace Common.Business.Global.Elster.ElsterVdb
             uint hToken = 0;
             eric_fehlercode error;
             EricMt.Eric_Verschluesselungs_Parameter evp;
-            int antwortBuf;
+            int pinSupport;
             string serverantwortBuf;
             string rueckgabeXml;
 
@@ -434,7 +434,7 @@ namespace Common.Business.Global.Elster.ElsterVdb
             {
                 try
                 {
-                    error = eric.GetHandleToCertificate(out hToken,  out antwortBuf, certInfo.PathToKeystore);
+                    error = eric.GetHandleToCertificate(out hToken,  out pinSupport, certInfo.PathToKeystore);
                     if (error != eric_fehlercode.ERIC_OK)
                     {
                         fehlerList.Add(eric.HoleFehlerText(error));
@@ -563,20 +563,20 @@ namespace Common.Business.Global.Elster.ElsterVdb
         #region private Mappings
 
         /// <summary>
-        /// Returns the antwortBuf value reported by GetHandleToCertificate, or 0 if the handle
+        /// Returns the PIN support value reported by GetHandleToCertificate, or 0 if the handle
         /// cannot be obtained.
         /// </summary>
         public Int32 GetCertInfoPinSupport(CertInfo certInfo)
         {
             using (var eric = new EricMt(_proxyInformation))
             {
-                var error = eric.GetHandleToCertificate(out _, out var antwortBuf, certInfo.PathToKeystore);
+                var error = eric.GetHandleToCertificate(out _, out var pinSupport, certInfo.PathToKeystore);
                 if (error != eric_fehlercode.ERIC_OK)
                 {
                     return 0;
                 }
 
-                return antwortBuf;
+                return pinSupport;
             }
         }
 
@@ -629,13 +629,13 @@ namespace Common.Business.Global.Elster.ElsterVdb
             var success = true;
             uint hToken;
             eric_fehlercode error;
-            int antwortXmlBuf;
+            int pinSupport;
             string rueckgabeXml;
             string serverantwortBuf;
 
             using (var eric = new EricMt(_proxyInformation))
             {
-                error = eric.GetHandleToCertificate(out hToken, out antwortXmlBuf, certInfo.PathToKeystore);
+                error = eric.GetHandleToCertificate(out hToken, out pinSupport, certInfo.PathToKeystore);
                 if (error != eric_fehlercode.ERIC_OK)
                 {
                     fehlerList.Add(eric.HoleFehlerText(error));
@@ -703,7 +703,7 @@ namespace Common.Business.Global.Elster.ElsterVdb
                 return error;
             }
 
-            error = eric.BearbeiteVorgang(
+            return eric.BearbeiteVorgang(
                 transferHeader,
                 _thd.DatenartVersion,
                 EricMt.Eric_Bearbeitung_Flag.ERIC_SENDE,
@@ -711,7 +711,6 @@ namespace Common.Business.Global.Elster.ElsterVdb
                 evp,
                 out rueckgabeXml,
                 out serverantwortBuf);
-            return error;
         }
 
 
