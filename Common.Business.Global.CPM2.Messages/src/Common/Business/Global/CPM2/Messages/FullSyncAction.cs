@@ -349,7 +349,7 @@ namespace Common.Business.Global.CPM2.Messages
         {
             RelationshipType ehegatte = new RelationshipType
             {
-                Id = new Uuid { Value = "2943f585-e126-45f0-bce9-48c746e0cbe6" },
+                Id = new Uuid { Value = FillCpmClientContacts.BeziehungstypEhegatte },
                 Description = "",
                 Group = new Uuid { Value = "982346a1-108b-472b-af62-2920d672ac4e" },
                 Name = "Ehegatte",
@@ -358,7 +358,7 @@ namespace Common.Business.Global.CPM2.Messages
 
             RelationshipType kind = new RelationshipType
             {
-                Id = new Uuid { Value = "9ad363bf-2417-4121-bc69-467213f78b8a" },
+                Id = new Uuid { Value = FillCpmClientContacts.BeziehungstypKind },
                 Description = "",
                 Group = new Uuid { Value = "982346a1-108b-472b-af62-2920d672ac4e" },
                 Name = "Kind",
