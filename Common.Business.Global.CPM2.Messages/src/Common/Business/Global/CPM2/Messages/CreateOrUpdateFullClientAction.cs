@@ -331,7 +331,7 @@ namespace Common.Business.Global.CPM2.Messages
             if (library.SourceType == RConnect.Definitions.Implementierung.VCARD)
             {
                 rcMandantenVcard = library.GetMandanten(true);
-                nrOfMandantenVcard = (int)rcMandantenVcard.Count;
+                nrOfMandantenVcard = rcMandantenVcard.Count;
             }
 
             foreach (IMandant rcMandant in rcMandanten)
