@@ -46,7 +46,7 @@ namespace Common.Business.Global.CPM2.Messages
         /// </summary>
         protected override void ExecuteCore(IBOLibrary library)
         {
-            var mandantFileName = String.Empty;
+            var tempFileName = String.Empty;
             try
             {
                 // These flags are set before any check, so they stay set even if the action later
@@ -61,19 +61,19 @@ namespace Common.Business.Global.CPM2.Messages
                         string.Format("Das ActionProperty \"{0}\" fehlt.", ActionPropertyName.TenantId));
                 }
 
-                ActionProperty mandantNr;
-                if (!TryGetProperty(ActionPropertyName.MandantId.ToString(), out mandantNr))
+                ActionProperty mandantId;
+                if (!TryGetProperty(ActionPropertyName.MandantId.ToString(), out mandantId))
                 {
                     throw new ArgumentException(string.Format("Das ActionProperty \"{0}\" fehlt.",
                         ActionPropertyName.MandantId));
                 }
 
-                uint mandantIdint;
+                uint mandantNr;
                 // The MandantId must parse as an unsigned 32-bit value. Negative, empty or too
                 // large values, such as "4294967296", are rejected here.
-                if (!UInt32.TryParse(mandantNr.Value, out mandantIdint))
+                if (!UInt32.TryParse(mandantId.Value, out mandantNr))
                 {
-                    throw new ArithmeticException("Fehler bei der Konvertierung von \"" + mandantNr.Value + "\" zu einer Zahl.");
+                    throw new ArithmeticException("Fehler bei der Konvertierung von \"" + mandantId.Value + "\" zu einer Zahl.");
                 }
 
                 ActionProperty operationId;
@@ -85,7 +85,7 @@ namespace Common.Business.Global.CPM2.Messages
                 TryGetProperty(ActionPropertyName.OperationTags.ToString(), out operationTags);
 
                 var mandantName = "";
-                var cmd = GetUpdateFrameSettingsCommand(library, tenantId, operationId, operationTags, mandantIdint, out mandantName);
+                var cmd = GetUpdateFrameSettingsCommand(library, tenantId, operationId, operationTags, mandantNr, out mandantName);
                 // An early return here skips the upload without raising an error.
                 if (cmd == null)
                 {
@@ -94,14 +94,14 @@ namespace Common.Business.Global.CPM2.Messages
 
                 // The name is assigned before the file is written, so the finally block can delete
                 // the file if serialization or upload fails.
-                mandantFileName = Path.GetTempFileName();
+                tempFileName = Path.GetTempFileName();
 
-                using (var f = File.OpenWrite(mandantFileName))
+                using (var stream = File.OpenWrite(tempFileName))
                 {
                     // Protobuf wire format, written with protobuf-net.
-                    Serializer.Serialize(f, cmd);
+                    Serializer.Serialize(stream, cmd);
 
-                    f.Close();
+                    stream.Close();
                 }
 
                 MessageDescription messageDescription = this.CreateMessageDescription(this._actionName, "",
@@ -115,13 +115,13 @@ namespace Common.Business.Global.CPM2.Messages
                 }
 
                 messageDescription.Description = this._actionName + " " + mandantName;
-                messageDescription.ClientNo = mandantIdint;
+                messageDescription.ClientNo = mandantNr;
                 // Derives the message id from the generated one plus the optional operation id.
                 messageDescription.messageId = FillCommandHelper.GetMessageId(messageDescription.messageId, operationId);
 
-                if (!this.UploadFile(mandantFileName, messageDescription))
+                if (!this.UploadFile(tempFileName, messageDescription))
                 {
-                    throw new ApplicationException("Fehler beim Upload der Datei '" + mandantFileName + "' zu " +
+                    throw new ApplicationException("Fehler beim Upload der Datei '" + tempFileName + "' zu " +
                        "DORRINEX Online.", this.Exception);
                 }
             }
@@ -129,9 +129,9 @@ namespace Common.Business.Global.CPM2.Messages
             {
                 // Runs even on an early return or an exception. The empty check covers failures
                 // that happen before a temporary file exists.
-                if (!String.IsNullOrEmpty(mandantFileName) && File.Exists(mandantFileName))
+                if (!String.IsNullOrEmpty(tempFileName) && File.Exists(tempFileName))
                 {
-                    File.Delete(mandantFileName);
+                    File.Delete(tempFileName);
                 }
             }
         }
@@ -198,14 +198,14 @@ namespace Common.Business.Global.CPM2.Messages
                 {
                     // Steuerberatungszeitraum-Regelung einbinden, falls Änderungen vorliegen.
                     var steuerberatungszeitraum = new CalendarYear.RecurringTaxConsultingSettings();
-                    foreach (var tcp in kalenderjahr.NewRecurringTaxConsultingPeriods)
+                    foreach (var periodUpdate in kalenderjahr.NewRecurringTaxConsultingPeriods)
                     {
-                        var tcpEntry = new CalendarYear.RecurringTaxConsultingSettings.TaxConsultingPeriodEntry()
+                        var periodEntry = new CalendarYear.RecurringTaxConsultingSettings.TaxConsultingPeriodEntry()
                         {
-                            From = FillCommandHelper.DateTimeToCPMDate(new DateTime?(tcp.From)),
-                            tax_consulting_period = tcp.Period
+                            From = FillCommandHelper.DateTimeToCPMDate(periodUpdate.From),
+                            tax_consulting_period = periodUpdate.Period
                         };
-                        steuerberatungszeitraum.TaxConsultingPeriodLists.Add(tcpEntry);
+                        steuerberatungszeitraum.TaxConsultingPeriodLists.Add(periodEntry);
                     }
                     kj.recurring_tax_consulting_settings = steuerberatungszeitraum;
                 }
@@ -241,12 +241,12 @@ namespace Common.Business.Global.CPM2.Messages
                 {
                     // Dauerbuchungszeitraum-Regelung einbinden, falls Änderungen vorliegen.
                     var dauerbuchungszeitraum = new FiscalYear.BookkeepingSettings();
-                    foreach (var dpe in wirtschaftsjahr.NewBookKeepingPeriods)
+                    foreach (var periodUpdate in wirtschaftsjahr.NewBookKeepingPeriods)
                     {
                         dauerbuchungszeitraum.BookkeepingPeriods.Add(new FiscalYear.BookkeepingSettings.BookkeepingPeriodEntry()
                         {
-                            bookkeepingPeriod = dpe.Period,
-                            From = FillCommandHelper.DateTimeToCPMDate(new DateTime?(dpe.From))
+                            bookkeepingPeriod = periodUpdate.Period,
+                            From = FillCommandHelper.DateTimeToCPMDate(periodUpdate.From)
                         });
                     }
                     wj.bookkeeping_settings = dauerbuchungszeitraum;
