@@ -33,14 +33,14 @@ namespace Common.Business.Global.CPM2.Messages
                     throw new ArgumentException($"Das ActionProperty \"{ActionPropertyName.TenantId}\" fehlt!");
                 // KanzleiId and MitarbeiterId are required even when DorrinexUser will be used for
                 // the lookup.
-                if (!TryGetProperty(ActionPropertyName.KanzleiId.ToString(), out ActionProperty apKanzleId))
+                if (!TryGetProperty(ActionPropertyName.KanzleiId.ToString(), out ActionProperty apKanzleiId))
                     throw new ArgumentException($"Das ActionProperty {ActionPropertyName.KanzleiId} fehlt!");
                 if (!TryGetProperty(ActionPropertyName.MitarbeiterId.ToString(), out ActionProperty apMitarbeiterId))
                     throw new ArgumentException($"Das ActionProperty {ActionPropertyName.MitarbeiterId} fehlt!");
                 // Both ids must be non-negative whole numbers, for example "12", because they are
                 // parsed as uint.
-                if (!uint.TryParse(apKanzleId.Value, out uint kanzleiNr))
-                    throw new ArithmeticException($"Fehler bei der Konvertierung von \"{apKanzleId.Value}\" zu einer Zahl");
+                if (!uint.TryParse(apKanzleiId.Value, out uint kanzleiNr))
+                    throw new ArithmeticException($"Fehler bei der Konvertierung von \"{apKanzleiId.Value}\" zu einer Zahl");
                 if (!uint.TryParse(apMitarbeiterId.Value, out uint mitarbeiterNr))
                     throw new ArithmeticException($"Fehler bei der Konvertierung von \"{apMitarbeiterId.Value}\" zu einer Zahl");
                 TryGetProperty(ActionPropertyName.OperationId.ToString(), out ActionProperty apOperationId);
