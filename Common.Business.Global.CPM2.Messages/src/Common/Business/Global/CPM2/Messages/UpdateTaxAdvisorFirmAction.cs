@@ -85,13 +85,13 @@ namespace Common.Business.Global.CPM2.Messages
           file.Close();
         }
 
-        var mess = CreateMessageDescription(_actionName, string.Empty, "PracticeManagementDomain", "sdn.intl.domain.cpm");
-        if (mess == null)
+        var msg = CreateMessageDescription(_actionName, string.Empty, "PracticeManagementDomain", "sdn.intl.domain.cpm");
+        if (msg == null)
           throw new ApplicationException("Fehler beim Anlegen der MessageDescription!");
 
-        mess.Description = _actionName + " " + kanzleiName;
-        mess.messageId = FillCommandHelper.GetMessageId(mess.messageId, apOperationId);
-        if (!this.UploadFile(filePath, mess))
+        msg.Description = _actionName + " " + kanzleiName;
+        msg.messageId = FillCommandHelper.GetMessageId(msg.messageId, apOperationId);
+        if (!this.UploadFile(filePath, msg))
           throw new ApplicationException("Fehler beim Upload der Datei '" + filePath + "' zu DORRINEX OneClick!");
       }
       catch (Exception ex)
@@ -120,11 +120,11 @@ namespace Common.Business.Global.CPM2.Messages
         Header = FillCommandHelper.GetCommandHeader(tenantId, operationId, operationTags, _actionName)
       };
 
-      uint? kanzleiNrReceiver;
-      updateTaxAdvisorFirmCommand.TaxAdvisorFirm = FillCpmTaxAdvisorFirm.GetTaxAdvisorFirm(library, kanzleiNr, out kanzleiNrReceiver, out kanzleiName);
+      uint? kanzleiNrGefunden;
+      updateTaxAdvisorFirmCommand.TaxAdvisorFirm = FillCpmTaxAdvisorFirm.GetTaxAdvisorFirm(library, kanzleiNr, out kanzleiNrGefunden, out kanzleiName);
 
-      // A missing receiver number is the only "firm not found" signal, checked after the lookup.
-      if (!kanzleiNrReceiver.HasValue)
+      // A missing firm number is the only "firm not found" signal, checked after the lookup.
+      if (!kanzleiNrGefunden.HasValue)
         throw new ApplicationException(string.Format("Kanzlei Nr. {0} existiert nicht", kanzleiNr));
 
       // Falls back to the firm record's own name so the description still names the firm.
