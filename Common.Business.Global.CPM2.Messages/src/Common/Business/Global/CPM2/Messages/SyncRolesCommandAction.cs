@@ -39,8 +39,8 @@ namespace Common.Business.Global.CPM2.Messages
                 filename = Path.GetTempFileName();
                 using (FileStream stream = File.OpenWrite(filename))
                 {
-                    SyncRolesCommand roles = GetSyncRolesCommand(library, apTenantId, apOperationId, apOperationTags);
-                    Serializer.Serialize(stream, roles);
+                    SyncRolesCommand syncRolesCommand = GetSyncRolesCommand(library, apTenantId, apOperationId, apOperationTags);
+                    Serializer.Serialize(stream, syncRolesCommand);
                     stream.Close();
                 }
                 // If the message description cannot be created, the method throws, so no upload is
@@ -77,12 +77,12 @@ namespace Common.Business.Global.CPM2.Messages
         /// </summary>
         public SyncRolesCommand GetSyncRolesCommand(IBOLibrary library, ActionProperty tenantId, ActionProperty operationId, ActionProperty operationTags)
         {
-            SyncRolesCommand roles = new SyncRolesCommand
+            SyncRolesCommand syncRolesCommand = new SyncRolesCommand
             {
                 Header = FillCommandHelper.GetCommandHeader(tenantId, operationId, operationTags, _actionName)
             };
-            FillCommandHelper.FillRolesList(library, roles.Roles, out Fachbereich fb);
-            return roles;
+            FillCommandHelper.FillRolesList(library, syncRolesCommand.Roles, out _);
+            return syncRolesCommand;
         }
     }
 }
