@@ -62,12 +62,12 @@ namespace Common.Business.Global.CPM2.Messages
                 }
 
                 var sendClientAccessList = false;
-                ActionProperty valueProp;
-                if (base.TryGetProperty(ActionPropertyName.SendClientAccessList.ToString(), out valueProp))
+                ActionProperty sendClientAccessListProperty;
+                if (base.TryGetProperty(ActionPropertyName.SendClientAccessList.ToString(), out sendClientAccessListProperty))
                 {
                     // Unlike IsKanzlei, any value other than "0" turns this on, and a missing
                     // property leaves it off.
-                    sendClientAccessList = valueProp.Value != "0";
+                    sendClientAccessList = sendClientAccessListProperty.Value != "0";
                 }
 
                 ActionProperty sendAllObjects;
@@ -241,13 +241,13 @@ namespace Common.Business.Global.CPM2.Messages
         /// </summary>
         private static void AddRcMandantToClientFullList(bool sendClientAccessList, bool activeClientsOnly, string mandantName, ClientFullSyncCommand clientFullSyncCommand, uint mandantNr, IMandant rcMandant)
         {
-            IMandantenDaten rcPerson;
-            var cpmMandant = FillCpmClient.GetCpmClient(rcMandant, activeClientsOnly, true, sendClientAccessList, out rcPerson);
+            IMandantenDaten rcMandantDaten;
+            var cpmMandant = FillCpmClient.GetCpmClient(rcMandant, activeClientsOnly, true, sendClientAccessList, out rcMandantDaten);
             if (cpmMandant != null)
             {
-                var name = FillCommandHelper.GetPflichtfeldNachname(cpmMandant, mandantName, mandantNr);
-                FillCpmClientContacts.FillContactsForClient(clientFullSyncCommand.Contacts, cpmMandant.Contact.Id, rcPerson, clientFullSyncCommand.Relationships, name);
-                FillCommandHelper.GetClientTeamMembers(clientFullSyncCommand.ClientTeamMembers, cpmMandant.Contact.Id, rcPerson);
+                var pflichtfeldNachname = FillCommandHelper.GetPflichtfeldNachname(cpmMandant, mandantName, mandantNr);
+                FillCpmClientContacts.FillContactsForClient(clientFullSyncCommand.Contacts, cpmMandant.Contact.Id, rcMandantDaten, clientFullSyncCommand.Relationships, pflichtfeldNachname);
+                FillCommandHelper.GetClientTeamMembers(clientFullSyncCommand.ClientTeamMembers, cpmMandant.Contact.Id, rcMandantDaten);
                 clientFullSyncCommand.Clients.Add(cpmMandant);
             }
         }
