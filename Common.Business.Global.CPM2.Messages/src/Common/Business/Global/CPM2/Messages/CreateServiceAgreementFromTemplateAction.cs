@@ -239,36 +239,36 @@ namespace Common.Business.Global.CPM2.Messages {
             }
 
             // Zeiträume bis fibuende
-            var nextBookkeping = Wirtschaftsjahr.FibuPeriode;
+            var nextBookkeeping = Wirtschaftsjahr.FibuPeriode;
             // A series-pattern bookkeeping period overrides the fiscal year's own period for this
             // frame and the following ones.
             bool hasSerienmuster = false;
             if (Serienmuster != null) {
                 if (Serienmuster.BookkeepingPeriod != frameDe.FiscalYear.BookkeepingSettings.BookkeepingPeriodEntry.BookkeepingPeriod.Unspecified) {
-                    nextBookkeping = Serienmuster.BookkeepingPeriod;
+                    nextBookkeeping = Serienmuster.BookkeepingPeriod;
                     hasSerienmuster = true;
                 }
             }
             if (gefunden) {
                 // WJ gefunden und FrameEntry zu FY vorhanden
                 for (int i = wjIndex + 1; i < frames.FramesLists.Count; i++) {
-                    Frame nodeFollowingFrame = frames.FramesLists[i];
-                    if (nodeFollowingFrame.FrameDe.FiscalYear != null) {
+                    Frame followingFrame = frames.FramesLists[i];
+                    if (followingFrame.FrameDe.FiscalYear != null) {
                         // Without a series pattern, the run of following fiscal years stops at the
                         // first one that already exists on premise; only frames missing on premise
                         // pick up the period.
-                        if (!nodeFollowingFrame.FrameDe.MissingInOnPremise && !hasSerienmuster) {
+                        if (!followingFrame.FrameDe.MissingInOnPremise && !hasSerienmuster) {
                             // keine wj und kein serienmuster das wj gilt
                             break;
                         }
 
-                        if (DateTime.TryParse(nodeFollowingFrame.Start.Value, out DateTime start)) {
-                            nodeFollowingFrame.FrameDe.FiscalYear.bookkeeping_settings = GetFibuPeriode(nextBookkeping, start);
+                        if (DateTime.TryParse(followingFrame.Start.Value, out DateTime start)) {
+                            followingFrame.FrameDe.FiscalYear.bookkeeping_settings = GetFibuPeriode(nextBookkeeping, start);
 
-                            if (nodeFollowingFrame.FrameDe.MissingInOnPremise) {
+                            if (followingFrame.FrameDe.MissingInOnPremise) {
                                 // wj für den folge FrameEntry gilt
                                 var annualAccountsSettings = GetAnnualAccountsSettings(frameWirtschaftsjahr.FrameDe.FiscalYear.annual_accounts_settings);
-                                nodeFollowingFrame.FrameDe.FiscalYear.annual_accounts_settings = annualAccountsSettings;
+                                followingFrame.FrameDe.FiscalYear.annual_accounts_settings = annualAccountsSettings;
                             }
                         }
                     }
@@ -297,7 +297,7 @@ namespace Common.Business.Global.CPM2.Messages {
                 if (fibuStart < Wirtschaftsjahr.Start) {
                     fibuStart = Wirtschaftsjahr.Start;
                 }
-                frameWirtschaftsjahr.FrameDe.FiscalYear.bookkeeping_settings = GetFibuPeriode(nextBookkeping, fibuStart);
+                frameWirtschaftsjahr.FrameDe.FiscalYear.bookkeeping_settings = GetFibuPeriode(nextBookkeeping, fibuStart);
             } else {
                 frameWirtschaftsjahr.FrameDe.FiscalYear.bookkeeping_settings = GetFibuPeriode(Wirtschaftsjahr.FibuPeriode, Wirtschaftsjahr.FibuPeriodeStart);
             }
@@ -338,17 +338,15 @@ namespace Common.Business.Global.CPM2.Messages {
         /// </summary>
         private frameDe.FiscalYear.BookkeepingSettings GetFibuPeriode(frameDe.FiscalYear.BookkeepingSettings.BookkeepingPeriodEntry.BookkeepingPeriod fibuPeriode, DateTime fibuPeriodeStart) {
             // Always a single entry, replacing any periods the frame held before.
-            var monthEntry =
+            var periodEntry =
               new frameDe.FiscalYear.BookkeepingSettings.BookkeepingPeriodEntry {
                   bookkeepingPeriod = fibuPeriode,
                   From = FillCommandHelper.DateTimeToCPMDate(fibuPeriodeStart)
               };
 
-            var monthList = new frameDe.FiscalYear.BookkeepingSettings {
-                BookkeepingPeriods = { monthEntry }
+            return new frameDe.FiscalYear.BookkeepingSettings {
+                BookkeepingPeriods = { periodEntry }
             };
-
-            return monthList;
         }
     }
 }
