@@ -64,7 +64,7 @@ namespace Common.Business.Global.CPM2.Messages
                 base.TryGetProperty(ActionPropertyName.OperationTags.ToString(), out operationTags);
 
                 string mandantName;
-                DeleteContactCommand clientCommand = GetDeleteContactCommand(library, tenantId, operationId, operationTags, mandantNr, isKanzlei, out mandantName);
+                DeleteContactCommand deleteContactCommand = GetDeleteContactCommand(library, tenantId, operationId, operationTags, mandantNr, isKanzlei, out mandantName);
 
                 // Deleted again in the finally block, including when serializing or uploading
                 // fails.
@@ -72,7 +72,7 @@ namespace Common.Business.Global.CPM2.Messages
 
                 using (FileStream stream = File.OpenWrite(tempFileName))
                 {
-                    Serializer.Serialize(stream, clientCommand);
+                    Serializer.Serialize(stream, deleteContactCommand);
                     stream.Close();
                 }
 
@@ -107,7 +107,7 @@ namespace Common.Business.Global.CPM2.Messages
         public DeleteContactCommand GetDeleteContactCommand(IBOLibrary library, ActionProperty tenantId, ActionProperty operationId,
             ActionProperty operationTags, uint mandantNr, bool isKanzlei, out string mandantName)
         {
-            var clientCommand = new DeleteContactCommand()
+            var deleteContactCommand = new DeleteContactCommand()
             {
                 Header = FillCommandHelper.GetCommandHeader(tenantId, operationId, operationTags, _actionName),
             };
@@ -119,8 +119,8 @@ namespace Common.Business.Global.CPM2.Messages
                 throw new ApplicationException($"{mandantKanzlei} Nr. {mandantNr} existiert nicht");
             }
             mandantName = rcMandant.GetKurzbezeichnung();
-            clientCommand.ContactId = FillCommandHelper.GetMandantUuid(rcMandant);
-            return clientCommand;
+            deleteContactCommand.ContactId = FillCommandHelper.GetMandantUuid(rcMandant);
+            return deleteContactCommand;
         }
     }
 }
