@@ -1,4 +1,4 @@
-// Namespaces of this assembly that VdbVvwControl.4.cs imports; no type of them is used yet.
+// Namespaces of this assembly that VdbVvwControl.GridUndKontextmenue.cs imports; no type of them is used yet.
 namespace Common.App.Global.Elster.VdbVvw.VdbVvwGlobal
 {
     internal static class NamespaceMarker { }
