@@ -155,16 +155,16 @@ namespace Common.App.Global.Elster.VdbVvw
 				}
 				else if (_Picker.ShowDialog(this.Handle) && (_Picker.GetSelectionCount() > 0))
 				{
-					var RKrows = _Picker.GetMultiSelectionMember("mandantNr");
-					var IsKanzlei = _Picker.GetMultiSelectionMember("IsKanzlei");
-					var RKEnumerator = RKrows.GetEnumerator();
-					var IsKanzleiEnumerator = IsKanzlei.GetEnumerator();
+					var mandantNrs = _Picker.GetMultiSelectionMember("mandantNr");
+					var isKanzleiWerte = _Picker.GetMultiSelectionMember("IsKanzlei");
+					var mandantNrEnumerator = mandantNrs.GetEnumerator();
+					var isKanzleiEnumerator = isKanzleiWerte.GetEnumerator();
 
 					// The two member lists are walked in step, and the loop stops at the end of
 					// the shorter one, so any unmatched entries in the longer list are dropped.
-					while (RKEnumerator.MoveNext() && IsKanzleiEnumerator.MoveNext())
+					while (mandantNrEnumerator.MoveNext() && isKanzleiEnumerator.MoveNext())
 					{
-						listeNrs.Add(new MandantOrKanzlei(Convert.ToUInt32(RKEnumerator.Current), Convert.ToBoolean(IsKanzleiEnumerator.Current)));
+						listeNrs.Add(new MandantOrKanzlei(Convert.ToUInt32(mandantNrEnumerator.Current), Convert.ToBoolean(isKanzleiEnumerator.Current)));
 					}
 				}
 			}
@@ -177,15 +177,15 @@ namespace Common.App.Global.Elster.VdbVvw
 			// nothing and leaves the selection as it was.
 			if (listeNrs != null && listeNrs.Any())
 			{
-				// The count is taken before adding, so rows from index ct up to the new Count are
+				// The count is taken before adding, so rows from index anzahlVorher up to the new Count are
 				// the added ones. For example, with 10 rows and 3 added, indexes 10, 11 and 12 get
 				// selected. This relies on the view model appending new rights at the end of its
 				// list.
-				var ct = _viewModel.VdbVvwRechteListe.Count;
+				var anzahlVorher = _viewModel.VdbVvwRechteListe.Count;
 				_viewModel.AddNewVdbVvwRechte(listeNrs);
 				this.bindingSource1.ResetBindings(false);
 				this.gridView1.ClearSelection();
-				for (int i = ct; i < _viewModel.VdbVvwRechteListe.Count; i++)
+				for (int i = anzahlVorher; i < _viewModel.VdbVvwRechteListe.Count; i++)
 				{
 					// GetRowHandle maps the list index to the grid's row handle, which can differ
 					// from the index once the view is sorted or grouped.
@@ -216,14 +216,14 @@ namespace Common.App.Global.Elster.VdbVvw
 				}
 				else if (_Picker.ShowDialog(this.Handle) && (_Picker.GetSelectionCount() > 0))
 				{
-					var RKrows = _Picker.GetMultiSelectionMember("mandantNr");
-                    var IsKanzlei = _Picker.GetMultiSelectionMember("IsKanzlei");
-                    var RKEnumerator = RKrows.GetEnumerator();
-                    var IsKanzleiEnumerator = IsKanzlei.GetEnumerator();
+					var mandantNrs = _Picker.GetMultiSelectionMember("mandantNr");
+                    var isKanzleiWerte = _Picker.GetMultiSelectionMember("IsKanzlei");
+                    var mandantNrEnumerator = mandantNrs.GetEnumerator();
+                    var isKanzleiEnumerator = isKanzleiWerte.GetEnumerator();
 
-                    while (RKEnumerator.MoveNext() && IsKanzleiEnumerator.MoveNext())
+                    while (mandantNrEnumerator.MoveNext() && isKanzleiEnumerator.MoveNext())
                     {
-                        listeNrs.Add(new MandantOrKanzlei(Convert.ToUInt32(RKEnumerator.Current), Convert.ToBoolean(IsKanzleiEnumerator.Current)));
+                        listeNrs.Add(new MandantOrKanzlei(Convert.ToUInt32(mandantNrEnumerator.Current), Convert.ToBoolean(isKanzleiEnumerator.Current)));
                     }
 				}
 			}
@@ -234,11 +234,11 @@ namespace Common.App.Global.Elster.VdbVvw
 
 			if (listeNrs != null && listeNrs.Any())
 			{
-				var ct = _viewModel.VdbVvwRechteListe.Count;
+				var anzahlVorher = _viewModel.VdbVvwRechteListe.Count;
 				_viewModel.AddNewVdbVvwRechteStKto(listeNrs);
 				this.bindingSource1.ResetBindings(false);
 				this.gridView1.ClearSelection();
-				for (int i = ct; i < _viewModel.VdbVvwRechteListe.Count; i++)
+				for (int i = anzahlVorher; i < _viewModel.VdbVvwRechteListe.Count; i++)
 				{
 					this.gridView1.SelectRow(gridView1.GetRowHandle(i));
 				}
