@@ -93,7 +93,6 @@ public partial class VdbVvwControl : XtraUserControl, ISupportControlNotificatio
 
     private void gridView1_RowStyle(object sender, RowStyleEventArgs e)
     {
-	    _ = e.RowHandle;
     }
 
     private void gridControl1_Paint(object sender, PaintEventArgs e)
@@ -128,11 +127,11 @@ public partial class VdbVvwControl : XtraUserControl, ISupportControlNotificatio
 			{
 				if (selection.Count() == 1)
 				{
-					using (var vh = new VdbVvwHelper())
+					using (var vdbVvwHelper = new VdbVvwHelper())
 					{
 						if (ResourceConnection.DetectConnectionType() != ResourceConnection.ConnectionType.DATEV)
 						{
-							vh.Beleganzeige(selection, variablen);
+							vdbVvwHelper.Beleganzeige(selection, variablen);
 						}
 					}
 				}
@@ -213,14 +212,14 @@ public partial class VdbVvwControl : XtraUserControl, ISupportControlNotificatio
         using (var dialog = new VdbAnzeigeBerechtigungDialog(berechtigung, announcementAddresses))
 		{
 			// Starts as None, so nothing is saved if ShowDialog throws.
-			var dr = DialogResult.None;
+			var result = DialogResult.None;
 			try
 			{
 				Enabled = false;
 				FreezeGrid();
 				gridView1.BeginDataUpdate();
 
-				dr = dialog.ShowDialog(this);
+				result = dialog.ShowDialog(this);
             }
 			finally
 			{
@@ -229,7 +228,7 @@ public partial class VdbVvwControl : XtraUserControl, ISupportControlNotificatio
 				// the updated data.
 				gridView1.EndDataUpdate();
 				UnfreezeGrid();
-                if (dr == DialogResult.OK)
+                if (result == DialogResult.OK)
                 {
                     // Saving only happens when the dialog was confirmed. Each changed
                     // authorisation is saved individually.
@@ -247,9 +246,9 @@ public partial class VdbVvwControl : XtraUserControl, ISupportControlNotificatio
 				var messages = _viewModel.GetMessages();
                 if (messages != null && messages.Count > 0)
                 {
-                    using (var f = new FehlerDialog("VVW Anzeigen von Berechtigungen", messages))
+                    using (var fehlerDialog = new FehlerDialog("VVW Anzeigen von Berechtigungen", messages))
                     {
-                        f.ShowDialog(this);
+                        fehlerDialog.ShowDialog(this);
                     }
                 }
             }
@@ -278,7 +277,7 @@ public partial class VdbVvwControl : XtraUserControl, ISupportControlNotificatio
 			var selection = selectedAntraegeMitStNrFAs.ToList();
 
 			VdbVvwAPIHelper apiHelper = new VdbVvwAPIHelper();
-			var result = await apiHelper.VDBLogInAsync(selection, "PostBerechtigungPDF");
+			await apiHelper.VDBLogInAsync(selection, "PostBerechtigungPDF");
 		}
 		catch (TimeoutException)
 		{
@@ -318,25 +317,25 @@ public partial class VdbVvwControl : XtraUserControl, ISupportControlNotificatio
     private void barCheckItemAbweichendesZertifikat_ItemClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
     {
         var smartcardUsed = IniAccess.GetLokaleEinstellung("Elster", "VDBSmartcardUsed", "0", "trojamdi.ini", false);
-        var result = string.Empty;
+        var question = string.Empty;
         // Only "1" counts as smartcard use. Any other stored value is treated as no smartcard.
         if (smartcardUsed == "1")
         {
-            result = "Aktuell wird als Authentifizierungsmedium für die VDB eine Smartcard genutzt.\r\nSoll diese Einstellung beigehalten werden?";
+            question = "Aktuell wird als Authentifizierungsmedium für die VDB eine Smartcard genutzt.\r\nSoll diese Einstellung beigehalten werden?";
         }
         else
         {
-            result = "Soll eine Smartcard als Authentifizierungsmedium für die VDB genutzt werden?";
+            question = "Soll eine Smartcard als Authentifizierungsmedium für die VDB genutzt werden?";
         }
 
-        var inputBox = MessageBox.Show(result, "Hinweis", MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question);
+        var answer = MessageBox.Show(question, "Hinweis", MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question);
 
         // Cancel leaves the stored setting unchanged.
-        if (inputBox == DialogResult.Yes)
+        if (answer == DialogResult.Yes)
         {
             IniAccess.SetLokaleEinstellung("Elster", "VDBSmartcardUsed", "1", "trojamdi.ini", false);
         }
-        else if (inputBox == DialogResult.No)
+        else if (answer == DialogResult.No)
         {
             IniAccess.SetLokaleEinstellung("Elster", "VDBSmartcardUsed", "0", "trojamdi.ini", false);
         }
@@ -399,9 +398,9 @@ public partial class VdbVvwControl : XtraUserControl, ISupportControlNotificatio
         var messages = _viewModel.GetMessages();
         if (messages != null && messages.Count > 0)
         {
-            using (var f = new FehlerDialog("VVW Vollmachtsstatus speichern", messages))
+            using (var fehlerDialog = new FehlerDialog("VVW Vollmachtsstatus speichern", messages))
             {
-                f.ShowDialog(this);
+                fehlerDialog.ShowDialog(this);
             }
         }
     }
@@ -426,9 +425,9 @@ public partial class VdbVvwControl : XtraUserControl, ISupportControlNotificatio
         var messages = _viewModel.GetMessages();
         if (messages != null && messages.Count > 0)
         {
-            using (var f = new FehlerDialog("VVW Vollmachtsstauts StKto speichern", messages))
+            using (var fehlerDialog = new FehlerDialog("VVW Vollmachtsstauts StKto speichern", messages))
             {
-                f.ShowDialog(this);
+                fehlerDialog.ShowDialog(this);
             }
         }
     }
