@@ -278,7 +278,7 @@ namespace Common.App.Global.Elster.VdbVvw
 				bindingSource1.DataSource = _viewModel.VdbVvwRechteListe;
 				Static.Trace.TraceInformation("Vollmachten an VDB übertragen - Ende");
 			}
-			catch (TimeoutException _)
+			catch (TimeoutException)
 			{
 				MessageBox.Show("Zeitüberschreitung beim Login! Die Aufgabe wird beendet.", "VDB Login", MessageBoxButtons.OK, MessageBoxIcon.Warning);
 
@@ -342,7 +342,7 @@ namespace Common.App.Global.Elster.VdbVvw
 
 				Static.Trace.TraceInformation("Alle Vollmachten aus VDB abrufen - Ende");
 			}
-			catch (TimeoutException _)
+			catch (TimeoutException)
 			{
 				MessageBox.Show("Zeitüberschreitung beim Login! Die Aufgabe wird beendet.", "VDB Login", MessageBoxButtons.OK, MessageBoxIcon.Warning);
 
@@ -408,7 +408,7 @@ namespace Common.App.Global.Elster.VdbVvw
 
 				Static.Trace.TraceInformation("Einzelne Vollmachten aus VDB abrufen - Ende");
 			}
-			catch (TimeoutException _)
+			catch (TimeoutException)
 			{
 				MessageBox.Show("Zeitüberschreitung beim Login! Die Aufgabe wird beendet.", "VDB Login", MessageBoxButtons.OK, MessageBoxIcon.Warning);
 
@@ -495,7 +495,7 @@ namespace Common.App.Global.Elster.VdbVvw
 
 					Static.Trace.TraceInformation("Vollmacht {0} löschen - Ende");
 				}
-				catch (TimeoutException _)
+				catch (TimeoutException)
 				{
 					MessageBox.Show("Zeitüberschreitung beim Login! Die Aufgabe wird beendet.", "VDB Login", MessageBoxButtons.OK, MessageBoxIcon.Warning);
 				}   // catch
@@ -548,7 +548,7 @@ namespace Common.App.Global.Elster.VdbVvw
 
 				Static.Trace.TraceInformation("Vollmacht in PDF wandeln - Ende");
 			}
-			catch (TimeoutException _)
+			catch (TimeoutException)
 			{
 				MessageBox.Show("Zeitüberschreitung beim Login! Die Aufgabe wird beendet.", "VDB Login", MessageBoxButtons.OK, MessageBoxIcon.Warning);
 
@@ -615,13 +615,13 @@ namespace Common.App.Global.Elster.VdbVvw
 				return;
 			}
 
-			var veradr = VdbVvwAPIHelper.result_getListeBekanntgabeadressen;
+			var bekanntgabeadressen = VdbVvwAPIHelper.result_getListeBekanntgabeadressen;
 
 			Static.Trace.TraceInformation("Vollmacht anzeigen - Liste Bekanntgabeadressen geholt für Anzeige im Dialog");
 
 			Static.Trace.TraceInformation("Vollmacht anzeigen im Dialog");
 
-			using (VdbAnzeigeBerechtigungDialog dlg = new VdbAnzeigeBerechtigungDialog(berechtigung, veradr))
+			using (VdbAnzeigeBerechtigungDialog dlg = new VdbAnzeigeBerechtigungDialog(berechtigung, bekanntgabeadressen))
 			{
 				DialogResult result = DialogResult.None;
 				try
@@ -686,7 +686,7 @@ namespace Common.App.Global.Elster.VdbVvw
 				Static.Trace.TraceInformation("Divaabruf - Start");
 				this.Enabled = false;
 
-				DivaAbrufHelper myDivaAbrufHelper = new DivaAbrufHelper();
+				DivaAbrufHelper divaAbrufHelper = new DivaAbrufHelper();
 				using (VdbVvwHelper helper = new VdbVvwHelper())
 				{
 					// das Zertifikat des fokussierten Rechts, sonst das erste (wie bei den übrigen ELSTER-Aufträgen);
@@ -695,7 +695,7 @@ namespace Common.App.Global.Elster.VdbVvw
 					var bescheide = new List<DivaBescheid>();
 					var fehlerliste = new List<string>();
 					if (helper.DivaPostfachAnfrage(bescheide, fehlerliste))
-						myDivaAbrufHelper.GetDivaDaten(helper.Certificate, bescheide, fehlerliste);
+						divaAbrufHelper.GetDivaDaten(helper.Certificate, bescheide, fehlerliste);
 				}
 
 				Static.Trace.TraceInformation("Divaabruf - Ende");
@@ -730,13 +730,13 @@ namespace Common.App.Global.Elster.VdbVvw
 							// vdb: check certificate by VVW FVCertGuid
 							helper.SelectCert(e.Value.ToString());
 
-							string val = string.Empty;
+							string inhaber = string.Empty;
 							if (helper.Certificate != null)
 							{
-								val = helper.Certificate.Owner;
+								inhaber = helper.Certificate.Owner;
 							}   // if
 
-							_certLookup.Add(e.Value.ToString(), val);
+							_certLookup.Add(e.Value.ToString(), inhaber);
 						}   // using
 					}   // if
 
@@ -832,7 +832,7 @@ namespace Common.App.Global.Elster.VdbVvw
 						// statuses leave the date unchanged.
 						if (recht.Status == AntragsStatus.Offen)
 						{
-							recht.Antragsdatum = new DateTime?(DateTime.Now);
+							recht.Antragsdatum = DateTime.Now;
 						}
 					}
 
