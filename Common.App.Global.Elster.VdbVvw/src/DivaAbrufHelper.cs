@@ -27,18 +27,18 @@ namespace Common.App.Global.Elster.VdbVvw
             DateTime? now = null;
             var anzahlAnhaenge = 0;
             var cancelSource = new CancellationTokenSource();
-            var frm = new ErgebnisListe();
-            var bw = new BackgroundWorker();
-            bw.DoWork += (sender, e) =>
+            var ergebnisListe = new ErgebnisListe();
+            var worker = new BackgroundWorker();
+            worker.DoWork += (sender, e) =>
             {
                 Static.Trace.TracePerformance(ref now, "Start Diva");
                 // Blocks the worker thread on the async call; the count is read later in the
                 // completed handler.
                 anzahlAnhaenge = GetDivaDatenAsync(certInfo, bescheide, fehlerliste, cancelSource.Token).Result;
             };
-            bw.RunWorkerCompleted += (sender, eventArgs) =>
+            worker.RunWorkerCompleted += (sender, eventArgs) =>
             {
-                frm.WorkFinished = true;
+                ergebnisListe.WorkFinished = true;
                 Static.Trace.TracePerformance(ref now, "End Diva");
 
                 // A failed retrieval (thrown in DoWork) is reported with the other errors.
@@ -69,7 +69,7 @@ namespace Common.App.Global.Elster.VdbVvw
                     MessageBox.Show("Die maximale Anzahl von Bescheiden wurde erreicht. Evtl. konnten nicht alle zur Verfügung stehenden Datensätze abgeholt werden. Bitte wiederholen sie den Vorgang.");
                 }
             };
-            bw.RunWorkerAsync();
+            worker.RunWorkerAsync();
         }
     }
 }

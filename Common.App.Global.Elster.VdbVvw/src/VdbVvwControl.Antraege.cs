@@ -534,7 +534,7 @@ Static.Trace.TraceInformation("TearDown");
                                             Resources.VdbVvwControl_barButtonItemVdbExport_ItemClick_VDB_Export));
                     }
 
-                    using (var saveFileDialog1 = new SaveFileDialog()
+                    using (var saveFileDialog = new SaveFileDialog()
                     {
                         FileName = Resources.VdbVvwControl_barButtonItemVdbExport_ItemClick_VDB_Export + " " + DateTime.Now.ToShortDateString(),
                         DefaultExt = "csv",
@@ -544,14 +544,14 @@ Static.Trace.TraceInformation("TearDown");
                         RestoreDirectory = true
                     })
 
-                    if (saveFileDialog1.ShowDialog(this) == System.Windows.Forms.DialogResult.OK)
+                    if (saveFileDialog.ShowDialog(this) == System.Windows.Forms.DialogResult.OK)
                     {
                         using (var vdbVvwHelper = new VdbVvwHelper())
                         {
                             // _changedItems is passed by ref, so the helper can replace or shrink
                             // the list. Only what it leaves behind counts as exported and gets the
                             // success message.
-                            var errorMessage = vdbVvwHelper.ExportVdb(ref _changedItems, saveFileDialog1.FileName);
+                            var errorMessage = vdbVvwHelper.ExportVdb(ref _changedItems, saveFileDialog.FileName);
                             // If the helper returns an empty list, no success message is shown and
                             // nothing is advanced, but errorMessage is still shown below.
                             if (_changedItems.Count > 0)
@@ -597,7 +597,7 @@ Static.Trace.TraceInformation("TearDown");
                        // The chosen directory is remembered whenever the save dialog was
                        // confirmed, even if the export reported an error. The next export then
                        // starts there, as long as the directory still exists.
-                       IniAccess.SetLokaleEinstellung("Elster", "VDBExportverzeichnis", System.IO.Path.GetDirectoryName(saveFileDialog1.FileName));
+                       IniAccess.SetLokaleEinstellung("Elster", "VDBExportverzeichnis", System.IO.Path.GetDirectoryName(saveFileDialog.FileName));
                     }
                 }
                 else
