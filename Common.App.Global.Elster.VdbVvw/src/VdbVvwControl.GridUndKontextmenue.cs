@@ -114,8 +114,7 @@ public partial class VdbVvwControl : XtraUserControl, ISupportControlNotificatio
 			// it throws.
 			Enabled = false;
 			IEnumerable<SteuernummerFinanzamtDaten> stNrFa = new List<SteuernummerFinanzamtDaten>();
-			var selectedAntraegeMitStNrFAs = GetSelectedAntraegeMitStNrFAs(out stNrFa);
-			var selection = selectedAntraegeMitStNrFAs.ToList();
+			var selection = GetSelectedAntraegeMitStNrFAs(out stNrFa).ToList();
 
 			// Exactly one client is required. With a DATEV connection a single selection shows
 			// nothing.
@@ -273,8 +272,7 @@ public partial class VdbVvwControl : XtraUserControl, ISupportControlNotificatio
 		try
 		{
 			IEnumerable<SteuernummerFinanzamtDaten> stNrFa = new List<SteuernummerFinanzamtDaten>();
-			var selectedAntraegeMitStNrFAs = GetSelectedAntraegeMitStNrFAs(out stNrFa);
-			var selection = selectedAntraegeMitStNrFAs.ToList();
+			var selection = GetSelectedAntraegeMitStNrFAs(out stNrFa).ToList();
 
 			VdbVvwAPIHelper apiHelper = new VdbVvwAPIHelper();
 			await apiHelper.VDBLogInAsync(selection, "PostBerechtigungPDF");
