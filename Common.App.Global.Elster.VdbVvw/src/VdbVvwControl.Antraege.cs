@@ -435,9 +435,9 @@ Static.Trace.TraceInformation("TearDown");
                     // valid. DeleteSelectedRows afterwards only removes the rows from the grid.
                     foreach (int rowHandle in gridView1.GetSelectedRows())
                     {
-                        IVdbVvwRecht rechte = gridView1.GetRow(rowHandle) as IVdbVvwRecht;
+                        IVdbVvwRecht recht = gridView1.GetRow(rowHandle) as IVdbVvwRecht;
 
-                        _viewModel.DeleteRecht(rechte);
+                        _viewModel.DeleteRecht(recht);
                     }
 
                     gridView1.DeleteSelectedRows();
