@@ -155,16 +155,16 @@ namespace Common.App.Global.Elster.VdbVvw
 				}
 				else if (_Picker.ShowDialog(this.Handle) && (_Picker.GetSelectionCount() > 0))
 				{
-					var RKrows = _Picker.GetMultiSelectionMember("mandantNr");
-					var IsKanzlei = _Picker.GetMultiSelectionMember("IsKanzlei");
-					var RKEnumerator = RKrows.GetEnumerator();
-					var IsKanzleiEnumerator = IsKanzlei.GetEnumerator();
+					var mandantNrs = _Picker.GetMultiSelectionMember("mandantNr");
+					var isKanzleiWerte = _Picker.GetMultiSelectionMember("IsKanzlei");
+					var mandantNrEnumerator = mandantNrs.GetEnumerator();
+					var isKanzleiEnumerator = isKanzleiWerte.GetEnumerator();
 
 					// The two member lists are walked in step, and the loop stops at the end of
 					// the shorter one, so any unmatched entries in the longer list are dropped.
-					while (RKEnumerator.MoveNext() && IsKanzleiEnumerator.MoveNext())
+					while (mandantNrEnumerator.MoveNext() && isKanzleiEnumerator.MoveNext())
 					{
-						listeNrs.Add(new MandantOrKanzlei(Convert.ToUInt32(RKEnumerator.Current), Convert.ToBoolean(IsKanzleiEnumerator.Current)));
+						listeNrs.Add(new MandantOrKanzlei(Convert.ToUInt32(mandantNrEnumerator.Current), Convert.ToBoolean(isKanzleiEnumerator.Current)));
 					}
 				}
 			}
@@ -177,15 +177,15 @@ namespace Common.App.Global.Elster.VdbVvw
 			// nothing and leaves the selection as it was.
 			if (listeNrs != null && listeNrs.Any())
 			{
-				// The count is taken before adding, so rows from index ct up to the new Count are
+				// The count is taken before adding, so rows from index anzahlVorher up to the new Count are
 				// the added ones. For example, with 10 rows and 3 added, indexes 10, 11 and 12 get
 				// selected. This relies on the view model appending new rights at the end of its
 				// list.
-				var ct = _viewModel.VdbVvwRechteListe.Count;
+				var anzahlVorher = _viewModel.VdbVvwRechteListe.Count;
 				_viewModel.AddNewVdbVvwRechte(listeNrs);
 				this.bindingSource1.ResetBindings(false);
 				this.gridView1.ClearSelection();
-				for (int i = ct; i < _viewModel.VdbVvwRechteListe.Count; i++)
+				for (int i = anzahlVorher; i < _viewModel.VdbVvwRechteListe.Count; i++)
 				{
 					// GetRowHandle maps the list index to the grid's row handle, which can differ
 					// from the index once the view is sorted or grouped.
@@ -216,14 +216,14 @@ namespace Common.App.Global.Elster.VdbVvw
 				}
 				else if (_Picker.ShowDialog(this.Handle) && (_Picker.GetSelectionCount() > 0))
 				{
-					var RKrows = _Picker.GetMultiSelectionMember("mandantNr");
-                    var IsKanzlei = _Picker.GetMultiSelectionMember("IsKanzlei");
-                    var RKEnumerator = RKrows.GetEnumerator();
-                    var IsKanzleiEnumerator = IsKanzlei.GetEnumerator();
+					var mandantNrs = _Picker.GetMultiSelectionMember("mandantNr");
+                    var isKanzleiWerte = _Picker.GetMultiSelectionMember("IsKanzlei");
+                    var mandantNrEnumerator = mandantNrs.GetEnumerator();
+                    var isKanzleiEnumerator = isKanzleiWerte.GetEnumerator();
 
-                    while (RKEnumerator.MoveNext() && IsKanzleiEnumerator.MoveNext())
+                    while (mandantNrEnumerator.MoveNext() && isKanzleiEnumerator.MoveNext())
                     {
-                        listeNrs.Add(new MandantOrKanzlei(Convert.ToUInt32(RKEnumerator.Current), Convert.ToBoolean(IsKanzleiEnumerator.Current)));
+                        listeNrs.Add(new MandantOrKanzlei(Convert.ToUInt32(mandantNrEnumerator.Current), Convert.ToBoolean(isKanzleiEnumerator.Current)));
                     }
 				}
 			}
@@ -234,11 +234,11 @@ namespace Common.App.Global.Elster.VdbVvw
 
 			if (listeNrs != null && listeNrs.Any())
 			{
-				var ct = _viewModel.VdbVvwRechteListe.Count;
+				var anzahlVorher = _viewModel.VdbVvwRechteListe.Count;
 				_viewModel.AddNewVdbVvwRechteStKto(listeNrs);
 				this.bindingSource1.ResetBindings(false);
 				this.gridView1.ClearSelection();
-				for (int i = ct; i < _viewModel.VdbVvwRechteListe.Count; i++)
+				for (int i = anzahlVorher; i < _viewModel.VdbVvwRechteListe.Count; i++)
 				{
 					this.gridView1.SelectRow(gridView1.GetRowHandle(i));
 				}
@@ -278,7 +278,7 @@ namespace Common.App.Global.Elster.VdbVvw
 				bindingSource1.DataSource = _viewModel.VdbVvwRechteListe;
 				Static.Trace.TraceInformation("Vollmachten an VDB übertragen - Ende");
 			}
-			catch (TimeoutException _)
+			catch (TimeoutException)
 			{
 				MessageBox.Show("Zeitüberschreitung beim Login! Die Aufgabe wird beendet.", "VDB Login", MessageBoxButtons.OK, MessageBoxIcon.Warning);
 
@@ -342,7 +342,7 @@ namespace Common.App.Global.Elster.VdbVvw
 
 				Static.Trace.TraceInformation("Alle Vollmachten aus VDB abrufen - Ende");
 			}
-			catch (TimeoutException _)
+			catch (TimeoutException)
 			{
 				MessageBox.Show("Zeitüberschreitung beim Login! Die Aufgabe wird beendet.", "VDB Login", MessageBoxButtons.OK, MessageBoxIcon.Warning);
 
@@ -408,7 +408,7 @@ namespace Common.App.Global.Elster.VdbVvw
 
 				Static.Trace.TraceInformation("Einzelne Vollmachten aus VDB abrufen - Ende");
 			}
-			catch (TimeoutException _)
+			catch (TimeoutException)
 			{
 				MessageBox.Show("Zeitüberschreitung beim Login! Die Aufgabe wird beendet.", "VDB Login", MessageBoxButtons.OK, MessageBoxIcon.Warning);
 
@@ -495,7 +495,7 @@ namespace Common.App.Global.Elster.VdbVvw
 
 					Static.Trace.TraceInformation("Vollmacht {0} löschen - Ende");
 				}
-				catch (TimeoutException _)
+				catch (TimeoutException)
 				{
 					MessageBox.Show("Zeitüberschreitung beim Login! Die Aufgabe wird beendet.", "VDB Login", MessageBoxButtons.OK, MessageBoxIcon.Warning);
 				}   // catch
@@ -548,7 +548,7 @@ namespace Common.App.Global.Elster.VdbVvw
 
 				Static.Trace.TraceInformation("Vollmacht in PDF wandeln - Ende");
 			}
-			catch (TimeoutException _)
+			catch (TimeoutException)
 			{
 				MessageBox.Show("Zeitüberschreitung beim Login! Die Aufgabe wird beendet.", "VDB Login", MessageBoxButtons.OK, MessageBoxIcon.Warning);
 
@@ -615,13 +615,13 @@ namespace Common.App.Global.Elster.VdbVvw
 				return;
 			}
 
-			var veradr = VdbVvwAPIHelper.result_getListeBekanntgabeadressen;
+			var bekanntgabeadressen = VdbVvwAPIHelper.result_getListeBekanntgabeadressen;
 
 			Static.Trace.TraceInformation("Vollmacht anzeigen - Liste Bekanntgabeadressen geholt für Anzeige im Dialog");
 
 			Static.Trace.TraceInformation("Vollmacht anzeigen im Dialog");
 
-			using (VdbAnzeigeBerechtigungDialog dlg = new VdbAnzeigeBerechtigungDialog(berechtigung, veradr))
+			using (VdbAnzeigeBerechtigungDialog dlg = new VdbAnzeigeBerechtigungDialog(berechtigung, bekanntgabeadressen))
 			{
 				DialogResult result = DialogResult.None;
 				try
@@ -686,7 +686,7 @@ namespace Common.App.Global.Elster.VdbVvw
 				Static.Trace.TraceInformation("Divaabruf - Start");
 				this.Enabled = false;
 
-				DivaAbrufHelper myDivaAbrufHelper = new DivaAbrufHelper();
+				DivaAbrufHelper divaAbrufHelper = new DivaAbrufHelper();
 				using (VdbVvwHelper helper = new VdbVvwHelper())
 				{
 					// das Zertifikat des fokussierten Rechts, sonst das erste (wie bei den übrigen ELSTER-Aufträgen);
@@ -695,7 +695,7 @@ namespace Common.App.Global.Elster.VdbVvw
 					var bescheide = new List<DivaBescheid>();
 					var fehlerliste = new List<string>();
 					if (helper.DivaPostfachAnfrage(bescheide, fehlerliste))
-						myDivaAbrufHelper.GetDivaDaten(helper.Certificate, bescheide, fehlerliste);
+						divaAbrufHelper.GetDivaDaten(helper.Certificate, bescheide, fehlerliste);
 				}
 
 				Static.Trace.TraceInformation("Divaabruf - Ende");
@@ -730,13 +730,13 @@ namespace Common.App.Global.Elster.VdbVvw
 							// vdb: check certificate by VVW FVCertGuid
 							helper.SelectCert(e.Value.ToString());
 
-							string val = string.Empty;
+							string inhaber = string.Empty;
 							if (helper.Certificate != null)
 							{
-								val = helper.Certificate.Owner;
+								inhaber = helper.Certificate.Owner;
 							}   // if
 
-							_certLookup.Add(e.Value.ToString(), val);
+							_certLookup.Add(e.Value.ToString(), inhaber);
 						}   // using
 					}   // if
 
@@ -832,7 +832,7 @@ namespace Common.App.Global.Elster.VdbVvw
 						// statuses leave the date unchanged.
 						if (recht.Status == AntragsStatus.Offen)
 						{
-							recht.Antragsdatum = new DateTime?(DateTime.Now);
+							recht.Antragsdatum = DateTime.Now;
 						}
 					}
 
