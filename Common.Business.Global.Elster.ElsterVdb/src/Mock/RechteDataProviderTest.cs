@@ -155,7 +155,7 @@ namespace Common.Business.Global.Elster.ElsterVdb.Mock
             throw new NotImplementedException();
         }
 
-        public int SaveRecht(IVollmacht vastRecht)
+        public int SaveRecht(IVollmacht recht)
         {
             throw new NotImplementedException();
         }
